@@ -107,7 +107,7 @@ public class CalletorSceneManager : CalletorSingleton<CalletorSceneManager> {
             StartCoroutine(LoadSceneWithLoadingScreen(sceneName, setActiveScene));
         }
         else {
-            LoadSceneAdditivelyAsync(sceneName);
+            LoadSceneAdditivelyAsync(sceneName, setActiveScene);
         }
     }
 

@@ -9,7 +9,7 @@ public class DevSceneContext : IGameContext
 
     public void OnEnterContext()
     {
-        CalletorSingleton<CalletorSceneManager>.Get.LoadSceneAdditivelyAsync(CalletorSingleton<CalletorSceneManager>.Get.DevScene, false);
+        CalletorSingleton<CalletorSceneManager>.Get.LoadSceneAdditivelyAsync(CalletorSingleton<CalletorSceneManager>.Get.DevScene, true);
     }
 
     public void OnExitContext()

@@ -2,7 +2,7 @@ public class GalleryContext : IGameContext
 {
     public void OnEnterContext()
     {
-        CalletorSingleton<CalletorSceneManager>.Get.LoadScene("Gallery", false, false);
+        CalletorSingleton<CalletorSceneManager>.Get.LoadScene("Gallery", false, true);
 
         CalletorSingleton<UserInterfaceManager>.Get.ShowView(UserInterfaceManager.UIViewId.HubGallery);
     }

@@ -159,9 +159,10 @@ namespace Program.Tests
             Click("Hub/FrontEnd/BackButton");
             Assert.True(Source("ButtonClickLow").isPlaying);
 
-            Toggle toggle = Build.Ui("Toggle", null, typeof(Toggle), typeof(ToggleSfx)).GetComponent<Toggle>();
-            Build.Set(toggle.GetComponent<ToggleSfx>(), "_SfxType", GameSFX.SFX.POP_HIGH);
-            Host.Frames(1);
+            Click("Hub/FrontEnd/Menu/ParentsCornerButton");
+            PassGate();
+            Host.Seconds(2);
+            Toggle toggle = Host.Find(ExampleHost.Scenes.ParentsCorner.UiRoot + "/Permissions/PhotoToggle").GetComponent<Toggle>();
             Do(() => toggle.isOn = !toggle.isOn);
             Assert.True(Source("PopHigh").isPlaying);
         }

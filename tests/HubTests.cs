@@ -223,20 +223,25 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheLibraryLeadsToTheStoryBookAndTheGalleryToTheColouringGame()
+        public void TheLibraryLeadsToTheStoryBookAndBackAndTheGalleryToTheColouringGameAndBack()
         {
             HubSteps.Boot();
-            Host.RegisterScene("ColoringGame", () => ExampleHost.Build.Go("ColoringGame"));
             HubSteps.EnterThroughDoor("LibraryDoor");
             Press("Library/Canvas/StoryButton");
             Assert.Equal(GameContextId.Storybook, CalletorSingleton<GameContextManager>.Get.CurrentContextId);
             Assert.NotNull(Host.Find("StoryBook"));
+            Press("StoryBook/BookCanvas/BackButton");
+            Assert.Equal(GameContextId.Hub, CalletorSingleton<GameContextManager>.Get.CurrentContextId);
+            Assert.Null(Host.Find("StoryBook"));
 
-            HubSteps.Enter(GameContextId.Gallery);
+            HubSteps.EnterThroughDoor("GalleryDoor");
             Press("Gallery/Canvas/ColoringButton");
             Assert.Equal(GameContextId.Minigame, CalletorSingleton<GameContextManager>.Get.CurrentContextId);
             Assert.Equal(ActivityID.ColoringGame, ActivityManager.Get.CurrentMiniGame);
             Assert.NotNull(Host.Find("ColoringGame"));
+            Press("ColoringGame/ExitButton");
+            Assert.Equal(GameContextId.Gallery, CalletorSingleton<GameContextManager>.Get.CurrentContextId);
+            Assert.False(CalletorSingleton<LoadingScreen>.Get.IsLoading);
         }
 
         [Fact]

@@ -263,8 +263,8 @@ namespace Program.Tests
         [Fact]
         public void TheDevSceneStartsTheChosenActivityInTheChosenRealmTheLastOneIncluded()
         {
-            GameContextManager contexts = Boot();
-            Move(() => contexts.ChangeContext(GameContextId.DevScene));
+            Boot();
+            Press("Hub/FrontEnd/Menu/DevSceneButton");
             Assert.False(Host.Find("DevScene/DevUI/BuildLabel").activeSelf);
             Dropdown realms = Host.Find("DevScene/DevUI/Picker/RealmDropdown").GetComponent<Dropdown>();
             Assert.Equal(new[] { "Hub", "Belle", "Frozen", "ChristmasEvent" }, realms.options.Select(o => o.text));
@@ -279,6 +279,7 @@ namespace Program.Tests
             Assert.NotNull(Host.Find("MusicGame/MusicGameChristmasEvent(Clone)"));
 
             Press("MusicGame/ExitButton");
+            Assert.False(CalletorSingleton<LoadingScreen>.Get.IsLoading);
             Press("DevScene/DevUI/CatchGame");
             Assert.Equal(RealmID.Belle, RealmManager.Get.CurrentRealm);
             Assert.NotNull(Host.Find("CatchGame/Controller"));

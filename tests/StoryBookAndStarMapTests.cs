@@ -188,8 +188,10 @@ namespace Program.Tests
         [Fact]
         public void TheGroupOpensItsMembersAMemberItsCategoriesAndBioAndMarketingReturnToTheMap()
         {
-            HubSteps.Boot();
-            HubSteps.Enter(GameContextId.StarMap);
+            HubSteps.Boot(false);
+            Press(Hub.Root + "/FrontEnd/Menu/DevSceneButton");
+            Press(DevScene.Name + "/DevUI/StarMapButton");
+            Assert.Equal(GameContextId.StarMap, Context());
             Assert.Equal("Cytera Princess", Host.Find(StarMapPrototype.Group + "/RotationRoot/Label").GetComponent<Text>().text);
             Assert.False(Shown(0) || Shown(1) || Shown(2));
 

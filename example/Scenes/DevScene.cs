@@ -1,8 +1,8 @@
 /*
  * DevScene's contents (part 130, under the root of part 0): the handler; the dev UI with a button for
  * each activity (DevSceneButton), the activity and realm dropdowns with their submit button
- * (DevSceneActivities), the unlock-Belle button and a label hidden on release builds
- * (HideOnReleaseBuild); and the button that hides the dev UI (HideDevUIButton).
+ * (DevSceneActivities), the unlock-Belle button, the star map's ChangeSceneButton and a label hidden
+ * on release builds (HideOnReleaseBuild); and the button that hides the dev UI (HideDevUIButton).
  */
 using System;
 using UnityEngine;
@@ -34,6 +34,7 @@ namespace ExampleHost.Scenes
                 Build.Button(picker.transform, "SubmitButton", activities, "OnClickSubmit");
 
                 Build.Button(ui, "UnlockBelleButton", handler, "OnClickUnlockBelle");
+                Build.Set(Build.Button(ui, "StarMapButton").gameObject.AddComponent<ChangeSceneButton>(), "GameContextId", GameContextId.StarMap);
                 Build.Ui("BuildLabel", ui, typeof(Text), typeof(HideOnReleaseBuild));
 
                 GameObject hide = Build.Button(root, "HideDevUIButton").gameObject;

@@ -1,7 +1,8 @@
 /*
  * 08_Hub as the start and the front-end menu read it (part 0; the hub world's parts follow): the
  * player (PlayerGlobals over its CharacterMoveHandler with a NavMeshAgent and a particle trail) and
- * FrontEndHandler with its menu (play and parents' corner buttons) and the back button.
+ * FrontEndHandler with its menu (play and parents' corner buttons, and the dev scene's
+ * ChangeSceneButton) and the back button.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,6 +28,7 @@ namespace ExampleHost.Scenes
                 GameObject menu = Build.Ui("Menu", canvas);
                 Build.Button(menu.transform, "PlayButton", frontEnd, "OnClickPlay");
                 Build.Button(menu.transform, "ParentsCornerButton", frontEnd, "OnClickParentsCorner");
+                Build.Set(Build.Button(menu.transform, "DevSceneButton").gameObject.AddComponent<ChangeSceneButton>(), "GameContextId", GameContextId.DevScene);
                 Button back = Build.Button(canvas, "BackButton", frontEnd, "OnClickBack");
                 Build.Set(frontEnd, "_FrontEndUI", new List<GameObject> { menu });
                 Build.Set(frontEnd, "_BackButton", back.gameObject);

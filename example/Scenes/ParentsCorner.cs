@@ -1,7 +1,8 @@
 /*
  * The parent gate and the parents' corner: the global managers they use (part 70 of
  * 05_GlobalManagers: the email manager and the coroutine runner), the 09_ParentsCorner scene (part
- * 70: the parents' settings, and ParentsCornerUIHandler over its sections and the back button;
+ * 70: the parents' settings, and ParentsCornerUIHandler over its sections, their toggles playing
+ * their sound (ToggleSfx), and the back button;
  * the restore-purchases section is the purchases' own part, under UiRoot), 10_Credits, and the
  * PopUps prefabs of the gate (AgeVerification: its stars field and its pad of Button_0..9, Button_X
  * and Button_Del), the time-out, go-to-parents' corner, photo-permission, rate-the-game and email-us
@@ -39,7 +40,7 @@ namespace ExampleHost.Scenes
                 string[] toggles = { "10Minutes", "20Minutes", "30Minutes", "Unlimited" };
                 for (int i = 0; i < toggles.Length; i++)
                 {
-                    Toggle toggle = Build.Ui(toggles[i], lengths.transform, typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
+                    Toggle toggle = SfxToggle(toggles[i], lengths.transform);
                     toggle.group = lengths.GetComponent<ToggleGroup>();
                     toggle.onValueChanged.AddPersistentListener(lengthsSection, "OnToggle0" + (i + 1));
                     Build.Set(lengthsSection, "mToggle0" + (i + 1), toggle);
@@ -55,7 +56,7 @@ namespace ExampleHost.Scenes
                 Build.Set(emailSection, "_EmailRegisterdTextMessage", Message(email.transform, "RegisteredMessage", "Thank you, your email is registered."));
 
                 GameObject permissions = Build.Ui("Permissions", ui, typeof(ParentsCornerUIPermissionsSection));
-                Toggle photo = Build.Ui("PhotoToggle", permissions.transform, typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
+                Toggle photo = SfxToggle("PhotoToggle", permissions.transform);
                 photo.onValueChanged.AddPersistentListener(permissions.GetComponent<ParentsCornerUIPermissionsSection>(), "OnClickAllowPhotoStorageAccessToggle");
                 Build.Set(permissions.GetComponent<ParentsCornerUIPermissionsSection>(), "_PhotoToggle", photo);
 
@@ -109,6 +110,14 @@ namespace ExampleHost.Scenes
         }
 
         // A message text under its placeholder, which the email section shows and hides.
+        // A toggle that plays its sound when it changes (ToggleSfx).
+        static Toggle SfxToggle(string name, Transform parent)
+        {
+            GameObject toggle = Build.Ui(name, parent, typeof(Image), typeof(Toggle), typeof(ToggleSfx));
+            Build.Set(toggle.GetComponent<ToggleSfx>(), "_SfxType", GameSFX.SFX.POP_HIGH);
+            return toggle.GetComponent<Toggle>();
+        }
+
         static Text Message(Transform parent, string name, string text)
         {
             Text message = Build.Ui("Text", Build.Ui(name, parent).transform, typeof(Text)).GetComponent<Text>();

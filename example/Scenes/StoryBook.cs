@@ -4,8 +4,9 @@
  * (sheet 1; sheets 0..2 built, the manager adds the rest) whose OnFlip calls OnPageFlipped, the two
  * index pages (StoryBookIndexPage, five StoryBookIndexChapter each: icon, five page icons with
  * their ticks, Read and Play buttons, Play carrying RealmSelectButton), the continue and end texts,
- * StoryBookAudio's page clips, and the realm-select canvas (StoryBookSelectRealmHandler with the
- * Belle button, StoryBookSelectRealmButton reading StoryBookData/Belle). The page prefabs: a
+ * StoryBookAudio's page clips, the back button (HubActivityUI, as the hub's rooms have), and the
+ * realm-select canvas (StoryBookSelectRealmHandler with the Belle button, StoryBookSelectRealmButton
+ * reading StoryBookData/Belle). The page prefabs: a
  * background (Image, and StoryBookCameraZoom on a Button: a tap zooms there and back), the text
  * ("StoryBookText") and the tap hint.
  * StoryBookEditor: the authoring scene of StoryBookSceneEditor (a book of two sheets, the same
@@ -49,6 +50,7 @@ namespace ExampleHost.Scenes
                 }
                 manager.StoryBookAudio = Audio(go);
                 book.OnFlip.AddPersistentListener(manager, "OnPageFlipped");
+                Build.Button(canvas, "BackButton", canvas.gameObject.AddComponent<HubActivityUI>(), "OnClickBack");
 
                 GameObject select = Build.Ui("RealmSelectCanvas", root, typeof(Canvas), typeof(StoryBookSelectRealmHandler));
                 StoryBookSelectRealmHandler handler = select.GetComponent<StoryBookSelectRealmHandler>();
