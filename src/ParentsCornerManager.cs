@@ -14,7 +14,7 @@ public class ParentsCornerManager : CalletorSingleton<ParentsCornerManager>
     }
     private void Update()
     {
-        //Time out the game, once: showing it again each frame would close the parent gate it opens
+        //Time out the game
         if (IsGameTimeUp() && CanShowPopup == true && !CalletorSingleton<LoadingScreen>.Get.IsLoading) 
         {
             CalletorSingleton<CalletorPopUpHandler>.Get.GetTitleSpecificPopUps<CyteraSpecificPopups>().TimeOutPopUp.Show();

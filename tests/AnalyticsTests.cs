@@ -9,7 +9,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using Firebase.RemoteConfig;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -109,7 +108,7 @@ namespace Program.Tests
         {
             Host.Play(ExampleHost.Scenes.StartManagers.AnalyticsTestScene);
             Host.Frames(2);
-            Assert.True(Logged("False"));
+            Assert.Contains("False", Host.Log);
             CalletorAnalaticTester tester = Host.Find("AnalyticsTest").GetComponent<CalletorAnalaticTester>();
             tester.AnalyticsProgress();
             tester.AnalyticsLevelUpCustom();
@@ -128,16 +127,19 @@ namespace Program.Tests
                 StartManagers();
                 Assert.True(Logged("Fail retrieving the values from remote config"));
                 Assert.True(ActivityManager.Get.IsFreeMinigame(ActivityID.JigsawGame));
-                Assert.Equal(0, FirebaseRemoteConfig.GetValue(CalletorAnalyticsRemoteConfigValues.ChristmasPromoStart).LongValue);
+                Assert.False(CalletorSingleton<DailyRewardManager>.Get.CheckIfPromo());
 
-                File.WriteAllText(file, "{ \"Free_Minigame_ID\": \"MusicGame\", \"Christmas_promo_startDate\": 1700000000 }");
+                File.WriteAllText(file, "{ \"Free_Minigame_ID\": \"MusicGame\", \"Christmas_promo_startDate\": 1700000000, \"Christmas_promo_endDate\": 4102444800 }");
                 Restart();
                 StartManagers();
                 Assert.True(Logged("Values retrieved successfully"));
                 Assert.True(ActivityManager.Get.IsFreeMinigame(ActivityID.MusicGame));
                 Assert.False(ActivityManager.Get.IsFreeMinigame(ActivityID.JigsawGame));
-                Assert.Equal(1700000000, FirebaseRemoteConfig.GetValue(CalletorAnalyticsRemoteConfigValues.ChristmasPromoStart).LongValue);
-                Assert.Equal(0, FirebaseRemoteConfig.GetValue(CalletorAnalyticsRemoteConfigValues.ChristmasPromoEnd).LongValue);
+
+                // The promotion's dates are read at a start, from what an earlier start activated.
+                Restart();
+                StartManagers();
+                Assert.True(CalletorSingleton<DailyRewardManager>.Get.CheckIfPromo());
             }
             finally
             {

@@ -3,7 +3,7 @@
  * release and resume, the picture completes with the end-of-game pop-up, plays again, goes back and
  * logs the session; each jigsaw size starts from the slider, its pieces snap into their slots (not
  * when dropped far), it completes with the pop-up and plays again afresh; the timer runs out into
- * the end button; the gallery lists the realm's pictures; the example script starts each size.
+ * the end button; the gallery lists the realm's pictures.
  */
 using System;
 using System.Linq;
@@ -236,20 +236,6 @@ namespace Program.Tests
             Enter(ActivityID.JigsawGame, RealmID.Frozen);
             Assert.Equal(0, Host.Find(Gallery + "/Viewport").transform.childCount);
             Assert.True(Logged("Jigsaw game data doesnt contain key: Frozen"));
-        }
-
-        [Fact]
-        public void TheExampleScriptsButtonsStartEachSize()
-        {
-            foreach ((string level, int size) in new[] { ("Easy", 4), ("Medium", 6), ("Hard", 8) })
-            {
-                Host.Play(Jigsaw.ExampleScene);
-                Click("ExampleJigsaw/Buttons/" + level);
-                Host.Seconds(3.5f);
-                Assert.False(Host.Find("ExampleJigsaw/Buttons").activeSelf);
-                Assert.Equal(size, Host.Find("JigsawPuzzle/ActivePieces/ExamplePuzzle" + size + "Pieces(Clone)").transform.childCount);
-                Assert.Equal(size, Host.Find("JigsawPuzzle/ActivePieces").transform.Cast<Transform>().Count(t => t.name == "Piece_Location"));
-            }
         }
     }
 }

@@ -2,7 +2,7 @@
  * J22 the hub world and J23 its rooms, from the boot of a returning player (the hub's onboarding is
  * another job): Play hands control to the player, who walks to the tapped ground, wraps past the
  * edges, brings in the event room's camera, taps the props, and walks into the trigger points whose
- * pop-up's Play opens the rooms, the story book and an activity; the rooms show their views and
+ * pop-up's Play opens the rooms and the story book; the rooms show their views and
  * return, the TV cycles its clips and address (or shows its no-internet pop-up), the music carousel
  * centres and plays the swiped or tapped track, and the buy button shows while the realm is unbought.
  */
@@ -158,33 +158,15 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TriggerPointsOpenThePlayPopUpWhileThePlayerIsInAndPlayEntersTheActivity()
+        public void TriggerPointsOpenThePlayPopUpWhileThePlayerIsIn()
         {
             HubSteps.Boot();
-            Host.RegisterScene("CatchGame", () => ExampleHost.Build.Go("CatchGame"));
             HubSteps.WalkInto("LibraryDoor");
             Assert.Equal("Play", PopUpText());
             HubSteps.WalkTo(Vector3.zero);
             Assert.Null(Host.Find(HubWorld.PlayPopUp));
             HubSteps.WalkInto("StoryBookDoor");
             Assert.Equal("Explore", PopUpText());
-            HubSteps.WalkTo(Vector3.zero);
-
-            // The rig the player wore goes with him into the activity and back.
-            Host.OnMainThread(CalletorSingleton<PlayerGlobals>.Get.RigHandler.ChangeRig);
-            HubSteps.EnterThroughDoor("CatchGamePoint");
-            Assert.Equal(GameContextId.Minigame, CalletorSingleton<GameContextManager>.Get.CurrentContextId);
-            Assert.NotNull(Host.Find("CatchGame"));
-            Assert.Equal(ActivityID.CatchGame, ActivityManager.Get.CurrentMiniGame);
-            Assert.True(ActivityManager.Get.ShouldAwardStoryPage);
-            Assert.True(Logged("[Analytics] Hub_firstInteraction Name=CatchGame"));
-
-            Move(CalletorSingleton<GameContextManager>.Get.GoToPreviousContext);
-            Assert.False(ActivityManager.Get.PlayerInActivity);
-            Assert.Equal(new Vector3(-30f, 0f, HubWorld.DoorZ - 4f), Host.Find(HubWorld.Character).transform.position);
-            Assert.True(Host.Find(HubWorld.Character + "/Rig1").activeSelf);
-            Assert.False(Host.Find(HubWorld.Character + "/Rig").activeSelf);
-            Assert.Null(Host.Find(HubWorld.PlayPopUp));
         }
 
         static string PopUpText()

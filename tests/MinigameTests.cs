@@ -42,6 +42,8 @@ namespace Program.Tests
         public void PlayOnAHubTriggersPopUpEntersItsMinigameAndExitReturns()
         {
             HubSteps.Boot();
+            // The rig the player wore goes with him into the activity and back.
+            Host.OnMainThread(CalletorSingleton<PlayerGlobals>.Get.RigHandler.ChangeRig);
             HubSteps.EnterThroughDoor("CatchGamePoint");
             GameContextManager contexts = CalletorSingleton<GameContextManager>.Get;
             Assert.Equal(GameContextId.Minigame, contexts.CurrentContextId);
@@ -49,11 +51,15 @@ namespace Program.Tests
             Assert.NotNull(Host.Find("CatchGame/Controller"));
             Assert.Null(Host.Find("Hub"));
             Assert.True(Logged("[Analytics] Hub_Gesture_opened Opened=1"));
+            Assert.True(Logged("[Analytics] Hub_firstInteraction Name=CatchGame"));
+            Assert.True(ActivityManager.Get.ShouldAwardStoryPage);
 
             Press("CatchGame/Canvas/ExitButton");
             Assert.Equal(GameContextId.Hub, contexts.CurrentContextId);
             Assert.Null(Host.Find("CatchGame"));
             Assert.NotNull(Host.Find("Hub"));
+            Assert.Equal(new Vector3(-30f, 0f, ExampleHost.Scenes.HubWorld.DoorZ - 4f), Host.Find(ExampleHost.Scenes.HubWorld.Character).transform.position);
+            Assert.True(Host.Find(ExampleHost.Scenes.HubWorld.Character + "/Rig1").activeSelf);
         }
 
         [Fact]

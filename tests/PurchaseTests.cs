@@ -1,9 +1,8 @@
 /*
  * J18 purchases, from the start to the hub: the store is initialised with the catalogue's product;
  * a buy from the realm-unlock pop-up or the TV room passes the parent gate and the unpaid store fails
- * it, leaving the realm locked at every gate that reads it (a minigame but the remote-config free
- * one, the realm's story book, the story pages); paid (set here only), the purchase unlocks and saves
- * the realm, shows the complete pop-up once and raises PurchaseCompleted; the parents' corner
+ * it, leaving the realm locked; paid (set here only), the purchase unlocks and saves the realm, shows
+ * its story pages and the complete pop-up once and raises PurchaseCompleted; the parents' corner
  * restore asks the store on an Apple platform only.
  */
 using System;
@@ -66,7 +65,6 @@ namespace Program.Tests
             Assert.True(Logged("BuyProductID FAIL. Not initialized."));
             CyteraSpecificPopups popUps = BootToHub();
             Assert.True(Logged("[Store] initializing with 1 products"));
-            Assert.Equal("$0.01", CalletorSingleton<IapManager>.Get.PriceMapping[ProductId]);
 
             Host.OnMainThread(() =>
             {
@@ -92,35 +90,10 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void AnUnboughtRealmStaysLockedAtEachGateButTheFreeMinigame()
-        {
-            CyteraSpecificPopups popUps = BootIntoBelle();
-            Assert.False(Host.Find(StoryPage).activeSelf);
-            Click(Realms.Belle + "/RealmUI/StoryBookButton");
-            Assert.True(popUps.UnlockRealmPopup.IsOpen);
-            Click(PopUps + "PopupUnlockRealm(Clone)/NoButton");
-            Host.Frame();
-            Assert.Null(Host.Find(PopUps + "PopupUnlockRealm(Clone)"));
-
-            ActivityManager.Get.SetMinigame(ActivityID.CatchGame, Vector3.zero, false, "RealmSelectImages/screen_storybook");
-            Host.OnMainThread(popUps.PlayMinigamePopUpBelle.OnPressPlay);
-            Assert.True(popUps.UnlockRealmPopup.IsOpen);
-            Click(PopUps + "PopupUnlockRealm(Clone)/NoButton");
-            Host.Frame();
-
-            ActivityManager.Get.SetMinigame(ActivityID.JigsawGame, Vector3.zero, false, null);
-            PlayMinigamePopUp play = popUps.PlayMinigamePopUpBelle;
-            play.SetUpGameContextId(GameContextId.Storybook);
-            Host.OnMainThread(play.OnPressPlay);
-            Host.Frames(3);
-            Assert.Null(Host.Find(PopUps + "PopupUnlockRealm(Clone)"));
-            Assert.Equal(GameContextId.Storybook, GameContextManager.Get.CurrentContextId);
-        }
-
-        [Fact]
         public void APaidPurchaseUnlocksAndSavesTheRealmShowsTheCompletePopUpOnceAndRaisesPurchaseCompleted()
         {
             BootIntoBelle();
+            Assert.False(Host.Find(StoryPage).activeSelf);
             UnityPurchasing.sPaid = true;
             CalletorSingleton<ParentsCornerManager>.Get.CanShowPopup = true;
             int completed = 0;

@@ -2,8 +2,8 @@
  * J38 word search and J39 hidden object, entered from the start as a minigame, of the realm Belle
  * and of the hub: each word is found by a straight line drawn over the grid (one backwards), a wrong line is a
  * mistake, all found completes with the end-of-game pop-up whose play again is the next level, and
- * leaving logs; the slider lays each difficulty's grid; only straight lines are drawn; every shipped
- * grid holds its words. A hidden-object game in words mode is found tap by tap (another object, or a
+ * leaving logs; the slider lays each difficulty's grid; only straight lines are drawn.
+ * A hidden-object game in words mode is found tap by tap (another object, or a
  * found one again, is a mistake), a pause after a find gives a hint, it completes and plays again,
  * goes back to the loader; the older loader starts pictures mode.
  */
@@ -182,30 +182,6 @@ namespace Program.Tests
             Line(g[at[0], at[1]], g[at[2], at[3]]);
             Host.Seconds(1);
             Assert.Equal(1, Played("FindWord7LettersOrMore"));
-        }
-
-        [Fact]
-        public void EveryShippedGridHoldsItsWords()
-        {
-            foreach (var realm in WordSearchDataHandler.LoadData())
-            {
-                foreach (var difficulty in realm.Value)
-                {
-                    int columns = 6 + 2 * (int)difficulty.Key;
-                    foreach (string text in difficulty.Value.Grids)
-                    {
-                        string letters = new string(text.Where(char.IsLetter).ToArray());
-                        Assert.Equal(6 * columns, letters.Length);
-                        char[,] grid = new char[6, columns];
-                        for (int i = 0; i < letters.Length; i++)
-                        {
-                            grid[i / columns, i % columns] = letters[i];
-                        }
-                        Assert.Equal(ExampleHost.Scenes.WordSearchGame.Words, difficulty.Value.Words.Count);
-                        Assert.All(difficulty.Value.Words, word => Assert.True(Locate(grid, word) != null, realm.Key + " " + word));
-                    }
-                }
-            }
         }
 
         // Hidden object

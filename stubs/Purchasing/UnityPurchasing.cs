@@ -36,16 +36,13 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
         ExistingPurchasePending,
         ProductUnavailable,
-        SignatureInvalid,
         UserCancelled
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
         NoProductsAvailable
     }
 
@@ -144,7 +141,7 @@ namespace UnityEngine.Purchasing
 
         public string receipt { get; internal set; }
 
-        public string transactionID { get; internal set; }
+        internal string transactionID { get; set; }
     }
 
     public partial class ProductCollection
