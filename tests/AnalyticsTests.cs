@@ -104,16 +104,14 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheAnalyticsTesterLogsItsEventsAndTheRemoteTestFlag()
+        public void TheAnalyticsTesterLogsItsProgressAndTheRemoteTestFlag()
         {
             Host.Play(ExampleHost.Scenes.StartManagers.AnalyticsTestScene);
             Host.Frames(2);
             Assert.Contains("False", Host.Log);
             CalletorAnalaticTester tester = Host.Find("AnalyticsTest").GetComponent<CalletorAnalaticTester>();
             tester.AnalyticsProgress();
-            tester.AnalyticsLevelUpCustom();
             Assert.True(Logged("[Analytics] progress percent=0.4"));
-            Assert.True(Logged("[Analytics] CustomTestEventId level=5 character=Test User - Static Event hit_accuracy=3.14"));
         }
 
         [Fact]

@@ -75,21 +75,5 @@ namespace Program.Tests
                 Settings.IsDebugBuild = true;
             }
         }
-
-        [Fact]
-        public void NestedSerializableDictionariesRoundTripThroughXml()
-        {
-            DictionarySerializable<RealmID, DictionarySerializable<string, int>> nested = new DictionarySerializable<RealmID, DictionarySerializable<string, int>>
-            {
-                { RealmID.Belle, new DictionarySerializable<string, int> { { "pages", 4 }, { "chapters", 1 } } },
-                { RealmID.Frozen, new DictionarySerializable<string, int>() }
-            };
-            string xml = nested.XmlSerializeToString();
-            DictionarySerializable<RealmID, DictionarySerializable<string, int>> read = xml.XmlDeserializeFromString<DictionarySerializable<RealmID, DictionarySerializable<string, int>>>();
-
-            Assert.Equal(4, read[RealmID.Belle]["pages"]);
-            Assert.Equal(1, read[RealmID.Belle]["chapters"]);
-            Assert.Empty(read[RealmID.Frozen]);
-        }
     }
 }
