@@ -1,8 +1,9 @@
 /*
  * J11 localised text, J12 dyslexic font, J13 sheet import: labels show the English file's text and mark
- * an unknown tag; the dyslexic font restyles the enabled labels and is kept for the next start; the
- * import tools fetch rows from the sheet replacement and write one file per language, which the
- * managers then serve, main text and modules alike.
+ * an unknown tag, and the Belle realm's module text only while the realm is loaded; the dyslexic font
+ * restyles the enabled labels and is kept for the next start; the import tools fetch rows from the
+ * sheet replacement and write one file per language, which the managers then serve, main text and
+ * modules alike.
  */
 using System.IO;
 using System.Linq;
@@ -51,6 +52,16 @@ namespace Program.Tests
             Assert.Equal("Play", Label("Play").text);
             Assert.Equal("Tap to move", Label("TapToMove").text);
             Assert.Equal("[NOTXT: Not_A_Tag]", LocalizationManager.Get.RequestText("Not_A_Tag"));
+        }
+
+        [Fact]
+        public void TheBelleRealmsModuleTextShowsWhileTheRealmIsLoadedAndIsUnknownAfter()
+        {
+            Boot();
+            RealmTests.EnterRealm();
+            Assert.Equal("Welcome to Belle's castle!", Host.Find(Realms.Belle + "/RealmUI/Welcome").GetComponent<Text>().text);
+            Press(Realms.Belle + "/RealmUI/BackButton");
+            Assert.Equal("[NOTXT: Belle_Welcome]", LocalizationManager.Get.RequestText("Belle_Welcome"));
         }
 
         [Fact]

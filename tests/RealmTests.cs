@@ -8,7 +8,8 @@
  * the Beast wanders and answers a tap near the player, the tea party jumps, the wardrobe swaps the
  * costume; the snow slows, fogs and leaves footprints, Anna and Elsa swap when they meet; back from a
  * minigame the bought realm unlocks and saves a page (a chapter's last opens its pop-up; none from the
- * book, or past the last chapter); activity bundles come from the activity host once, then from the
+ * book, or past the last chapter); the realm's activity point offers the unlock with its preview while
+ * unbought, and once unlocked its minigame awards a page; activity bundles come from the activity host once, then from the
  * cache, and a missing one fails.
  */
 using System;
@@ -324,6 +325,34 @@ namespace Program.Tests
             StoryBookProgress saved = Saved();
             Assert.Equal(0, saved.PagesUnlocked[RealmID.Belle]);
             Assert.Equal(1, saved.ChaptersUnlocked[RealmID.Belle]);
+        }
+
+        [Fact]
+        public void ARealmActivityPointOffersTheUnlockWithItsPreviewWhileUnboughtAndOnceUnlockedItsMinigameAwardsAPage()
+        {
+            Boot();
+            EnterRealm();
+            string play = StartManagers.PopUps + "/PopupPlayBelle(Clone)/PlayButton";
+            string unlock = StartManagers.PopUps + "/PopupUnlockRealm(Clone)";
+            Action walkIn = () =>
+            {
+                Host.Find(Realms.BellePlayer).transform.position = Vector3.zero;
+                Host.Frames(2);
+                Host.Find(Realms.BellePlayer).transform.position = Host.Find(Realms.Belle + "/MusicGamePoint").transform.position;
+                Host.Frames(2);
+            };
+            walkIn();
+            Click(play);
+            Assert.Equal("MusicGame", In<UnityEngine.UI.Image>(unlock + "/Image").sprite.name);
+            Assert.False(Logged("[Exception]"));
+            Click(unlock + "/NoButton");
+
+            CalletorSingleton<UserSaveDataManager>.Get.UnlockRealm(RealmID.Belle);
+            walkIn();
+            Press(play);
+            Assert.Equal(MusicGame.Name, SceneManager.GetActiveScene().name);
+            Press(MusicGame.Name + "/ExitButton");
+            Assert.True(Host.Find(Realms.Belle + "/RealmUI/StoryPages/Page0/Tick").activeSelf);
         }
 
         [Fact]

@@ -1,8 +1,9 @@
 /*
  * J9 state machines, commands and collections: the state-pattern machine enters its starting state,
  * changes state in order (exit, enter, then the change event) with a two-deep history and drops a
- * request made while changing; the finite state machine exits and enters and refuses unknown or
- * doubled states; commands run on their target; the max stack drops its oldest item.
+ * request made while changing; the scene's SellaLix example exits and enters its finite state machine
+ * and consumes and releases its pooled item, and that machine refuses unknown or doubled states;
+ * commands run on their target; the max stack drops its oldest item.
  */
 using System;
 using System.Collections.Generic;
@@ -17,23 +18,6 @@ namespace Program.Tests
 {
     public class StateMachineTests : TestHost
     {
-        class State : ICalletorState<ExampleStateId>
-        {
-            readonly ExampleStateId mId;
-            readonly List<string> mCalls;
-
-            public State(ExampleStateId id, List<string> calls)
-            {
-                mId = id;
-                mCalls = calls;
-            }
-
-            public void OnEnterState() { mCalls.Add("enter " + mId); }
-            public void UpdateState() { mCalls.Add("update " + mId); }
-            public void OnExitState() { mCalls.Add("exit " + mId); }
-            public ExampleStateId GetStateId() { return mId; }
-        }
-
         [Fact]
         public void TheMachineChangesStateInOrderKeepsItsHistoryAndDropsARequestMidChange()
         {
@@ -59,20 +43,22 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheFiniteStateMachineExitsThenEntersAndRefusesUnknownOrDoubledStates()
+        public void TheSellaLixExampleExitsEntersAndPoolsAndItsMachineRefusesUnknownOrDoubledStates()
         {
-            List<string> calls = new List<string>();
-            CalletorFiniteStateMatchine<ExampleStateId> fsm = new CalletorFiniteStateMatchine<ExampleStateId>(ExampleStateId.Idle,
-                new List<ICalletorState<ExampleStateId>> { new State(ExampleStateId.Idle, calls), new State(ExampleStateId.Play, calls) });
-            fsm.Update();
-            fsm.ChangeState(ExampleStateId.Play);
-            fsm.Update();
-            Assert.Equal(new[] { "update Idle", "exit Idle", "enter Play", "update Play" }, calls);
-            Assert.Equal(ExampleStateId.Idle, fsm.PreviousStateId);
+            Host.Play(StateMachineTest.Name);
+            SellaLixExample example = Host.Find(StateMachineTest.Name + "/SellaLixExample").GetComponent<SellaLixExample>();
+            example.UpdateState();
+            example.ChangeState(ExampleStateId.Play);
+            example.UpdateState();
+            example.Consume();
+            example.Release();
+            Assert.Equal(new[] { "fsm update Idle", "fsm exit Idle", "fsm enter Play", "fsm update Play", "pool consumed PooledItem, used True",
+                "pool released PooledItem, used False" }, Host.Log.Where(l => l.StartsWith("fsm") || l.StartsWith("pool")));
+            Assert.Equal(ExampleStateId.Idle, example.Machine.PreviousStateId);
 
-            Assert.Throws<KeyNotFoundException>(() => fsm.ChangeState((ExampleStateId)7));
-            Assert.Throws<ArgumentException>(() => new CalletorFiniteStateMatchine<ExampleStateId>(ExampleStateId.Idle,
-                new List<ICalletorState<ExampleStateId>> { new State(ExampleStateId.Idle, calls), new State(ExampleStateId.Idle, calls) }));
+            Assert.Throws<KeyNotFoundException>(() => example.ChangeState((ExampleStateId)7));
+            SellaLixExample.LoggedState idle = new SellaLixExample.LoggedState(ExampleStateId.Idle);
+            Assert.Throws<ArgumentException>(() => new CalletorFiniteStateMatchine<ExampleStateId>(ExampleStateId.Idle, new List<ICalletorState<ExampleStateId>> { idle, idle }));
             Assert.Throws<ArgumentException>(() => new CalletorFiniteStateMatchine<int>(0, new List<ICalletorState<int>>()));
         }
 

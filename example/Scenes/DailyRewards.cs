@@ -95,6 +95,7 @@ namespace ExampleHost.Scenes
             point.GetComponent<BoxCollider>().center = new Vector3(0f, 1.1f, 0f);
             Build.Set(point.GetComponent<TriggerChangeRealm>(), "_RealmdId", RealmID.ChristmasEvent);
             Build.Set(point.GetComponent<ActivityTriggerPoint>(), "_ActivityType", activity);
+            Build.Set(point.GetComponent<ActivityTriggerPoint>(), "_PreviewImagePath", "ActivityPreviews/" + activity);
             Build.Set(point.GetComponent<ActivityTriggerPoint>(), "_ChangeRealm", point.GetComponent<TriggerChangeRealm>());
         }
 

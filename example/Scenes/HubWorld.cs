@@ -70,7 +70,7 @@ namespace ExampleHost.Scenes
                     }
                     else
                     {
-                        Build.Set(door.AddComponent<ActivityTriggerPoint>(), "_ActivityType", ActivityID.CatchGame);
+                        Build.Set(Build.Set(door.AddComponent<ActivityTriggerPoint>(), "_ActivityType", ActivityID.CatchGame), "_PreviewImagePath", "ActivityPreviews/CatchGame");
                     }
                 }
             });

@@ -1,8 +1,8 @@
 /*
  * The realm scenes (part 110, under each mode's root), as the realm scripts read them, and what the
  * realms add elsewhere: StoryBookProgressManager in 05_GlobalManagers (part 110), the hub's
- * TriggerChangeRealm to the Christmas event realm (08_Hub part 110, a target for the hub's events) and
- * the PopupUnlockPage pop-up (go to the book, or continue).
+ * TriggerChangeRealm to the Christmas event realm (08_Hub part 110, a target for the hub's events), the
+ * PopupUnlockPage pop-up (go to the book, or continue) and the particles of Belle's activity points.
  * - Both realms: the ground (layer 9), the player (PlayerGlobals over its character with a
  *   NavMeshAgent, move and animation handlers and a "Player" collider), the main camera following it
  *   (CameraController), the realm UI (RealmUiHandler's back and story-book buttons, restyled from the
@@ -10,7 +10,10 @@
  *   pages of UnlockPageUI with their ticks) and RealmStoryBookController.
  * - BeautyAndTheBeast: the player "BelleRoot" with two costume rigs (CharacterRigHandler), the camera's
  *   CameraLerpManager with its thresholds and settings, the Beast wandering in his area and answering
- *   taps, the wardrobe that swaps costumes and the tea party that jumps when the player comes near.
+ *   taps, the wardrobe that swaps costumes, the tea party that jumps when the player comes near, the
+ *   activity points of the music game and of the jigsaw (remote config's free game by default), and
+ *   the realm's text module (Belle: XML/Localization/LocalizedText_Belle_EN) with a label showing one
+ *   of its texts.
  * - Frozen: the player's root carrying Anna, Elsa wandering in her area, the swap pop-up shown when
  *   the two meet (FrozenCharacterSwap, FrozenCharacterBehaviour), Anna's footsteps leaving
  *   SnowFootprints on the ground of the snow field (SnowArea), and the camera's CameraLerp. The
@@ -51,6 +54,11 @@ namespace ExampleHost.Scenes
                 Build.Set(popUp.GetComponent<PageUnlockPopup>(), "_Text", Build.Ui("Text", popUp.transform, typeof(Text)).GetComponent<Text>());
                 return popUp;
             });
+            foreach (string particles in new[] { "Particles/LocationParticlesLocked", "Particles/LocationParticlesUnlocked" })
+            {
+                string name = particles;
+                Host.RegisterPrefab(name, () => Build.Go(name.Split('/')[1], null, typeof(ParticleSystem)));
+            }
         }
 
         static void BuildBelle()
@@ -95,7 +103,12 @@ namespace ExampleHost.Scenes
             Build.Set(jump, "_Particles", sparkles);
             Build.Set(jump, "_Delay", 0.5f);
 
+            ActivityPoint(root, "MusicGamePoint", new Vector3(-15f, 0f, -8f), ActivityID.MusicGame);
+            ActivityPoint(root, "JigsawPoint", new Vector3(15f, 0f, -8f), ActivityID.JigsawGame);
+
             RealmUi(root);
+            Build.Set(Build.Go("Localization", root, typeof(LocalizationModule)).GetComponent<LocalizationModule>(), "mUniqueModuleName", "Belle");
+            Localisation.Label(Host.Find(Belle + "/RealmUI").transform, "Welcome", "Belle_Welcome", 30);
         }
 
         static void BuildFrozen()
@@ -214,6 +227,14 @@ namespace ExampleHost.Scenes
             Build.Set(pages.GetComponent<UnlockPageUI>(), "_Ticks", ticks);
             Build.Set(pages.GetComponent<UnlockPageUI>(), "_NumberOfPages", NumberOfPages);
             Build.Go("StoryBookController", root, typeof(RealmStoryBookController));
+        }
+
+        // An activity's trigger point (its play pop-up is PopupPlayBelle) with the preview the unlock pop-up shows.
+        static void ActivityPoint(Transform root, string name, Vector3 position, ActivityID activity)
+        {
+            ActivityTriggerPoint point = Trigger(Build.Go(name, root, typeof(BoxCollider), typeof(ActivityTriggerPoint)), position, 3f).GetComponent<ActivityTriggerPoint>();
+            Build.Set(point, "_ActivityType", activity);
+            Build.Set(point, "_PreviewImagePath", "ActivityPreviews/" + activity);
         }
 
         // An NPC wandering in its area (a trigger box of the given size about its position), answering taps.
