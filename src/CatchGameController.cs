@@ -2,7 +2,8 @@
  * Runs one timed round of the catch game: it counts down Data.GameTime, shows score, best score
  * and time, and counts the catches the player reports. Other catch scripts reach it through the
  * static Get. When time runs out it sets GameOver, which halts spawning, keeps the higher of score
- * and best score, and reloads the scene three seconds later.
+ * and best score, and reloads the scene three seconds later: with the game's scene manager running,
+ * only its own scene, additively, so the other scenes stay.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -62,11 +63,13 @@ public class CatchGameController : MonoBehaviour
         mTimeRemaining     -= Time.deltaTime;
         if (mTimeRemaining <= 0.0f)
         {
+            if (!GameOver)
+            {
+                Invoke("EndGame", 3.0f);
+            }
             // set game over state
             GameOver        = true;
             GameOverUI();
-
-            Invoke("EndGame", 3.0f);
         }
         else
         {
@@ -90,7 +93,17 @@ public class CatchGameController : MonoBehaviour
 
     void EndGame()
     {
-        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+        CalletorSceneManager sceneManager = CalletorSingleton<CalletorSceneManager>.Get;
+        if (sceneManager != null)
+        {
+            string scene = gameObject.scene.name;
+            sceneManager.UnloadAdditiveScene(scene);
+            sceneManager.OnFinishUnload(() => sceneManager.LoadSceneAdditivelyAsync(scene, true));
+        }
+        else
+        {
+            SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+        }
     }
 
     void GameOverUI()

@@ -119,6 +119,8 @@ public class DotToDotManager : MonoBehaviour
         SetUpImage(mImageID);
 
         mEndPopupShown = false;
+        mTimeToComplete = 0;
+        mIsPlaying = true;
     }
 
     private void EndGamePopup()

@@ -549,14 +549,14 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
 			{
 				StoryBookAudio.PlayPageFlipStartClip();
 				_AutoFlip.FlipRightPage();
+				IsSwiping = true;
 			}
 			else if (e.SwipeParameters.DirectionOfSwipe == SwipeParameters.SwipeDirection.Right && !_Book.IsFirstPage())
 			{
 				StoryBookAudio.PlayPageFlipStartClip();
 				_AutoFlip.FlipLeftPage();
+				IsSwiping = true;
 			}
-
-			IsSwiping = true;
 		}
 		else if (_Book.isPageReleasing)
 		{

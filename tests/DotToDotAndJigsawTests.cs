@@ -1,9 +1,9 @@
 /*
  * J35 dot-to-dot and J36 jigsaw, entered from the start as a minigame: the dots join in order with a
- * release and resume, the picture completes with the end-of-game pop-up, plays again, goes back and
- * logs the session; each jigsaw size starts from the slider, its pieces snap into their slots (not
- * when dropped far), it completes with the pop-up and plays again afresh; the timer runs out into
- * the end button; the gallery lists the realm's pictures; the example script starts each size.
+ * release and resume, the picture completes with the end-of-game pop-up, plays again (timed afresh),
+ * goes back and logs the session; each jigsaw size starts from the slider, its pieces snap into their
+ * slots (not when dropped far), it completes with the pop-up and plays again afresh; the timer runs
+ * out into the end button; the gallery lists the realm's pictures; the example script starts each size.
  */
 using System;
 using System.Linq;
@@ -112,13 +112,23 @@ namespace Program.Tests
             Assert.NotSame(picture, DotToDotImageController.Get);
             Assert.Equal(5, DotToDotImageController.Get.DotsLeft);
             Assert.Equal(1, Host.Find(Level + "/ImageRoot").transform.childCount);
+            // The picture played again measures its own time.
+            Host.Seconds(5);
+            foreach (int dot in new[] { 1, 2, 3, 4, 5 })
+            {
+                Touch(dot);
+            }
+            Release();
+            Host.Seconds(4.5f);
+            string[] times = Host.Log.Where(l => l.StartsWith("[Analytics] Belle_dotToDot_avg_time Seconds=")).ToArray();
+            Assert.True(double.Parse(times[1].Split('=')[1]) > 5, times[1]);
 
             Click(Level + "/BackButton");
             Host.Frames(2);
             Assert.Null(Host.Find(Level));
             Assert.NotNull(Host.Find(Gallery));
             Leave();
-            Assert.True(Logged("[Analytics] Belle_dotToDot_avg_plays Plays=1"));
+            Assert.True(Logged("[Analytics] Belle_dotToDot_avg_plays Plays=2"));
             Assert.True(Logged("[Analytics] Belle_dotToDot_avg_time_session Seconds="));
         }
 

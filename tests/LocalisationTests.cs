@@ -18,12 +18,10 @@ namespace Program.Tests
     public class LocalisationTests : TestHost
     {
         const string Folder = "TelvoVelModules/Localisation/Resources";
-        readonly string mResourcesPath = Settings.ResourcesPath;
         readonly string mDataPath = Settings.DataPath;
 
         public override void Dispose()
         {
-            Settings.ResourcesPath = mResourcesPath;
             Settings.DataPath = mDataPath;
             base.Dispose();
         }
@@ -33,11 +31,17 @@ namespace Program.Tests
             return Host.Find("LocalisationTool/Canvas/" + name).GetComponent<Text>();
         }
 
-        // The sheet replacement serving one table; the project's data folder, with the importers' folders, in a temporary one.
+        // The sheet replacement serving one table; the project's data folder, a copy of its Resources folders, in a temporary one.
         static ReplacementServer ServeSheet(string table, params string[][] rows)
         {
+            string source = Settings.DataPath;
             Settings.DataPath = Settings.NewTemporaryFolder();
-            Directory.CreateDirectory(Path.Combine(Settings.DataPath, Folder, "XML/Localization"));
+            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories).Where(f => f.Contains("/Resources/")))
+            {
+                string copy = Path.Combine(Settings.DataPath, Path.GetRelativePath(source, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
             string state = Path.Combine(Settings.DataPath, "sheet.json");
             File.WriteAllText(state, "{\"YOUR_SPREADSHEET_ID\":{\"" + table + "\":[" + string.Join(",", rows.Select(r => "[\"" + string.Join("\",\"", r) + "\"]")) + "]}}");
             return ReplacementServer.Serve("sheet", "https://script.google.com", state);
@@ -89,7 +93,6 @@ namespace Program.Tests
                 Assert.Contains("Spielen!", File.ReadAllText(Path.Combine(folder, "LocalizedText_DE.xml")));
             }
 
-            Settings.ResourcesPath = Path.Combine(Settings.DataPath, Folder) + Path.PathSeparator + mResourcesPath;
             Restart(Localisation.ToolScene, 1);
             Assert.Equal("Ready, steady, play!", Label("Play").text);
         }
@@ -104,7 +107,7 @@ namespace Program.Tests
                 RunUntil(() => Logged("No table"));
 
                 Assert.Equal("No table Main in spreadsheet YOUR_SPREADSHEET_ID", GoogleSheetConnector.Instance.CurrentStatus);
-                Assert.Empty(Directory.GetFiles(Path.Combine(Settings.DataPath, Folder, "XML/Localization")));
+                Assert.Equal(new[] { "LocalizedFileMapping.xml", "LocalizedText_EN.xml" }, Directory.GetFiles(Path.Combine(Settings.DataPath, Folder, "XML/Localization")).Select(Path.GetFileName).OrderBy(n => n));
             }
         }
 
@@ -125,7 +128,6 @@ namespace Program.Tests
                 Assert.Contains("Toque num adesivo", File.ReadAllText(Path.Combine(moduleFolder, "XML/Localization/LocalizedText_Stickers_PO.xml")));
             }
 
-            Settings.ResourcesPath = mResourcesPath + Path.PathSeparator + moduleFolder;
             Restart(GlobalManagers.Name, 1);
             GameObject module;
             LocalizedLabel label;

@@ -3,9 +3,9 @@
  * scene, through the example's scenes: a trigger point's play pop-up enters the minigame's scene (in
  * the unbought realm only the free one; the painting game by its level select) and leaving returns;
  * the catcher follows keys and buttons within the play area, catches score and the round ends
- * keeping the best score before the scene reloads; a swipe to the object's side scores and the first
- * move after the time ends input; pads cycle their tracks in the shared loop; the dev scene starts
- * an activity in a realm and unlocks Belle.
+ * keeping the best score before the scene reloads (from the hub, only its own); a swipe to the
+ * object's side scores and the first move after the time ends input; pads cycle their tracks in the
+ * shared loop; the dev scene starts an activity in a realm and unlocks Belle.
  */
 using System.Linq;
 using UnityEngine;
@@ -169,6 +169,29 @@ namespace Program.Tests
             Host.Seconds(data.GameTime + 1f);
             Assert.True(int.Parse(Text("CatchGame/Canvas/Score")) < best);
             Assert.Equal(best.ToString(), Text("CatchGame/Canvas/HighScore"));
+        }
+
+        [Fact]
+        public void ARoundEnteredFromTheHubEndsInTheNextWithTheOtherScenesKeptAndExitReturns()
+        {
+            HubSteps.Boot();
+            HubSteps.EnterThroughDoor("CatchGamePoint");
+            Host.Seconds(CatchGameController.Get.Data.GameTime - 4);
+            RunUntil(() => CatchGameController.Get.GameOver);
+            Host.Frames(2);
+            // A long frame (a hitch) past the three seconds runs every end queued: one only.
+            Time.sFrameStep = 4f;
+            Host.Frame();
+            Time.sFrameStep = 1f / 30f;
+            Host.Frames(2);
+            Assert.Equal(2, Host.Log.Count(line => line == "[Scene] loaded CatchGame"));
+            Assert.Equal("CatchGame", SceneManager.GetActiveScene().name);
+            Assert.False(CatchGameController.Get.GameOver);
+            Assert.NotNull(Host.Find("GlobalManagers/RealmManager"));
+
+            Press("CatchGame/Canvas/ExitButton");
+            Assert.Equal(GameContextId.Hub, CalletorSingleton<GameContextManager>.Get.CurrentContextId);
+            Assert.NotNull(Host.Find("Hub"));
         }
 
         // A touch swipe across the screen, left or right.

@@ -3,9 +3,10 @@
  * the library with its index showing each chapter's state from the save and its pages' text (from a
  * realm after an activity: the page just unlocked, and Play back into the realm); swipes
  * turn pages (not while zoomed, not past the last unlocked page), Read jumps to its chapter, a tap on
- * a picture zooms there and back, also after a swipe; the authoring scene fills its pages from the
- * data. The star map's group opens and closes its members, a member its categories, and each category
- * reaches its mode (realms the save lists no purchase for included), from which back returns.
+ * a picture zooms there and back, also after a swipe, one past the last page included; the authoring
+ * scene fills its pages from the data. The star map's group opens and closes its members, a member
+ * its categories, and each category reaches its mode (realms the save lists no purchase for
+ * included), from which back returns.
  */
 using System.Linq;
 using ExampleHost.Scenes;
@@ -126,6 +127,9 @@ namespace Program.Tests
                 Swipe(800, 200);
             }
             Assert.Equal(3, CurrentPaper());
+            Click(StoryBook.Book + "/Page 2 Back/StoryBook_Belle_04");
+            Host.Seconds(1.2f);
+            Assert.Equal(45f, Host.Find(StoryBook.Name + "/Camera").GetComponent<Camera>().fieldOfView);
 
             OpenBook(2, 0);
             Click(Index + "Chapter1/ReadButton");

@@ -19,9 +19,10 @@ namespace UnityStandIn
         // UNITY_DATA_PATH: the project's data folder (Assets/ in the engine); src/ by default.
         public static string DataPath = Env("UNITY_DATA_PATH", null) ?? FindSourceFolder();
 
-        // UNITY_RESOURCES_PATH: where Resources.Load reads; src/Resources by default. Several folders,
-        // separated as in PATH (':' here), are searched in order, as the engine merges every Resources folder.
-        public static string ResourcesPath = Env("UNITY_RESOURCES_PATH", null) ?? Path.Combine(FindSourceFolder(), "Resources");
+        // UNITY_RESOURCES_PATH: where Resources.Load reads; unset (null), every folder named Resources
+        // under DataPath, as the engine merges them. Several folders, separated as in PATH (':' here),
+        // are searched in order.
+        public static string ResourcesPath = Env("UNITY_RESOURCES_PATH", null);
 
         // UNITY_STREAMING_ASSETS_PATH: src/StreamingAssets by default.
         public static string StreamingAssetsPath = Env("UNITY_STREAMING_ASSETS_PATH", null) ?? Path.Combine(FindSourceFolder(), "StreamingAssets");

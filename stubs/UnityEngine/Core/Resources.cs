@@ -1,9 +1,10 @@
 /*
  * Stand-in for UnityEngine.Resources and TextAsset, written for headless runs. Load finds, in order:
  * an asset or prefab the host registered under the path; a text file under the resources folders
- * (src/Resources, or the folders of the setting, in order: .xml, .txt, .json, .csv or .bytes) as a TextAsset; a ScriptableObject asked for
- * by type, made from its fields in <path>.json; and, for art and audio asked for by type, a blank
- * placeholder named as the path ends. A loaded asset is the same object on each load.
+ * (every folder named Resources under the data path, or the folders of the setting, in order: .xml,
+ * .txt, .json, .csv or .bytes) as a TextAsset; a ScriptableObject asked for by type, made from its
+ * fields in <path>.json; and, for art and audio asked for by type, a blank placeholder named as the
+ * path ends. A loaded asset is the same object on each load.
  */
 using System;
 using System.Collections.Generic;
@@ -145,10 +146,17 @@ namespace UnityEngine
             return null;
         }
 
-        // The project's Resources folders, searched in order, as the engine merges every folder named Resources.
+        // The project's Resources folders, searched in order: the setting's, or, as the engine merges them,
+        // every folder named Resources under the data path.
         static string[] ResourceFolders()
         {
-            return Settings.ResourcesPath.Split(new[] { Path.PathSeparator }, StringSplitOptions.RemoveEmptyEntries);
+            if (Settings.ResourcesPath != null)
+            {
+                return Settings.ResourcesPath.Split(new[] { Path.PathSeparator }, StringSplitOptions.RemoveEmptyEntries);
+            }
+            string[] folders = Directory.GetDirectories(Settings.DataPath, "Resources", SearchOption.AllDirectories);
+            Array.Sort(folders, StringComparer.Ordinal);
+            return folders;
         }
     }
 }
