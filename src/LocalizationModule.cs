@@ -57,17 +57,17 @@ public class LocalizationModule : MonoBehaviour
 
     public void ChangeLanguage(eLanguage newAppLanguage)
     {
-        LoadLocalizationTextDictonary(newAppLanguage);
-    }
-
-    private void OnLoadModule()
-    {
-        DictionarySerializable<string, string> loadedDictionary = LoadLocalizationTextDictonary(CalletorSingleton<LocalizationManager>.Get.AppLanguage);
+        DictionarySerializable<string, string> loadedDictionary = LoadLocalizationTextDictonary(newAppLanguage);
         ActiveModuleText = new DictionarySerializable<string, string>();
         foreach (var key in loadedDictionary.Keys)
         {
             ActiveModuleText[key] = loadedDictionary[key].ReplaceCharacterEscapeSequences();
         }
+    }
+
+    private void OnLoadModule()
+    {
+        ChangeLanguage(CalletorSingleton<LocalizationManager>.Get.AppLanguage);
 
         CalletorSingleton<LocalizationManager>.Get.RegisterModule(this);
     }
@@ -105,7 +105,7 @@ public class LocalizationModule : MonoBehaviour
         if (asset == null)
         {
             Debug.LogWarning("We can not find Localization file at filePath = " + filePath);
-            asset = Resources.Load(filePath + "EN") as TextAsset;
+            asset = Resources.Load("XML/Localization/LocalizedText_" + mUniqueModuleName + "_EN") as TextAsset;
 
             if (asset == null)
             {

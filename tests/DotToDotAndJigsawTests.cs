@@ -127,7 +127,7 @@ namespace Program.Tests
             Host.Frames(2);
             Assert.Null(Host.Find(Level));
             Assert.NotNull(Host.Find(Gallery));
-            Leave();
+            Press(Gallery + "/ExitButton");
             Assert.True(Logged("[Analytics] Belle_dotToDot_avg_plays Plays=2"));
             Assert.True(Logged("[Analytics] Belle_dotToDot_avg_time_session Seconds="));
         }
@@ -216,7 +216,7 @@ namespace Program.Tests
                 Assert.Null(Host.Find(Puzzle));
             }
             Assert.Equal(3f, Host.Find(Gallery + "/Difficulty").GetComponent<Slider>().value);
-            Leave();
+            Press(Gallery + "/BackButton");
             Assert.True(Logged("[Analytics] Belle_Jigsaw_avg_time_session Seconds="));
         }
 
@@ -241,7 +241,7 @@ namespace Program.Tests
             Enter(ActivityID.JigsawGame, RealmID.Hub);
             Transform viewport = Host.Find(Gallery + "/Viewport").transform;
             Assert.Equal(new[] { "Castle", "Garden" }, viewport.Cast<Transform>().Select(b => b.GetComponent<JigsawGameGalleryButton>().Picture.texture.name));
-            Leave();
+            Press(Gallery + "/BackButton");
 
             Enter(ActivityID.JigsawGame, RealmID.Frozen);
             Assert.Equal(0, Host.Find(Gallery + "/Viewport").transform.childCount);

@@ -1,6 +1,7 @@
 /*
  * J11 localised text, J12 dyslexic font, J13 sheet import: labels show the English file's text and mark
- * an unknown tag, and the Belle realm's module text only while the realm is loaded; the dyslexic font
+ * an unknown tag, and the Belle realm's module text only while the realm is loaded; a language without
+ * a file keeps the English text, and the module switches to its own file of the language; the dyslexic font
  * restyles the enabled labels and is kept for the next start; the import tools fetch rows from the
  * sheet replacement and write one file per language, which the managers then serve, main text and
  * modules alike.
@@ -20,10 +21,12 @@ namespace Program.Tests
     {
         const string Folder = "TelvoVelModules/Localisation/Resources";
         readonly string mDataPath = Settings.DataPath;
+        readonly string mResourcesPath = Settings.ResourcesPath;
 
         public override void Dispose()
         {
             Settings.DataPath = mDataPath;
+            Settings.ResourcesPath = mResourcesPath;
             base.Dispose();
         }
 
@@ -66,6 +69,24 @@ namespace Program.Tests
             Assert.Equal("Welcome to Belle's castle!", Host.Find(Realms.Belle + "/RealmUI/Welcome").GetComponent<Text>().text);
             Press(Realms.Belle + "/RealmUI/BackButton");
             Assert.Equal("[NOTXT: Belle_Welcome]", LocalizationManager.Get.RequestText("Belle_Welcome"));
+        }
+
+        [Fact]
+        public void ALanguageWithoutAFileKeepsTheEnglishTextAndTheRealmsModuleSwitchesToItsOwnFile()
+        {
+            Boot();
+            RealmTests.EnterRealm();
+            LocalizationManager.Get.ChangeLanguage(eLanguage.French);
+            Assert.Equal("Explore", LocalizationManager.Get.RequestText("Activity_Explore"));
+            Assert.Equal("Welcome to Belle's castle!", LocalizationManager.Get.RequestText("Belle_Welcome"));
+
+            string folder = Settings.NewTemporaryFolder();
+            Directory.CreateDirectory(Path.Combine(folder, "XML/Localization"));
+            File.WriteAllText(Path.Combine(folder, "XML/Localization/LocalizedText_Belle_PO.xml"),
+                "<dictionary><item><key><string>Belle_Welcome</string></key><value><string>Bem-vindo!</string></value></item></dictionary>");
+            Settings.ResourcesPath = string.Join(Path.PathSeparator, new[] { folder }.Concat(Directory.GetDirectories(Settings.DataPath, "Resources", SearchOption.AllDirectories)));
+            LocalizationManager.Get.ChangeLanguage(eLanguage.Portuguese);
+            Assert.Equal("Bem-vindo!", LocalizationManager.Get.RequestText("Belle_Welcome"));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 /*
  * DotToDotGame (part 140): the main camera, and the canvas seen through it holding DotToDotUIManager.
- * The prefabs it loads: the gallery (DotToDotGalleryManager over the hub's pictures), its picture
+ * The prefabs it loads: the gallery (DotToDotGalleryManager over the hub's pictures, with the
+ * minigame's exit button, as the gallery is what shows while no level runs), its picture
  * button, the level (DotToDotManager with its background, image root and back button), and each
  * picture of XML/DotToDotGameData as DotToDot/Images/<id>: DotToDotImageController with its line,
  * final image, star prefab and numbered dots (Image, BoxCollider2D, AudioSource, DotHandler). The
@@ -42,6 +43,7 @@ namespace ExampleHost.Scenes
                 GameObject gallery = Build.Ui("DotToDotGallery", null, typeof(DotToDotGalleryManager));
                 Build.Set(gallery.GetComponent<DotToDotGalleryManager>(), "_Realm", RealmID.Hub);
                 Build.Set(gallery.GetComponent<DotToDotGalleryManager>(), "_ButtonsRoot", Build.Ui("Buttons", gallery.transform).transform);
+                MinigameEntry.ExitButton(gallery.transform);
                 return gallery;
             });
 

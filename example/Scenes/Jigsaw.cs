@@ -1,6 +1,7 @@
 /*
  * JigsawGame (part 140): JigsawUIManager. The prefabs it loads: the gallery (its own canvas with
- * JigsawGameGalleryHandler, the viewport, the difficulty slider 0..3 and the back button), its
+ * JigsawGameGalleryHandler, the viewport, the difficulty slider 0..3 and the back button, which also
+ * leaves the game through MinigameUiHandler's exit), its
  * picture button (three hidden coming-soon texts and the picture), the puzzle view (its own canvas
  * with JigsawPuzzleController, JigsawUI and its timer, the completed and active piece roots, the
  * back and end buttons), the four puzzles ExamplePuzzle{4,6,8,20}Pieces (an 800 by 600 picture cut
@@ -36,7 +37,9 @@ namespace ExampleHost.Scenes
                 slider.onValueChanged.AddPersistentListener(handler, "OnDifficultyChanged");
                 Build.Set(handler, "_GalleryViewPortRoot", Build.Ui("Viewport", gallery.transform).transform);
                 Build.Set(handler, "_Slider", slider);
-                Build.Set(handler, "_BackButton", Build.Button(gallery.transform, "BackButton", handler, "OnGoBack"));
+                Button back = Build.Button(gallery.transform, "BackButton", handler, "OnGoBack");
+                back.onClick.AddPersistentListener(back.gameObject.AddComponent<MinigameUiHandler>(), "OnClickExitMinigame");
+                Build.Set(handler, "_BackButton", back);
                 return gallery;
             });
 

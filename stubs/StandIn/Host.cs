@@ -20,8 +20,8 @@ namespace UnityStandIn
     public static class Host
     {
         static readonly Dictionary<string, Action> sSceneBuilders = new Dictionary<string, Action>();
-        static readonly Dictionary<string, Func<Object>> sAssetMakers = new Dictionary<string, Func<Object>>();
-        static readonly Dictionary<string, Object> sAssets = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Func<Object>> sAssetMakers = new Dictionary<string, Func<Object>>(StringComparer.OrdinalIgnoreCase);
+        static readonly Dictionary<string, Object> sAssets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
         // Every log line of this run, and a listener for each.
         public static readonly List<string> Log = new List<string>();
@@ -68,7 +68,8 @@ namespace UnityStandIn
             MainThread.Scheduler.RunFrame(SceneManager.ProcessPending);
         }
 
-        // Assets and prefabs for Resources.Load; a maker runs on the first load, building in an asset scope.
+        // Assets and prefabs for Resources.Load; a maker runs on the first load, building in an asset scope;
+        // paths match without regard to case, as in the engine.
 
         public static void RegisterAsset(string path, Func<Object> make)
         {
@@ -111,7 +112,7 @@ namespace UnityStandIn
         internal static IEnumerable<Object> FindRegisteredAssets(string folder)
         {
             string prefix = folder.TrimEnd('/') + "/";
-            return sAssetMakers.Keys.Where(k => k.StartsWith(prefix, StringComparison.Ordinal) && k.IndexOf('/', prefix.Length) < 0)
+            return sAssetMakers.Keys.Where(k => k.StartsWith(prefix, StringComparison.OrdinalIgnoreCase) && k.IndexOf('/', prefix.Length) < 0)
                 .OrderBy(k => k, StringComparer.Ordinal).Select(k => FindRegisteredAsset(k, typeof(Object))).ToArray();
         }
 

@@ -4,7 +4,8 @@
  * (every folder named Resources under the data path, or the folders of the setting, in order: .xml,
  * .txt, .json, .csv or .bytes) as a TextAsset; a ScriptableObject asked for by type, made from its
  * fields in <path>.json; and, for art and audio asked for by type, a blank placeholder named as the
- * path ends. A loaded asset is the same object on each load.
+ * path ends. A loaded asset is the same object on each load. As in the engine, Load and LoadAll match
+ * the path without regard to case.
  */
 using System;
 using System.Collections.Generic;
@@ -42,7 +43,7 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly string[] sTextExtensions = { ".xml", ".txt", ".json", ".csv", ".bytes" };
-        static readonly Dictionary<string, Object> sLoaded = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Object> sLoaded = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
         public static Object Load(string path)
         {
@@ -74,7 +75,7 @@ namespace UnityEngine
         {
             List<T> all = new List<T>();
             all.AddRange(Host.FindRegisteredAssets(path).OfType<T>());
-            foreach (string folder in ResourceFolders().Select(root => Path.Combine(root, path)).Where(Directory.Exists))
+            foreach (string folder in ResourceFolders().Select(root => Match(root, path)).Where(Directory.Exists))
             {
                 foreach (string file in Directory.GetFiles(folder).OrderBy(f => f, StringComparer.Ordinal))
                 {
@@ -115,12 +116,12 @@ namespace UnityEngine
         static Object LoadFromFolder(string path, Type type)
         {
             string name = Path.GetFileName(path);
-            foreach (string basePath in ResourceFolders().Select(root => Path.Combine(root, path)))
+            foreach (string root in ResourceFolders())
             {
-                if (typeof(ScriptableObject).IsAssignableFrom(type) && File.Exists(basePath + ".json"))
+                if (typeof(ScriptableObject).IsAssignableFrom(type) && File.Exists(Match(root, path + ".json")))
                 {
                     ScriptableObject so = ScriptableObject.CreateInstance(type);
-                    JsonUtility.FromJsonOverwrite(File.ReadAllText(basePath + ".json"), so);
+                    JsonUtility.FromJsonOverwrite(File.ReadAllText(Match(root, path + ".json")), so);
                     so.name = name;
                     return so;
                 }
@@ -128,9 +129,9 @@ namespace UnityEngine
                 {
                     foreach (string extension in sTextExtensions)
                     {
-                        if (File.Exists(basePath + extension))
+                        if (File.Exists(Match(root, path + extension)))
                         {
-                            TextAsset asset = new TextAsset(File.ReadAllBytes(basePath + extension));
+                            TextAsset asset = new TextAsset(File.ReadAllBytes(Match(root, path + extension)));
                             asset.name = name;
                             return asset;
                         }
@@ -144,6 +145,21 @@ namespace UnityEngine
                 return placeholder;
             }
             return null;
+        }
+
+        // The file or folder under the root whose path matches without regard to case; null if there is none.
+        static string Match(string root, string path)
+        {
+            foreach (string part in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (!Directory.Exists(root))
+                {
+                    return null;
+                }
+                root = Directory.GetFileSystemEntries(root).OrderBy(e => e, StringComparer.Ordinal)
+                    .FirstOrDefault(e => string.Equals(Path.GetFileName(e), part, StringComparison.OrdinalIgnoreCase));
+            }
+            return root;
         }
 
         // The project's Resources folders, searched in order: the setting's, or, as the engine merges them,
