@@ -118,10 +118,11 @@ namespace UnityEngine
             string name = Path.GetFileName(path);
             foreach (string root in ResourceFolders())
             {
-                if (typeof(ScriptableObject).IsAssignableFrom(type) && File.Exists(Match(root, path + ".json")))
+                string json = typeof(ScriptableObject).IsAssignableFrom(type) ? Match(root, path + ".json") : null;
+                if (File.Exists(json))
                 {
                     ScriptableObject so = ScriptableObject.CreateInstance(type);
-                    JsonUtility.FromJsonOverwrite(File.ReadAllText(Match(root, path + ".json")), so);
+                    JsonUtility.FromJsonOverwrite(File.ReadAllText(json), so);
                     so.name = name;
                     return so;
                 }
@@ -129,9 +130,10 @@ namespace UnityEngine
                 {
                     foreach (string extension in sTextExtensions)
                     {
-                        if (File.Exists(Match(root, path + extension)))
+                        string file = Match(root, path + extension);
+                        if (File.Exists(file))
                         {
-                            TextAsset asset = new TextAsset(File.ReadAllBytes(Match(root, path + extension)));
+                            TextAsset asset = new TextAsset(File.ReadAllBytes(file));
                             asset.name = name;
                             return asset;
                         }
