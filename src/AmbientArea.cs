@@ -50,12 +50,11 @@ public class AmbientArea : MonoBehaviour {
             float distance = Vector3.Distance(colliderPos, otherPos);
             float distanceInterp = 1 - distance / mCollider.bounds.extents.x;
             CalletorSingleton<AudioController>.Get.SetMusicSourceVolume(mSource, _AudioCurve.Evaluate(distanceInterp));
-            if (LowPassMax == 0 || LowPassMin == 0)
+            if (LowPassMax != 0 && LowPassMin != 0)
             {
-                return;
+                float newFreq = LowPassMin + _AudioCurve.Evaluate(distanceInterp) * (LowPassMax - LowPassMin);
+                CalletorSingleton<AudioController>.Get.SetLowPassFrequency(newFreq);
             }
-            float newFreq = LowPassMin + _AudioCurve.Evaluate(distanceInterp) * (LowPassMax - LowPassMin);
-            CalletorSingleton<AudioController>.Get.SetLowPassFrequency(newFreq);
 
             if(FootstepType != GameSFX.Footstep.NONE)
             {

@@ -33,6 +33,7 @@ public class AudioController : CalletorSingleton<AudioController>
 
     //Private fields
     private float savedMaxVolume;
+    private bool mMusicInterrupted;
 
     /// <summary>
     /// The source that the playlist timer measures and the current-source fades act on.
@@ -279,12 +280,15 @@ public class AudioController : CalletorSingleton<AudioController>
     /// <summary>
     /// Saves the music level before silencing it, because FadeInMusicMixerRoutine later restores
     /// savedMaxVolume; reversing the two steps would save -80 dB and the music would stay silent.
+    /// An effect that interrupts before the music has come back keeps the level saved first.
     /// The music drops at once and fades back once the effect's clip length has passed.
     /// </summary>
     public void InterruptMusicForSFX(AudioSource source)
     {
         //Save the volume
-        _MasterMixer.GetFloat("MusicVolume", out savedMaxVolume);
+        if (!mMusicInterrupted)
+            _MasterMixer.GetFloat("MusicVolume", out savedMaxVolume);
+        mMusicInterrupted = true;
 
         //Fade out Music Mixer
         _MasterMixer.SetFloat("MusicVolume", MIN_VOLUME_DB);
@@ -435,7 +439,7 @@ public class AudioController : CalletorSingleton<AudioController>
     /// Dividing deltaTime by the fade time makes the timer reach 1 after _MusicFadeTime seconds,
     /// which is about 60 frames at 60 fps for a 1 s fade. The volume falls linearly from 1 to 0.
     /// The callback runs before this source is stopped, so in a playlist the next track has already
-    /// started by then.
+    /// started by then. A source that has become the current music again meanwhile is not stopped.
     /// </summary>
     IEnumerator FadeOutMusicSourceRoutine(AudioSource source, Action OnCompleteAction = null)
     {
@@ -452,12 +456,16 @@ public class AudioController : CalletorSingleton<AudioController>
         if (OnCompleteAction != null)
             OnCompleteAction.Invoke();
 
-        source.Stop();
+        if (source != mCurrentMusic)
+            source.Stop();
     }
 
 
     IEnumerator FadeInMusicSourceRoutine(AudioSource source, Action OnCompleteAction = null)
     {
+        if (!source.isPlaying)
+            source.Play();
+
         float timer = 0.0f;
         while (timer < 1.0f)
         {
@@ -470,8 +478,6 @@ public class AudioController : CalletorSingleton<AudioController>
 
         if (OnCompleteAction != null)
             OnCompleteAction.Invoke();
-
-        source.Play();
     }
 
 
@@ -496,6 +502,7 @@ public class AudioController : CalletorSingleton<AudioController>
         }
 
         _MasterMixer.SetFloat("MusicVolume", savedMaxVolume);
+        mMusicInterrupted = false;
 
         if (OnCompleteAction != null)
             OnCompleteAction.Invoke();
@@ -518,7 +525,7 @@ public class AudioController : CalletorSingleton<AudioController>
             yield return new WaitForEndOfFrame();
         }
 
-        _MasterMixer.SetFloat("MusicVolume", mMaxMusicVolume);
+        _MasterMixer.SetFloat("MusicVolume", MIN_VOLUME_DB);
 
         if (OnCompleteAction != null)
             OnCompleteAction.Invoke();

@@ -164,6 +164,7 @@ public class CyteraSpecificAudio : CalletorAudioBase
 
     public void PlayerFootStep(AudioClip clip, float volume = 0.9f, float pitch = 1.0f)
     {
+        _PlayerFootstepSource.volume = volume;
         _PlayerFootstepSource.clip = clip;
         _PlayerFootstepSource.Play();
     }
@@ -219,7 +220,7 @@ public class CyteraSpecificAudio : CalletorAudioBase
         mAudioSources.Add(GameSFX.SFX.BUBBLE_BUTTON, _BubbleButton);
         mAudioSources.Add(GameSFX.SFX.BUTTON_SHORT, _ButtonShort);
         mAudioSources.Add(GameSFX.SFX.PAGETURN, _Pageturn);
-        mAudioSources.Add(GameSFX.SFX.PAGETURN_2, _Pageturn);
+        mAudioSources.Add(GameSFX.SFX.PAGETURN_2, _Pageturn2);
         mAudioSources.Add(GameSFX.SFX.RESET, _Reset);
         mAudioSources.Add(GameSFX.SFX.POP_HIGH, _PopHigh);
         mAudioSources.Add(GameSFX.SFX.POP_LOW, _PopLow);

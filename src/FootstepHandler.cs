@@ -97,7 +97,7 @@ public class FootstepHandler : MonoBehaviour
 
         mLastFootStep = Time.realtimeSinceStartup;
 
-        if (FootstepDictionary.ContainsKey(CurrentFootstepType) == false)
+        if (FootstepDictionary.ContainsKey(CurrentFootstepType) == false || mUsableFootstepList.Count == 0)
         {
             return;
         }
@@ -139,11 +139,15 @@ public class FootstepHandler : MonoBehaviour
 
     private void InitialiseNewFootstepLists()
     {
-        mUsableFootstepList = FootstepDictionary[CurrentFootstepType];
+        if (FootstepDictionary.TryGetValue(CurrentFootstepType, out mUsableFootstepList) == false)
+        {
+            mUsedFootstepList = null;
+            return;
+        }
 
         mUsableFootstepList.Shuffle();
 
-        mUsedFootstepList = new List<AudioClip>(mUsableFootstepList.Count - 2);
+        mUsedFootstepList = new List<AudioClip>(Mathf.Max(mUsableFootstepList.Count - 2, 0));
     }
 
     private void SpawnLeftFootprint()

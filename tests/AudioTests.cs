@@ -6,7 +6,8 @@
  * one-shot and ambient sources are pooled, buttons and toggles play their keys, a sound track
  * plays and a tap lerps its carousel, the garden's ambience and the NPC's sounds follow the
  * player's distance and stop when the player leaves, footsteps follow the ground at most ten a
- * second and snow steps leave prints.
+ * second (a ground with one step repeats it, one with none or no entry is quiet) and snow steps
+ * leave prints.
  */
 using System;
 using System.Collections.Generic;
@@ -80,7 +81,8 @@ namespace Program.Tests
             Host.Seconds(0.5f);
             Assert.True(Source("HubMusic").isPlaying);
             Assert.InRange(Source("HubMusic").volume, 0.3f, 0.7f);
-            Assert.False(Source("Forest").isPlaying);
+            Assert.True(Source("Forest").isPlaying);
+            Assert.InRange(Source("Forest").volume, 0.3f, 0.7f);
             Host.Seconds(0.6f);
             Assert.False(Source("HubMusic").isPlaying);
             Assert.Equal(0f, Source("HubMusic").volume);
@@ -89,6 +91,12 @@ namespace Program.Tests
 
             Do(() => audio.PlayMusic(GameAudio.Music.None));
             Assert.False(Source("Forest").isPlaying);
+            // Music stopped while it fades in stays stopped.
+            Do(() => audio.PlayMusic(GameAudio.Music.Hub));
+            Host.Seconds(0.5f);
+            Do(() => audio.PlayMusic(GameAudio.Music.None));
+            Host.Seconds(1f);
+            Assert.False(Source("HubMusic").isPlaying);
             Do(() => audio.PlayMusic((GameAudio.Music)9));
             Assert.True(Logged("The music key [9] has not been set up."));
         }
@@ -110,6 +118,8 @@ namespace Program.Tests
             {
                 Host.Seconds(1.5f);
                 Assert.Equal(new[] { playing }, playlist.Where(s => s.isPlaying).Select(s => s.name));
+                // The fade-in does not restart the track.
+                Assert.InRange(Source(playing).time, 1.4f, 1.6f);
                 Host.Seconds(1.5f);
             }
             Assert.False(Source("HubMusic").isPlaying);
@@ -137,6 +147,12 @@ namespace Program.Tests
             Do(controller.ToggleMuteSFX);
             Assert.Equal(-80f, Mixer("MusicVolume"));
             Assert.Equal(-80f, Mixer("SFXVolume"));
+            Do(controller.ToggleMuteMusic);
+            Do(controller.FadeOutMusicMixer);
+            Host.Seconds(0.5f);
+            Assert.InRange(Mixer("MusicVolume"), -79f, -1f);
+            Host.Seconds(0.6f);
+            Assert.Equal(-80f, Mixer("MusicVolume"));
 
             Do(() => controller.FadeInLowPass(800f));
             Host.Seconds(0.5f);
@@ -181,6 +197,13 @@ namespace Program.Tests
             Host.Seconds(0.3f);
             Assert.InRange(Mixer("MusicVolume"), -79f, -20.001f);
             Host.Seconds(1f);
+            Assert.Equal(-20f, Mixer("MusicVolume"), 3);
+
+            // A second effect during the first keeps the level saved before the first.
+            Do(() => audio.InterruptWithSFX(GameSFX.SFX.CONGRATULATIONS));
+            Host.Seconds(0.5f);
+            Do(() => audio.InterruptWithSFX(GameSFX.SFX.CONGRATULATIONS));
+            Host.Seconds(3f);
             Assert.Equal(-20f, Mixer("MusicVolume"), 3);
         }
 
@@ -271,6 +294,28 @@ namespace Program.Tests
             Assert.InRange(print.GetComponent<MeshRenderer>().material.color.a, 0.4f, 0.6f);
             Host.Seconds(3f);
             Assert.True(print == null);
+        }
+
+        [Fact]
+        public void AGroundWithOneStepRepeatsItAndOneWithNoStepsOrNoEntryIsQuiet()
+        {
+            StartAudio();
+            FootstepHandler steps = Build.Go("Rig", null, typeof(FootstepHandler)).GetComponent<FootstepHandler>();
+            FootstepData castle = new FootstepData { FootstepType = GameSFX.Footstep.Castle, _AudioClips = new List<AudioClip> { Build.Clip("CastleStep", 0.3f) } };
+            FootstepData snow = new FootstepData { FootstepType = GameSFX.Footstep.Snow, _AudioClips = new List<AudioClip>() };
+            Build.Set(steps, "_FootstepData", new List<FootstepData> { castle, snow });
+            Host.Seconds(0.2f);
+            foreach (GameSFX.Footstep ground in new[] { GameSFX.Footstep.Castle, GameSFX.Footstep.Snow, GameSFX.Footstep.NONE, GameSFX.Footstep.Castle })
+            {
+                Do(() =>
+                {
+                    steps.CurrentFootstepType = ground;
+                    steps.FootstepEvent();
+                });
+                Host.Seconds(0.2f);
+            }
+            Assert.Equal(2, Plays("PlayerFootstepSource plays CastleStep"));
+            Assert.Equal(2, Plays("PlayerFootstepSource"));
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace Program.Tests
 
             string[] order = { "[Scene] loaded 03_Audio", "[Scene] loaded 05_GlobalManagers", "[Scene] loaded 04_LoadingScreen",
                 "[Scene] loaded 06_Branding", "[Animator] Branding entered LogoFinished: OnFinishLogoIntroAnimationState",
-                "[Scene] unloaded 06_Branding", "LoadingScreen.SetVisible: True", "[Scene] loaded 08_Hub", "[Audio] HubMusic plays",
+                "[Scene] unloaded 06_Branding", "LoadingScreen.SetVisible: True", "[Audio] HubMusic plays", "[Scene] loaded 08_Hub",
                 "LoadingScreen.SetVisible: False", "Done loading LoadAllAdditiveScenes()" };
             int[] at = order.Select(text => Host.Log.FindIndex(line => line.Contains(text))).ToArray();
             Assert.DoesNotContain(-1, at);

@@ -21,7 +21,7 @@ namespace ExampleHost.Scenes
 
         static readonly string[] Sfx = { "_GenericButtonPress", "_ButtonClickHigh", "_ButtonClickLow", "_Sparkle1", "_Sparkle2", "_Sparkle3",
             "_ColourIn1", "_ColourIn2", "_ColourIn3", "_FindObject", "_FindWord6LettersOrLess", "_FindWord7LettersOrMore", "_SelectColour",
-            "_Sticker_Release_Mouse", "_Wordsearch_Tile", "_Camera", "_Click", "_Reset", "_Pageturn", "_ButtonShort",
+            "_Sticker_Release_Mouse", "_Wordsearch_Tile", "_Camera", "_Click", "_Reset", "_Pageturn", "_Pageturn2", "_ButtonShort",
             "_BubbleButton", "_PopHigh", "_PopLow", "_Mistake", "_Congratulations", "_PlayerFootstepSource", "_NpcFootstepSource" };
 
         public static void Register()
