@@ -6,7 +6,7 @@ public class BaseResponseParser
     public List<string> VisibleTokenNames;
     //IDs we will want to show in the web page
 
-    public Dictionary<string, string> mVisibleTokens;
+    public Dictionary<string, string> mVisibleTokens = new Dictionary<string, string>();
 
     public string Type;
 
@@ -15,6 +15,10 @@ public class BaseResponseParser
         foreach (string vt in VisibleTokenNames)
         {
             int vtIndex = response.IndexOf(vt);
+            if (vtIndex < 0)
+            {
+                continue;
+            }
             vtIndex += vt.Length + 3;
             int vtEndIndex = response.IndexOf('"', vtIndex);
             string value = response.Substring(vtIndex, vtEndIndex - vtIndex);

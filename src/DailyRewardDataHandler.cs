@@ -20,7 +20,8 @@ public static class DailyRewardDataHandler
         if (data == null)
         {
             Debug.Log("File doesnt exist, creating...");
-            SerializationResources.WriteFileToXML<DictionarySerializable<string, DailyReward>>(new DictionarySerializable<string, DailyReward>(), SavePath, typeof(DailyRewardDataHandler));
+            data = new DictionarySerializable<string, DailyReward>();
+            SerializationResources.WriteFileToXML<DictionarySerializable<string, DailyReward>>(data, SavePath, typeof(DailyRewardDataHandler));
         }
 
         else

@@ -58,7 +58,7 @@ public class GoogleSheetConnector : MonoBehaviour
     {
         DebugUtils.LogMessage(MessageFilter.Tools, "GoogleSheetConnector.CreateObject()");
 
-        var form = fields;
+        var form = new Dictionary<string, string>(fields);
 
         AddFieldsToForm(form, eQueryType.createObject, Instance.SpreadSheetId);
         
@@ -268,6 +268,12 @@ public class GoogleSheetConnector : MonoBehaviour
         while (!www.isDone)
         {
             elapsedTime += Time.deltaTime;
+            if (elapsedTime >= SECONDS_BEFORE_TIME_OUT)
+            {
+                www.Abort();
+                ProcessResponse(MSG_TIME_OUT);
+                yield break;
+            }
             yield return null;
         }
 

@@ -35,7 +35,7 @@ public class GoogleSheetsToXmlCommand
         StringBuilder cleanedString = new StringBuilder(text.Length);
         foreach (char ch in text)
         {
-            if (ch == 0x9 || ch == 0xA || ch == 0xB || ch == 0xD ||
+            if (ch == 0x9 || ch == 0xA || ch == 0xD ||
                 (ch >= 0x20 && ch <= 0xD7FF) || 
                 (ch >= 0xE000 && ch <= 0xFFFD) || 
                 (ch >= 0x10000 && ch <= 0x10FFFF))

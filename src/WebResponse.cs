@@ -4,6 +4,6 @@ public class WebResponse
 	{
 	}
 
-	public int ErrorId { get; set; }
-	public string ErrorMessage { get; set; }
+	public int ErrorId;
+	public string ErrorMessage;
 }

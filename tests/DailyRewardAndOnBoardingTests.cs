@@ -5,7 +5,8 @@
  * shows the reward's camera, unlocks it and saves it; each claim gives the next day's reward; the
  * event's jigsaw and painting galleries show the claimed pictures and the others' dates; an object reward is
  * filmed from its own point; no bonus without internet or once all are claimed, and
- * no floor outside the promotion; the start-of-promotion pop-up opens the doors. Onboarding: a first
+ * no floor outside the promotion; a first start without the rewards' file makes an empty one; the
+ * start-of-promotion pop-up opens the doors. Onboarding: a first
  * run's play zooms, shows the trail and "Tap to move", a tap (not one before the text) ends it and
  * saves it, and a later start skips it.
  */
@@ -236,6 +237,26 @@ namespace Program.Tests
             Promotion(5, -1);
             PlayFromBoot();
             Assert.False(Active(DailyRewards.EventArea + "/ChristmasFloor"));
+        }
+
+        [Fact]
+        public void AFirstStartWithoutTheRewardsFileMakesAnEmptyOneAndOffersNoBonus()
+        {
+            string dataPath = Settings.DataPath;
+            LocalisationTests.CopyDataFolder();
+            try
+            {
+                string rewards = Path.Combine(Settings.DataPath, "Resources", DailyRewardDataHandler.SavePath);
+                File.Delete(rewards);
+                Promotion(2);
+                Assert.False(Logged("[Exception]"));
+                Assert.False(Rewards.ShouldShowBonus());
+                Assert.True(File.Exists(rewards));
+            }
+            finally
+            {
+                Settings.DataPath = dataPath;
+            }
         }
 
         [Fact]

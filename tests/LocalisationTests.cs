@@ -4,10 +4,14 @@
  * a file keeps the English text, and the module switches to its own file of the language; the dyslexic font
  * restyles the enabled labels and is kept for the next start; the import tools fetch rows from the
  * sheet replacement and write one file per language, which the managers then serve, main text and
- * modules alike.
+ * modules alike; two objects made from one field list are both added, and an import that the service
+ * never answers times out.
  */
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using ExampleHost.Scenes;
 using UnityEngine;
 using UnityEngine.UI;
@@ -35,8 +39,8 @@ namespace Program.Tests
             return Host.Find("LocalisationTool/Canvas/" + name).GetComponent<Text>();
         }
 
-        // The sheet replacement serving one table; the project's data folder, a copy of its Resources folders, in a temporary one.
-        static ReplacementServer ServeSheet(string table, params string[][] rows)
+        // The project's data folder, a copy of its Resources folders, in a temporary one.
+        public static void CopyDataFolder()
         {
             string source = Settings.DataPath;
             Settings.DataPath = Settings.NewTemporaryFolder();
@@ -46,6 +50,12 @@ namespace Program.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(copy));
                 File.Copy(file, copy);
             }
+        }
+
+        // The sheet replacement serving one table, over a copy of the data folder.
+        static ReplacementServer ServeSheet(string table, params string[][] rows)
+        {
+            CopyDataFolder();
             string state = Path.Combine(Settings.DataPath, "sheet.json");
             File.WriteAllText(state, "{\"YOUR_SPREADSHEET_ID\":{\"" + table + "\":[" + string.Join(",", rows.Select(r => "[\"" + string.Join("\",\"", r) + "\"]")) + "]}}");
             return ReplacementServer.Serve("sheet", "https://script.google.com", state);
@@ -142,6 +152,46 @@ namespace Program.Tests
 
                 Assert.Equal("No table Main in spreadsheet YOUR_SPREADSHEET_ID", GoogleSheetConnector.Instance.CurrentStatus);
                 Assert.Equal(shipped, Directory.GetFiles(folder));
+            }
+        }
+
+        [Fact]
+        public void TwoObjectsMadeFromOneFieldListAreBothAddedAndTheListIsKept()
+        {
+            using (ReplacementServer server = ServeSheet("Main", new[] { "TextTag", "English" }))
+            {
+                Restart(Localisation.ToolScene, 1);
+                GoogleSheetConnector.Instance.WebServiceUrl = "https://script.google.com/exec";
+                GoogleSheetConnector.Instance.SpreadSheetId = "YOUR_SPREADSHEET_ID";
+                Dictionary<string, string> fields = new Dictionary<string, string> { { "TextTag", "Activity_Play" }, { "English", "Play" } };
+                GoogleSheetConnector.CreateObject(fields, "Main");
+                fields["English"] = "Play again";
+                GoogleSheetConnector.CreateObject(fields, "Main");
+                RunUntil(() => File.ReadAllText(server.StateFile).Contains("Play again"));
+
+                Assert.Equal(2, fields.Count);
+                Assert.Contains("\"Play\"", File.ReadAllText(server.StateFile));
+            }
+        }
+
+        [Fact]
+        public void AnImportTheSheetServiceNeverAnswersTimesOut()
+        {
+            TcpListener stalled = new TcpListener(IPAddress.Loopback, 0);
+            stalled.Start();
+            Settings.UrlRewrites["https://script.google.com"] = "http://127.0.0.1:" + ((IPEndPoint)stalled.LocalEndpoint).Port;
+            try
+            {
+                Restart(Localisation.ToolScene, 1);
+                GoogleSheetConnector.Instance.SECONDS_BEFORE_TIME_OUT = 2f;
+                Host.Find(Localisation.ToolScene).GetComponent<LocalisationDownloadManager>().OnClickImport();
+                Host.Seconds(3);
+                Assert.StartsWith("Operation timed out", GoogleSheetConnector.Instance.CurrentStatus);
+            }
+            finally
+            {
+                Settings.UrlRewrites.Remove("https://script.google.com");
+                stalled.Stop();
             }
         }
 

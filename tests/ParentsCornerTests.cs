@@ -4,9 +4,10 @@
  * pause, clears on Del and closes on X; the corner is reached through the gate from the hub menu,
  * the go-to-parents' corner pop-up and the time-out pop-up (shown once the set time is up); there a
  * game length is saved, an email is checked, saved and registered with the email service's
- * replacement (a refusal is logged), and back returns to the hub.
+ * replacement (a refusal is logged), and back returns to the hub; a web answer's error id is read.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using ExampleHost.Scenes;
 using UnityEngine;
@@ -169,6 +170,18 @@ namespace Program.Tests
                 Assert.True(Logged("EmailManager: email registration failed - Http: 400 Bad Request"));
                 Assert.DoesNotContain("\"parent\"", File.ReadAllText(server.StateFile));
             }
+        }
+
+        // The web replies: an answer's error id and message are read, and a token an answer lacks is left out.
+        [Fact]
+        public void AnAnswersErrorIdIsReadAndATokenItLacksIsLeftOut()
+        {
+            RegisterEmailResponse response = JsonUtility.FromJson<RegisterEmailResponse>("{\"ErrorId\": 3, \"ErrorMessage\": \"Unknown list\"}");
+            Assert.Equal(new object[] { 3, "Unknown list" }, new object[] { response.ErrorId, response.ErrorMessage });
+
+            BaseResponseParser parser = new BaseResponseParser { VisibleTokenNames = new List<string> { "message", "ErrorId" } };
+            parser.setValues("{\"message\":\"Subscribed parent@example.com\"}");
+            Assert.Equal("message : Subscribed parent@example.com  ", parser.getOutput());
         }
 
         [Fact]

@@ -3,8 +3,9 @@
  * request with a buffer download handler; Send/SendWebRequest start a real HTTP transfer on a
  * background task (the URL passes through the stand-in's URL rewrites; with the internet
  * NotReachable it fails with a network error) and return an AsyncOperation that is done when the
- * response is in. isNetworkError tells a failed transfer, isHttpError a status of 400 or more;
- * error holds the network error's text or the HTTP status line.
+ * response is in; Abort (or Dispose) stops a transfer under way. isNetworkError tells a failed
+ * transfer, isHttpError a status of 400 or more; error holds the network error's text or the HTTP
+ * status line.
  */
 using System;
 using System.Collections.Generic;
@@ -112,12 +113,17 @@ namespace UnityEngine.Networking
             }
         }
 
-        public void Dispose()
+        public void Abort()
         {
             if (mTransfer != null && !mTransfer.Done)
             {
                 mTransfer.Abort();
             }
+        }
+
+        public void Dispose()
+        {
+            Abort();
         }
     }
 
