@@ -133,7 +133,7 @@ public class CalletorSceneManager : CalletorSingleton<CalletorSceneManager> {
     }
 
     public void SetPlaySetActive () {
-        SceneManager.SetActiveScene(SceneManager.GetSceneByName("15_PlaySetScene"));
+        SceneManager.SetActiveScene(SceneManager.GetSceneByName(cPlaySetScene));
     }
 
     public void OnFinishUnload (Action action) {
@@ -242,6 +242,9 @@ public class CalletorSceneManager : CalletorSingleton<CalletorSceneManager> {
             Scene newScene = SceneManager.GetSceneByName(sceneName);
             DebugUtils.AssertMessage(newScene.IsValid(), "Invalid scene");
             StartCoroutine(SetSceneActiveOnFinishLoad(aSyncOp, newScene));
+        }
+        else if (mIsIntro == false) {
+            CalletorSingleton<LoadingScreen>.Get.Hide();
         }
     }
     #endregion

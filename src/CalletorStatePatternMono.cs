@@ -5,7 +5,7 @@
  * enters that state. A state change runs as a coroutine: it awaits the old state's exit, records
  * the old state in a two-deep history, awaits the new state's enter, raises OnStateChanged and
  * waits one more frame. While a change runs, Update skips the current state and further change
- * requests are dropped.
+ * requests are dropped; a change to an id with no state is logged and dropped.
  */
 using System;
 using System.Collections;
@@ -65,7 +65,7 @@ public class CalletorStatePatternMono<T> : MonoBehaviour
 
     void Update()
     {
-        if (!IsChaingingState)
+        if (!IsChaingingState && CurrentState != null)
         {
             CurrentState.OnUpdateState();
         }
@@ -87,6 +87,12 @@ public class CalletorStatePatternMono<T> : MonoBehaviour
 
     public IEnumerator ChangeStateIEnu(T nextState)
     {
+        // GetState logs and returns null for an unknown id; the current state then stays.
+        if (GetState(nextState) == null)
+        {
+            yield break;
+        }
+
         IsChaingingState = true;
 
         var previousState = CurrentState;
@@ -101,14 +107,17 @@ public class CalletorStatePatternMono<T> : MonoBehaviour
             mPreviousContexts.Push(CurrentState);
         }
 
-        // GetState logs and returns null for an unknown id.
         CurrentState = GetState(nextState);
 
         //new state is now available but has not completed its initialisation. 
         //so it is available but cannot be run in Update(), yet...
         DebugUtils.LogMessage(MessageFilter.Game, "Changing state to = " + nextState.ToString());
         yield return CurrentState.OnEnterStateIEnu();
-        OnStateChanged(this, new ArenaCombatStateChangeEventArgs(nextState, previousState.GetStateId()));
+        if (OnStateChanged != null)
+        {
+            // With no state before, the previous id is the enum's default.
+            OnStateChanged(this, new ArenaCombatStateChangeEventArgs(nextState, previousState != null ? previousState.GetStateId() : default(T)));
+        }
 
         //Providing time for receiving the events in the observers (Otherwise, we would change the state too quick)
         yield return 1;

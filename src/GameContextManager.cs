@@ -69,8 +69,7 @@ public class GameContextManager : CalletorSingleton<GameContextManager> {
 
         CalletorSingleton<LoadingScreen>.Get.Show();
 
-        ChangeContext(mPreviousContexts.Peek().GetContextId());
-        mPreviousContexts.Pop();
+        ChangeContext(mPreviousContexts.Pop().GetContextId());
     }
 
     public IGameContext GetGameContext (GameContextId contextId) {

@@ -2,7 +2,9 @@
  * J1 the boot and J2 the moves between modes, through the example's boot scene: the scenes load in
  * order, the logo's animator state ends the intro, the hub comes up with its music and menu; each
  * registered mode loads its scene (and view) in place of the hub and going back returns to it; the
- * history leads back to the right mode; a second change in the same frame is ignored.
+ * history leads back to the right mode, and back again to the mode left; a second change in the same
+ * frame is ignored; a scene loaded behind the loading screen hides it, and the play set scene can be
+ * made active.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -114,6 +116,23 @@ namespace Program.Tests
             Assert.Equal(GameContextId.StarMapMarketing, contexts.CurrentContextId);
             Assert.True(Host.Find(Views + "StarMapMarketingUi/View").activeSelf);
             Assert.Null(Host.Find("StarMapBio"));
+
+            Move(contexts.GoToPreviousContext);
+            Assert.Equal(GameContextId.StarMapBio, contexts.CurrentContextId);
+        }
+
+        [Fact]
+        public void ALoadBehindTheLoadingScreenHidesItAndThePlaySetSceneCanBeMadeActive()
+        {
+            Boot();
+            Host.RegisterScene(CalletorSceneManager.cPlaySetScene, () => Build.Go("PlaySet"));
+            CalletorSceneManager scenes = CalletorSingleton<CalletorSceneManager>.Get;
+            Move(() => scenes.LoadScene(CalletorSceneManager.cPlaySetScene, true, false));
+            Assert.NotNull(Host.Find("PlaySet"));
+            Assert.Equal(0, Host.Find("LoadingScreen/Root").transform.childCount);
+
+            Host.OnMainThread(scenes.SetPlaySetActive);
+            Assert.Equal(CalletorSceneManager.cPlaySetScene, SceneManager.GetActiveScene().name);
         }
     }
 }

@@ -1,16 +1,19 @@
 /*
  * J9 state machines, commands and collections: the state-pattern machine enters its starting state,
  * changes state in order (exit, enter, then the change event) with a two-deep history and drops a
- * request made while changing; the scene's SellaLix example exits and enters its finite state machine
+ * request made while changing; one with no starting state or listener changes state too and refuses an
+ * unknown id; the scene's SellaLix example exits and enters its finite state machine
  * and consumes and releases its pooled item, and that machine refuses unknown or doubled states;
  * commands run on their target; the max stack drops its oldest item.
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ExampleHost;
 using ExampleHost.Scenes;
 using SellaLix;
 using TelvoVel.Collections.Generic;
+using UnityEngine;
 using UnityStandIn;
 using Xunit;
 
@@ -43,6 +46,32 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AMachineWithNoStartingStateOrListenerChangesStateAndRefusesAnUnknownId()
+        {
+            Host.Play(StateMachineTest.Name);
+            GameObject root = Build.Go("Bare");
+            Build.Go("Idle", root.transform, typeof(ExampleState));
+            Build.Go("Play", root.transform, typeof(ExampleState)).GetComponent<ExampleState>()._Id = ExampleStateId.Play;
+            CalletorStatePatternMono<ExampleStateId> machine = root.AddComponent<CalletorStatePatternMono<ExampleStateId>>();
+            EventHandler<CalletorStatePatternMono<ExampleStateId>.ArenaCombatStateChangeEventArgs> listener = (o, e) => Debug.Log("bare changed to " + e.NewState);
+            machine.OnStateChanged += listener;
+            Host.Frames(2);
+            Host.OnMainThread(() => machine.ChangeState(ExampleStateId.Play));
+            Host.Frames(3);
+            machine.OnStateChanged -= listener;
+            Host.OnMainThread(() => machine.ChangeState((ExampleStateId)7));
+            Host.Frames(3);
+            Host.OnMainThread(() => machine.ChangeState(ExampleStateId.Idle));
+            Host.Frames(3);
+
+            Assert.Equal(ExampleStateId.Idle, machine.CurrentStateId);
+            Assert.Equal(ExampleStateId.Play, machine.PreviousStateId);
+            Assert.True(Logged("bare changed to Play"));
+            Assert.True(Logged("key 7 not found !"));
+            Assert.DoesNotContain(Host.Log, l => l.StartsWith("[Exception]"));
+        }
+
+        [Fact]
         public void TheSellaLixExampleExitsEntersAndPoolsAndItsMachineRefusesUnknownOrDoubledStates()
         {
             Host.Play(StateMachineTest.Name);
@@ -55,6 +84,7 @@ namespace Program.Tests
             Assert.Equal(new[] { "fsm update Idle", "fsm exit Idle", "fsm enter Play", "fsm update Play", "pool consumed PooledItem, used True",
                 "pool released PooledItem, used False" }, Host.Log.Where(l => l.StartsWith("fsm") || l.StartsWith("pool")));
             Assert.Equal(ExampleStateId.Idle, example.Machine.PreviousStateId);
+            Assert.Equal(ExampleStateId.Play, example.Machine.CurrentStateId);
 
             Assert.Throws<KeyNotFoundException>(() => example.ChangeState((ExampleStateId)7));
             SellaLixExample.LoggedState idle = new SellaLixExample.LoggedState(ExampleStateId.Idle);

@@ -45,6 +45,7 @@ namespace SellaLix
 
             //Set the first state
             CurrentState = GetState(initialState);
+            CurrentStateId = initialState;
         }
 
         public void Update()
@@ -65,6 +66,7 @@ namespace SellaLix
             CurrentState = GetState(nextState);
 
             CurrentState = States[nextState];
+            CurrentStateId = nextState;
 
             CurrentState.OnEnterState();
         }
