@@ -1,8 +1,9 @@
 /*
  * Detects a two-finger gesture with a three-state machine that is fed the current touches on each
  * call. With exactly two touches, both moving starts the gesture, continued movement reports
- * progress, and either finger ending reports the end. Every event carries both positions and their
- * deltas. After an end, all fingers must lift before a new pinch can start.
+ * progress, and either finger ending or being cancelled reports the end, as does every finger gone
+ * while the count was not two (that end carries zeros). Every other event carries both positions and
+ * their deltas. After an end, all fingers must lift before a new pinch can start.
  */
 using UnityEngine;
 
@@ -44,7 +45,13 @@ public class CalletorGesturePinch : CalletorInputGuestureBase
     }
 
     // Any touch count other than two is ignored and leaves the state as it is, so a third finger
-    // pauses the gesture without ending it.
+    // pauses the gesture without ending it; once every finger has gone, a pinch still in progress
+    // ends, with no positions left to report.
+    if (numTouches == 0 && mState == GestureState.InProgress)
+    {
+      OnPinchEnd(Vector2.zero, Vector2.zero, Vector2.zero, Vector2.zero);
+      mState = GestureState.Ready;
+    }
     if (numTouches == 2)
     {
       // Finger one and finger two are simply the order of the touches array.
@@ -68,7 +75,7 @@ public class CalletorGesturePinch : CalletorInputGuestureBase
           {
             OnSwipeProgress(touch1.position, touch2.position, touch1.deltaPosition, touch2.deltaPosition);
           }
-          else if (touch1.phase == TouchPhase.Ended || touch2.phase == TouchPhase.Ended)
+          else if (touch1.phase == TouchPhase.Ended || touch2.phase == TouchPhase.Ended || touch1.phase == TouchPhase.Canceled || touch2.phase == TouchPhase.Canceled)
           {
             OnPinchEnd(touch1.position, touch2.position, touch1.deltaPosition, touch2.deltaPosition);
             mState = GestureState.Ended;

@@ -17,6 +17,8 @@ public class CalletorGestureTwoHandsSwipe : CalletorInputGuestureBase
 
 	private float mCounter;
 
+	private Touch mFingerOne;
+
 	private SwipeParameters mFingerOneSwipeParameters;
 
 	private SwipeParameters mFingerTwoSwipeParameters;
@@ -52,6 +54,19 @@ public class CalletorGestureTwoHandsSwipe : CalletorInputGuestureBase
 			}
 			return;
 		}
+		if (num == 0 && mState == GestureState.InProgress)
+		{
+			// Every finger gone without two ended touches seen (a third finger was down): no swipe.
+			OnSwipeFailed();
+			mState = GestureState.Ready;
+		}
+		if (num == 1 && mState == GestureState.InProgress && mCounter > 0f)
+		{
+			// Finger one lifted in an earlier frame and has left the touches: its ended touch stands
+			// in for it while finger two has its second to lift.
+			touches = new Touch[] { mFingerOne, touches[0] };
+			num = 2;
+		}
 		if (num != 2)
 		{
 			return;
@@ -76,6 +91,7 @@ public class CalletorGestureTwoHandsSwipe : CalletorInputGuestureBase
 			}
 			if (touch.phase == TouchPhase.Ended)
 			{
+				mFingerOne = touch;
 				if (mCounter < 1f)
 				{
 					mCounter += Time.deltaTime;

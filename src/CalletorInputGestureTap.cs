@@ -93,7 +93,7 @@ public class CalletorInputGestureTap : CalletorInputGuestureBase
 			{
 				OnDoubleTap(new GestureEventArgs(vector));
 				mDoubleClickStart = -1f;
-				LockClicks();
+				CalletorSingleton<CalletorInputManager>.Get.StartCoroutine(LockClicks());
 			}
 			else
 			{

@@ -8,11 +8,11 @@ public abstract class CalletorInputGuestureBase
 
 	protected static float GetTouchSpeed(Touch touch)
 	{
-		return touch.deltaPosition.magnitude * touch.deltaTime;
+		return touch.deltaPosition.magnitude / touch.deltaTime;
 	}
 
 	protected static float GetMouseSpeed(Vector2 currentPos, Vector2 lastPos)
 	{
-		return (currentPos - lastPos).magnitude * Time.deltaTime;
+		return (currentPos - lastPos).magnitude / Time.deltaTime;
 	}
 }

@@ -104,10 +104,20 @@ public class CalletorUIAnimationEffectBounce : CalletorUIAnimationEffectBase
             return;
         }
 
-        float time = Time.time * Speed;
-        float amount = Mathf.Sin(time) * Amplitude;
+        if (currentTime < length)
+        {
+            currentTime += Time.deltaTime;
 
-        UIObject.transform.position = startingPosition + new Vector3(0, amount, 0f);
+            float time = Time.time * Speed;
+            float amount = Mathf.Sin(time) * Amplitude;
+
+            UIObject.transform.position = startingPosition + new Vector3(0, amount, 0f);
+        }
+        else
+        {
+            UIObject.transform.position = startingPosition;
+            mComplete = true;
+        }
     }
 }
 

@@ -37,8 +37,8 @@ public static class Ease
                 break;
             case eEaseType.Elastic:
                 {
-                    if (delta == 0) delta = 0;
-                    if (delta == 1) delta = 1;
+                    if (delta == 0) break;
+                    if (delta == 1) break;
 
                     float c = 2f;
                     float d = 10f;
@@ -110,8 +110,8 @@ public static class Ease
                 break;
             case eEaseType.Elastic:
                 {
-                    if (delta == 0) delta = 0;
-                    if (delta == 1) delta = 1;
+                    if (delta == 0) break;
+                    if (delta == 1) break;
 
                     delta = Mathf.Pow(2, -10 * delta) * Mathf.Sin((delta - 0.1f) * 2 * Mathf.PI / 0.4f) + 1;
                 }
@@ -226,8 +226,8 @@ public static class Ease
                 delta = 0.5f * (1 - Mathf.Cos(Mathf.PI * delta));
                 break;
             case eEaseType.Exponential:
-                if (delta == 0) delta = 0;
-                if (delta == 1) delta = 1;
+                if (delta == 0) break;
+                if (delta == 1) break;
                 delta *= 2;
                 if (delta < 1)
                 {

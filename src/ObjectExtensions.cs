@@ -44,9 +44,13 @@ public static class ObjectExtensions
 
         PropertyInfo[] properties = fromType.GetProperties(
             BindingFlags.GetProperty | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        // Every property found is copied, whatever its type, unlike the fields above.
+        // Every settable property without an index is copied, whatever its type, unlike the fields above.
         foreach (PropertyInfo property in properties)
         {
+            if (!property.CanWrite || property.GetIndexParameters().Length > 0)
+            {
+                continue;
+            }
             property.SetValue(
                 thisObject,
                 property.GetValue(fromObject, null),

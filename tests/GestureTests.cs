@@ -1,8 +1,9 @@
 /*
  * J7 gestures: in the gesture test scene the input manager turns the mouse (desktop) or the touches
  * (Android, iPhone) into swipes with their direction, single and double taps, long touches, pinches
- * and two-hands swipes; a finger that stops mid-swipe fails it, a slow click is no tap, and a locked
- * manager raises nothing.
+ * and two-hands swipes; clicks just after a double click are ignored; two-finger gestures end when
+ * cancelled, when the fingers lift in turn, or when they lift with a third; a finger that stops
+ * mid-swipe fails it, a slow click is no tap, and a locked manager raises nothing.
  */
 using UnityEngine;
 using UnityStandIn;
@@ -64,6 +65,9 @@ namespace Program.Tests
             Mouse(800, 300, false, 2);
             Assert.Equal(3, Host.Log.FindAll(l => l.StartsWith("single tap")).Count);
             Assert.Single(Host.Log.FindAll(l => l.StartsWith("double tap (800.00, 300.00")));
+            Mouse(800, 300, true, 2);
+            Mouse(800, 300, false, 2);
+            Assert.Equal(3, Host.Log.FindAll(l => l.StartsWith("single tap")).Count);
 
             Host.Frames(30);
             Mouse(600, 600, true);
@@ -103,15 +107,7 @@ namespace Program.Tests
                 Host.Frames(2);
                 Assert.True(Logged("long touch end (500.00, 500.00, 0.00) after 1.00s"));
 
-                Touch(0, 900, 500, TouchPhase.Began);
-                Touch(1, 1000, 500, TouchPhase.Began);
-                Host.Frames(1);
-                Touch(0, 850, 500, TouchPhase.Moved);
-                Touch(1, 1050, 500, TouchPhase.Moved);
-                Host.Frames(1);
-                Touch(0, 800, 500, TouchPhase.Moved);
-                Touch(1, 1100, 500, TouchPhase.Moved);
-                Host.Frames(1);
+                Spread();
                 Touch(0, 800, 500, TouchPhase.Ended);
                 Touch(1, 1100, 500, TouchPhase.Ended);
                 Host.Frames(2);
@@ -120,6 +116,52 @@ namespace Program.Tests
                 Assert.True(Logged("pinch end (800.00, 500.00) (1100.00, 500.00)"));
                 Assert.True(Logged("two-hands swipe, finger one [SwipeAction: Left"));
                 Assert.True(Logged("two-hands swipe, finger two [SwipeAction: Right"));
+            });
+        }
+
+        // Two fingers down, then moved apart twice (a pinch and a two-hands swipe in progress).
+        static void Spread()
+        {
+            Touch(0, 900, 500, TouchPhase.Began);
+            Touch(1, 1000, 500, TouchPhase.Began);
+            Host.Frames(1);
+            Touch(0, 850, 500, TouchPhase.Moved);
+            Touch(1, 1050, 500, TouchPhase.Moved);
+            Host.Frames(1);
+            Touch(0, 800, 500, TouchPhase.Moved);
+            Touch(1, 1100, 500, TouchPhase.Moved);
+            Host.Frames(1);
+        }
+
+        [Fact]
+        public void TwoFingerGesturesEndWhenCancelledLiftedInTurnOrLiftedWithAThird()
+        {
+            PlayOnDevice(() =>
+            {
+                Spread();
+                Touch(0, 800, 500, TouchPhase.Canceled);
+                Touch(1, 1100, 500, TouchPhase.Canceled);
+                Host.Frames(2);
+                Assert.True(Logged("pinch end (800.00, 500.00) (1100.00, 500.00)"));
+
+                Spread();
+                Touch(0, 800, 500, TouchPhase.Ended);
+                Host.Frames(1);
+                Touch(1, 1100, 500, TouchPhase.Ended);
+                Host.Frames(2);
+                Assert.True(Logged("two-hands swipe, finger one [SwipeAction: Left, From (850.00, 500.00), To (800.00, 500.00)"));
+                Assert.True(Logged("two-hands swipe, finger two [SwipeAction: Right, From (1050.00, 500.00), To (1100.00, 500.00)"));
+
+                Spread();
+                Touch(2, 500, 500, TouchPhase.Began);
+                Host.Frames(1);
+                Touch(0, 800, 500, TouchPhase.Ended);
+                Touch(1, 1100, 500, TouchPhase.Ended);
+                Touch(2, 500, 500, TouchPhase.Ended);
+                Host.Frames(2);
+                Assert.True(Logged("pinch end (0.00, 0.00) (0.00, 0.00)"));
+                Assert.Equal(2, Host.Log.FindAll(l => l == "two-hands swipe failed").Count);
+                Assert.Equal(3, Host.Log.FindAll(l => l.StartsWith("pinch start")).Count);
             });
         }
 

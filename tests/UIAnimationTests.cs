@@ -1,8 +1,8 @@
 /*
  * J8 UI animation: each Play* effect of the UI animator moves, scales, fades or rotates its target
- * and calls back once when it ends; pulses end at their starting scale; wiggles and bounces go on
- * until stopped; an effect whose target is gone ends; Tween.ValueTo eases a value and a new tween
- * replaces the old; the pulse components pulse and stop.
+ * and calls back once when it ends (a bounce back at its start); pulses end at their starting scale;
+ * wiggles go on until stopped; an effect whose target is gone ends; Tween.ValueTo eases a value and
+ * a new tween replaces the old; the pulse components pulse and stop.
  */
 using System;
 using UnityEngine;
@@ -57,6 +57,8 @@ namespace Program.Tests
             Play(done => mAnimator.PlayBurstIn(mTarget, 0.5f, Vector3.zero, done), 0.6f);
             Assert.Equal(Vector3.zero, mTarget.position);
             Play(done => mAnimator.PlayMoveOffscreenAnim(mTarget, CalletorUIAnimationEffectMoveOffscreen.UIMoveDirection.Up, 0.5f, eEaseType.Cubic, done), 0.6f);
+            Assert.Equal(new Vector3(0, Screen.height, 0), mTarget.position);
+            Play(done => mAnimator.PlayBounceAnim(mTarget, 0.5f, 10f, 20f, done), 0.6f);
             Assert.Equal(new Vector3(0, Screen.height, 0), mTarget.position);
         }
 
