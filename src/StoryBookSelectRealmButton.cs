@@ -11,10 +11,6 @@ public class StoryBookSelectRealmButton : MonoBehaviour
     [SerializeField]
     private StoryBookSelectRealmHandler _StoryBookSelectRealmHandler;
 
-    private void Start()
-    {
-        _StoryBookSelectRealmHandler.OnClickRealmButton(_RealmID, _StoryBookData);
-    }
     public void OnClick()
     {
         _StoryBookSelectRealmHandler.OnClickRealmButton(_RealmID, _StoryBookData);

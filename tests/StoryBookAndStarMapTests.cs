@@ -1,6 +1,6 @@
 /*
  * J29 the story book and J30 the star map, from the boot of a returning player. The book opens from
- * the library with its index showing each chapter's state from the save and its pages' text (from a
+ * the library, once its realm is chosen, with its index showing each chapter's state from the save and its pages' text (from a
  * realm after an activity: the page just unlocked, and Play back into the realm); swipes
  * turn pages (not while zoomed, not past the last unlocked page), Read jumps to its chapter, a tap on
  * a picture zooms there and back, also after a swipe, one past the last page included; the authoring
@@ -31,6 +31,14 @@ namespace Program.Tests
             Progress().ChaptersUnlocked[RealmID.Belle] = chapters;
             Progress().PagesUnlocked[RealmID.Belle] = pages;
             HubSteps.Enter(GameContextId.Storybook);
+            ChooseBelle();
+        }
+
+        // The realm-select canvas waits for a choice, then hides.
+        static void ChooseBelle()
+        {
+            Assert.True(Host.Find(StoryBook.Name + "/RealmSelectCanvas").activeSelf);
+            Click(StoryBook.Name + "/RealmSelectCanvas/BelleButton");
         }
 
         static string PageText(string page)
@@ -57,7 +65,7 @@ namespace Program.Tests
             Progress().PagesUnlocked[RealmID.Belle] = 3;
             HubSteps.EnterThroughDoor("LibraryDoor");
             Press("Library/Canvas/StoryButton");
-
+            ChooseBelle();
             Assert.False(Host.Find(StoryBook.Name + "/RealmSelectCanvas").activeSelf);
             Assert.True(Host.Find(Index + "Chapter0/ReadButton").activeSelf);
             Assert.False(Host.Find(Index + "Chapter0/Page0").activeSelf);
@@ -107,6 +115,7 @@ namespace Program.Tests
             RealmTests.EnterRealm();
             RealmTests.PlayAMinigameAndReturn();
             Press(Realms.Belle + "/RealmUI/StoryBookButton");
+            ChooseBelle();
             float[] alphas = Enumerable.Range(0, 5).Select(p => Host.Find(Index + "Chapter0/Page" + p).GetComponent<Image>().color.a).ToArray();
             Assert.Equal(new[] { 1f, 0.4f, 0.4f, 0.4f, 0.4f }, alphas);
             Assert.True(Host.Find(Index + "Chapter0/Page0/Tick").activeSelf);
