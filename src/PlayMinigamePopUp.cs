@@ -20,6 +20,7 @@ public class PlayMinigamePopUp : AnimatedCalletorPopup
 	{
 		mGameContextId = gameContextId;
 		mIsMinigame = isMinigame;
+		mChangeToEventRealm = false;
 		SetUpText(gameContextId);
 	}
 

@@ -1,6 +1,6 @@
 /*
  * J31 entering and leaving a minigame, J32 catch, J33 swipe, J34 the music game and J42 the dev
- * scene, through the example's scenes: a trigger point's play pop-up enters the minigame's scene (in
+ * scene, through the example's scenes: a trigger point's play pop-up (reused, without the event's realm change) enters the minigame's scene (in
  * the unbought realm only the free one; the painting game by its level select) and leaving returns;
  * the catcher follows keys and buttons within the play area, catches score and the round ends
  * keeping the best score before the scene reloads (from the hub, only its own); a swipe to the
@@ -60,6 +60,22 @@ namespace Program.Tests
             Assert.NotNull(Host.Find("Hub"));
             Assert.Equal(new Vector3(-30f, 0f, ExampleHost.Scenes.HubWorld.DoorZ - 4f), Host.Find(ExampleHost.Scenes.HubWorld.Character).transform.position);
             Assert.True(Host.Find(ExampleHost.Scenes.HubWorld.Character + "/Rig1").activeSelf);
+        }
+
+        [Fact]
+        public void APlayPopUpStillLoadedAfterTheEventsActivityPointLeavesTheRealmForTheNextDoor()
+        {
+            HubSteps.Boot();
+            PlayMinigamePopUp popUp = WalkIntoTrigger(ActivityID.CatchGame);
+            // The event's point asks for its realm; the pop-up (an animated one still closing) then serves a room's door.
+            Host.OnMainThread(() =>
+            {
+                popUp.SetUpChangeRealm();
+                popUp.SetUpGameContextId(GameContextId.Library);
+            });
+            Press(ExampleHost.Scenes.HubWorld.PlayPopUp + "/PlayButton");
+            Assert.NotNull(Host.Find("Library"));
+            Assert.Equal(RealmID.Hub, RealmManager.Get.CurrentRealm);
         }
 
         [Fact]
