@@ -300,7 +300,7 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
 	private int NumberOfPagesLastChapter()
 	{
 		int totalPages = StoryBookData.Pages.Count;
-		int ChapterToUnlock = totalPages / 10;
+		int ChapterToUnlock = (totalPages - 1) / 10;
 
 		int numberOfPages = totalPages - ChapterToUnlock * 10;
 		numberOfPages = numberOfPages / 2;

@@ -151,6 +151,19 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void WithEveryChapterOfAHundredPagesUnlockedTheBookEndsPastTheNinthChaptersEnd()
+        {
+            HubSteps.Boot();
+            OpenBook(10, 0);
+            StoryBookManager manager = CalletorSingleton<StoryBookManager>.Get;
+            StoryBookData data = ScriptableObject.CreateInstance<StoryBookData>();
+            data.Pages = Enumerable.Repeat(manager.StoryBookData.Pages[0], 100).ToList();
+            Host.OnMainThread(() => manager.InitialiseBook(data, RealmID.Belle));
+            // Nine chapters end the flipping at 2 + 9 * 5 = 47; the tenth, full, adds its five.
+            Assert.Equal(51, Host.Find(StoryBook.Book).GetComponent<BookPro>().EndFlippingPaper);
+        }
+
+        [Fact]
         public void TheAuthoringSceneFillsItsPagesFromTheDataAndZoomsItsCamera()
         {
             Host.Play(StoryBook.EditorScene);
