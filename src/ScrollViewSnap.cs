@@ -61,6 +61,14 @@ public class ScrollViewSnap : CalletorSingleton<ScrollViewSnap>
         }
     }
 
+    private void OnEnable()
+    {
+        if (mSwipeHandler != null)
+        {
+            mSwipeHandler.SuccessfulSwipe += OnSwipe;
+        }
+    }
+
     private void OnDisable()
     {
         mSwipeHandler.SuccessfulSwipe -= OnSwipe;

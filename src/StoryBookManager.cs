@@ -120,6 +120,14 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
 		_Camera.fieldOfView = Mathf.Lerp(mCameraDefaultFOV, mCameraTargetFOV, _CameraEaseCurve.Evaluate(mCameraZoomProgress));
 	}
 
+	private void OnEnable()
+	{
+		if (mSwipeHandler != null)
+		{
+			mSwipeHandler.SuccessfulSwipe += OnSwipe;
+		}
+	}
+
 	private void OnDisable()
     {
 		mSwipeHandler.SuccessfulSwipe -= OnSwipe;

@@ -305,6 +305,13 @@ namespace Program.Tests
             HubSteps.Swipe(1500, 500);
             Host.Seconds(1);
             Assert.Equal(4, carousel.ActiveElement);
+
+            // Hidden and shown again, it still answers swipes.
+            carousel.gameObject.SetActive(false);
+            carousel.gameObject.SetActive(true);
+            HubSteps.Swipe(500, 1500);
+            Host.Seconds(1);
+            Assert.Equal(3, carousel.ActiveElement);
         }
 
         [Fact]
