@@ -167,10 +167,10 @@ public class UnlockPageUI : CalletorSingleton<UnlockPageUI>
     private void SetUpChapterPages()
     {
 
-        // The short last-chapter count replaces 5 only when a short chapter exists and
-        // ChaptersUnlocked equals the chapter count.
+        // The short last-chapter count replaces 5 only when a short chapter exists and is the one
+        // in progress: every chapter before it unlocked.
         mNumberOfPages = 5;
-        if (mNumberOfPagesLastChapter != 0 && CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.StoryBookProgress.ChaptersUnlocked[CalletorSingleton<RealmManager>.Get.CurrentRealm] == mNumberOfChapters)
+        if (mNumberOfPagesLastChapter != 0 && CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.StoryBookProgress.ChaptersUnlocked[CalletorSingleton<RealmManager>.Get.CurrentRealm] == mNumberOfChapters - 1)
         {
             mNumberOfPages = mNumberOfPagesLastChapter;
         }

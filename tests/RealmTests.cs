@@ -328,6 +328,25 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AShortLastChapterCountsOnlyItsOwnPages()
+        {
+            Boot();
+            CalletorSingleton<UserSaveDataManager>.Get.UnlockRealm(RealmID.Belle);
+            CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.StoryBookProgress.ChaptersUnlocked[RealmID.Belle] = 9;
+            EnterRealm();
+            // 95 pages: nine chapters of five spreads, then one of two.
+            UnlockPageUI pages = In<UnlockPageUI>(Realms.Belle + "/RealmUI/StoryPages");
+            Build.Set(pages, "_NumberOfPages", 95);
+            Host.OnMainThread(() =>
+            {
+                pages.SetUpChapters();
+                pages.UnlockPage();
+            });
+            // Its second page completes it.
+            Assert.Equal(2, pages.NumberOfChapterPages);
+        }
+
+        [Fact]
         public void ARealmActivityPointOffersTheUnlockWithItsPreviewWhileUnboughtAndOnceUnlockedItsMinigameAwardsAPage()
         {
             Boot();
