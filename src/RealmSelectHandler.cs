@@ -126,6 +126,7 @@ public class RealmSelectHandler : CalletorSingleton<RealmSelectHandler>
 
 
         StopCoroutine("ShowPage");
+        StartCoroutine("ShowPage", 0.8f);
 
         UpdateButtons();
     }

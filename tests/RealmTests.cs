@@ -147,6 +147,11 @@ namespace Program.Tests
             Assert.Equal(1f, pages.GetChild(0).GetComponent<Animator>().GetFloat("time"));
             Assert.True(In<UnityEngine.UI.Button>(RealmSelect.Book3D + "/PreviousButton").interactable);
             Assert.Equal(1f, In<UnityEngine.UI.Text>(RealmSelect.Book3D + "/PageUI/Caption").color.a, 2);
+
+            // Back a page, its text shows again.
+            Click(RealmSelect.Book3D + "/PreviousButton");
+            Host.Seconds(4);
+            Assert.True(In<UnityEngine.UI.Text>(RealmSelect.Book3D + "/PageUI/Caption").color.a > 0.8f);
         }
 
         [Fact]
