@@ -73,6 +73,8 @@ public class NpcMoveHandler : MonoBehaviour {
             mNavMeshAgent.acceleration = 0;
             mNavMeshAgent.isStopped = true;
             mNavMeshAgent.velocity = Vector3.zero;
+            mNpcAnimator.SetBool(cWalk, false);
+            SetTimeUntilNextWalk();
             mIsWalking = false;
         }
     }

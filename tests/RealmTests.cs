@@ -238,6 +238,24 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheBeastTouchedWhileWalkingStopsThenWaits()
+        {
+            Boot();
+            EnterRealm();
+            GameObject beast = Host.Find(Realms.Belle + "/Beast");
+            for (int i = 0; i < 700 && !beast.GetComponent<NavMeshAgent>().hasPath; i++)
+            {
+                Host.Frame();
+            }
+            Host.Find(Realms.BellePlayer).transform.position = beast.transform.position;
+            Host.Frames(2);
+            Vector3 stopped = beast.transform.position;
+            Host.Seconds(1);
+            Assert.Equal(stopped, beast.transform.position);
+            Assert.False(beast.GetComponentInChildren<Animator>().GetBool("Walk"));
+        }
+
+        [Fact]
         public void TheSnowSlowsFogsAndLeavesFootprintsAndAnnaAndElsaSwapWhenTheyMeet()
         {
             Boot();
