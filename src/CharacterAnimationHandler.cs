@@ -117,6 +117,7 @@ public class CharacterAnimationHandler : MonoBehaviour
         CalletorSingleton<PlayerGlobals>.Get.MoveHandler.EnableMovement();
         mShouldRotate = false;
         mNavMeshAgent.isStopped = false;
+        mActiveAnimator.SetBool(mCurrentInteractionAnim, false);
         mIsInteracting = false;
     }
 

@@ -103,5 +103,13 @@ public class NpcInteractionPoint : MonoBehaviour {
         yield return new WaitForSeconds(cInteractionTime);
         CalletorSingleton<PlayerGlobals>.Get.AnimationHandler.EndNpcInteraction();
         mShouldRotate = false;
+
+        if (mAnimator)
+        {
+            for (int i = 0; i < mInteractionVariants; i++)
+            {
+                mAnimator.SetBool(cInteractionVariant[i], false);
+            }
+        }
     }
 }

@@ -219,6 +219,8 @@ namespace Program.Tests
             Assert.Equal(25f, In<Camera>(Realms.Belle + "/MainCamera").fieldOfView, 1);
             Host.Seconds(2);
             Assert.True(In<NavMeshAgent>(Realms.BellePlayer).enabled);
+            Assert.False(Host.Find(Realms.BellePlayer + "/Dress").GetComponent<Animator>().GetBool("Interaction3"));
+            Assert.False(beast.GetComponentInChildren<Animator>().GetBool("Interaction") || beast.GetComponentInChildren<Animator>().GetBool("Interaction1"));
 
             Host.Find(Realms.BellePlayer).transform.position = Host.Find(Realms.Belle + "/TeaParty").transform.position;
             Host.Frames(2);
