@@ -123,6 +123,8 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
         _VirtualCameraDoors.Priority = 0;
         _VirtualCameraPaintingEvent.Priority = 0;
         _VirtualCameraJigsawEvent.Priority = 0;
+        _VirtualCameraObjectEvent.Priority = 0;
+        _VirtualCameraPresentsEvent.Priority = 0;
         _VirtualCameraChristmasRoom.Priority = 0;
     }
 

@@ -199,6 +199,7 @@ namespace Program.Tests
             Host.Seconds(4);
             Assert.True(Active(DailyRewards.EventArea + "/Snowman"));
             Assert.Equal("PlayerCamera", LiveCamera);
+            Assert.Equal(0, Host.Find(Hub.Root + "/Cameras/ObjectEventCamera").GetComponent<CinemachineVirtualCamera>().Priority);
             Assert.Equal(new[] { "Snowman" }, Rewards.DailyRewardTracker.ObjectsData);
             Assert.False(GiftShakes);
         }
@@ -254,6 +255,7 @@ namespace Program.Tests
             Assert.Equal("PresentsEventCamera", LiveCamera);
             Host.Seconds(3);
             Assert.Equal("PlayerCamera", LiveCamera);
+            Assert.Equal(0, Host.Find(Hub.Root + "/Cameras/PresentsEventCamera").GetComponent<CinemachineVirtualCamera>().Priority);
             Host.Seconds(3);
             Assert.Equal("OnBoardingCamera", LiveCamera);
 
