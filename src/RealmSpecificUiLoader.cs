@@ -17,7 +17,7 @@ public class RealmSpecificUiLoader : CalletorSingleton<RealmSpecificUiLoader>
     public static string HubAssetBundleName         = "uiset_generic";
     private static string BelleAssetBundleName      = "uiset_bella";
     private static string FrozenAssetBundleName     = "uiset_frozen";
-    private static string ChristmasAssetBundleName  = "UISet_Christmas";
+    private static string ChristmasAssetBundleName  = "uiset_christmas";
 
 #endregion
 

@@ -184,7 +184,7 @@ namespace Program.Tests
             Assert.Null(Host.Find(Realms.Belle));
             Assert.True(Logged("Belle_avg_time_session"));
             Host.OnMainThread(In<TriggerChangeRealm>(Hub.Root + "/ChristmasRealm").ChangeRealm);
-            Assert.Equal("UISet_Christmas", CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.name);
+            Assert.Equal("uiset_christmas", CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.name);
         }
 
         [Fact]
