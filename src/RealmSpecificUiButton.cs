@@ -31,11 +31,12 @@ public class RealmSpecificUiButton : RealmSpecificUiBase
         // Assets are looked up by the current sprites' names, so bundle sprites must reuse those
         // names. Reading CurrentAssetBundle may first load the default realm's bundle.
         var MainSprite = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(Button.image.sprite.name);       
-        var PressedSprite = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(Button.spriteState.pressedSprite.name);       
+        // A button without a pressed sprite (a colour tint one) restyles its main sprite only.
+        var PressedSprite = Button.spriteState.pressedSprite ? CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(Button.spriteState.pressedSprite.name) : null;
         
         // Both requests start before the wait, so they load side by side instead of one after the
         // other.
-        while(!MainSprite.isDone || !PressedSprite.isDone)
+        while(!MainSprite.isDone || (PressedSprite != null && !PressedSprite.isDone))
         {
             yield return null;
         }
@@ -46,7 +47,7 @@ public class RealmSpecificUiButton : RealmSpecificUiBase
             GetComponent<Image>().sprite = MainSprite.asset as Sprite;
         }
 
-        if (PressedSprite.asset != null)
+        if (PressedSprite != null && PressedSprite.asset != null)
         {
             // spriteState is a struct, so it has to be copied, edited and assigned back for the
             // change to take effect.

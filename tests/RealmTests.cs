@@ -166,6 +166,12 @@ namespace Program.Tests
             Assert.Equal(128, back.texture.width);
             Assert.Equal(512, In<UnityEngine.UI.Image>(Realms.Belle + "/RealmUI/Frame").sprite.texture.width);
             Assert.Equal(128, In<UnityEngine.UI.Button>(Realms.Belle + "/RealmUI/BackButton").spriteState.pressedSprite.texture.width);
+            // A colour-tint button, without a pressed sprite, takes its sprite from the bundle too.
+            UnityEngine.UI.Button tint = Build.Ui("TintButton", Host.Find(Realms.Belle + "/RealmUI").transform, typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
+            tint.image.sprite = Resources.Load<Sprite>("RealmUI/ButtonBack");
+            tint.gameObject.AddComponent<RealmSpecificUiButton>();
+            Host.Frames(3);
+            Assert.Equal(128, tint.image.sprite.texture.width);
 
             Host.Find(Realms.BellePlayer).transform.position = new Vector3(10f, 0f, 0f);
             Host.Frame();
