@@ -30,7 +30,7 @@ public class StarMapAnimation
 
 	public void UpdateAnim ()
     {
-        if (mCurrentTransitionTime <= mTransitionLength)
+        if (mStarMapNode != null && mCurrentTransitionTime <= mTransitionLength)
         {
             float animLerp = Ease.Out(mCurrentTransitionTime / mTransitionLength, eEaseType.Exponential);
             mStarMapNode.localPosition = Vector3.Lerp(mStartPos, mEndPos, animLerp);
@@ -38,8 +38,12 @@ public class StarMapAnimation
         }
         else
         {
+            // A node destroyed meanwhile ends its animation, which is then removed.
             if (mStarMapNode == null)
+            {
+                AnimComplete = true;
                 return;
+            }
             mStarMapNode.localPosition = mEndPos;
             AnimComplete = true;
 

@@ -258,6 +258,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheAnimationsOfAMapLeftMidwayEndWhenAMapRunsAgain()
+        {
+            HubSteps.Boot();
+            HubSteps.Enter(GameContextId.StarMap);
+            Click(Node() + "/RotationRoot/Star");
+            Move(() => CalletorSingleton<GameContextManager>.Get.GoToPreviousContext());
+            HubSteps.Enter(GameContextId.StarMap);
+            Host.Seconds(1);
+            Assert.Empty((System.Collections.IList)typeof(StarMapAnimator).GetField("mAnims", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
+        }
+
+        [Fact]
         public void EachRealmNodeReachesItsRealmEvenUnlistedInTheSaveAndTheStoryNodeTheBook()
         {
             HubSteps.Boot();
