@@ -55,7 +55,7 @@ public class CameraLerpManager : MonoBehaviour
             }
             else if (CurrentPlayerZPosition() <= _LowerThreshold.position.z)
             {
-                relativeCameraPosition = Mathf.Clamp(relativeCameraPosition -= 1 * Time.deltaTime, -1 * _CameraLerpSettings.AnimationTimeTop, 0f);
+                relativeCameraPosition = Mathf.Clamp(relativeCameraPosition -= 1 * Time.deltaTime, -1 * _CameraLerpSettings.AnimationTimeBottom, 0f);
             }
 
             MoveCamera();
@@ -71,7 +71,7 @@ public class CameraLerpManager : MonoBehaviour
         }
         else
         {
-            relativeCameraPosition = Mathf.Clamp(relativeCameraPosition += 1 * Time.deltaTime, -1 * _CameraLerpSettings.AnimationTimeTop, 0f);
+            relativeCameraPosition = Mathf.Clamp(relativeCameraPosition += 1 * Time.deltaTime, -1 * _CameraLerpSettings.AnimationTimeBottom, 0f);
         }
     }
 
@@ -86,7 +86,7 @@ public class CameraLerpManager : MonoBehaviour
         }
         else
         {
-            currentRelativeAnimationPoint = Mathf.Abs(relativeCameraPosition) / _CameraLerpSettings.AnimationTimeTop;
+            currentRelativeAnimationPoint = Mathf.Abs(relativeCameraPosition) / _CameraLerpSettings.AnimationTimeBottom;
             AdjustCameraFovAndRotation(_CameraLerpSettings.BottomFOV, _CameraLerpSettings.BottomRotation, currentRelativeAnimationPoint);
         }
 

@@ -194,6 +194,20 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void BelowTheLowerThresholdTheCameraTakesTheBottomAnimationTime()
+        {
+            Boot();
+            EnterRealm();
+            CameraLerpSettings settings = (CameraLerpSettings)Build.Get(In<CameraLerpManager>(Realms.Belle + "/MainCamera"), "_CameraLerpSettings");
+            settings.AnimationTimeBottom = 2f;
+            Host.Find(Realms.BellePlayer).transform.position = new Vector3(0f, 0f, -25f);
+            Host.Seconds(1.2f);
+            Assert.InRange(In<CameraController>(Realms.Belle + "/MainCamera")._NormalViewFOV, 40f, 46f);
+            Host.Seconds(1.2f);
+            Assert.Equal(50f, In<CameraController>(Realms.Belle + "/MainCamera")._NormalViewFOV, 3);
+        }
+
+        [Fact]
         public void TheBeastWandersAndAnswersATapNearThePlayerTheTeaPartyJumpsAndTheWardrobeSwapsTheCostume()
         {
             Boot();
