@@ -32,4 +32,10 @@ public class SnowFootprint : MonoBehaviour
             Destroy(gameObject);
         }
     }
+
+    // The renderer's own copy of the material goes with the footprint.
+    private void OnDestroy()
+    {
+        Destroy(mMaterial);
+    }
 }

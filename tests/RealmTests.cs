@@ -296,12 +296,14 @@ namespace Program.Tests
             Assert.True(RenderSettings.fog);
             Assert.True(RenderSettings.fogEndDistance < 500f);
             Assert.NotNull(Host.Find("SnowFootprint(Clone)"));
+            Material print = (Material)Build.Get(Host.Find("SnowFootprint(Clone)").GetComponent<SnowFootprint>(), "mMaterial");
             Assert.True(In<CameraController>(Realms.Frozen + "/MainCamera")._CameraOffset.z < -37f);
             Host.OnMainThread(() => player.SetDestination(new Vector3(0f, 0f, -5f)));
             Host.Seconds(6);
             Assert.Equal(3.5f, player.speed);
             Assert.False(RenderSettings.fog);
             Assert.Null(Host.Find("SnowFootprint(Clone)"));
+            Assert.True(print == null);
 
             GameObject popUp = Host.Find(Realms.Frozen + "/FrozenUI/SwitchCharacterPopup");
             Assert.False(popUp.activeSelf);
