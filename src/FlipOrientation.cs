@@ -78,6 +78,6 @@ public class FlipOrientation
 
     private bool IsBelowThreshold(Transform transform)
     {
-        return transform.localPosition.y >= VerticalLocalThreshold;
+        return transform.localPosition.y < VerticalLocalThreshold;
     }
 }

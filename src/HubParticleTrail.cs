@@ -37,7 +37,7 @@ public class HubParticleTrail : MonoBehaviour
             transform.RotateAround(transform.parent.position, Vector3.up, _RotateSpeed * Time.deltaTime);
         }
 
-        _AudioSource.volume = _MinimumVolume + ((1.0f - _MinimumVolume) * (_NavMeshAgent.velocity.magnitude / _NavMeshAgent.speed)); 
+        _AudioSource.volume = _MinimumVolume + ((mMaxVolume - _MinimumVolume) * (_NavMeshAgent.velocity.magnitude / _NavMeshAgent.speed)); 
         _AudioSource.pitch = _MinimumPitch + ((_MaximumPitch - _MinimumPitch) * (_NavMeshAgent.velocity.magnitude / _NavMeshAgent.speed));
         
         if (_NavMeshAgent.velocity.magnitude == 0 && _AudioSource.clip.name != "SFX_ParticleLoopIdle")
