@@ -120,6 +120,14 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
 		_Camera.fieldOfView = Mathf.Lerp(mCameraDefaultFOV, mCameraTargetFOV, _CameraEaseCurve.Evaluate(mCameraZoomProgress));
 	}
 
+	private void OnEnable()
+	{
+		if (mSwipeHandler != null)
+		{
+			mSwipeHandler.SuccessfulSwipe += OnSwipe;
+		}
+	}
+
 	private void OnDisable()
     {
 		mSwipeHandler.SuccessfulSwipe -= OnSwipe;
@@ -300,7 +308,7 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
 	private int NumberOfPagesLastChapter()
 	{
 		int totalPages = StoryBookData.Pages.Count;
-		int ChapterToUnlock = totalPages / 10;
+		int ChapterToUnlock = (totalPages - 1) / 10;
 
 		int numberOfPages = totalPages - ChapterToUnlock * 10;
 		numberOfPages = numberOfPages / 2;

@@ -147,6 +147,11 @@ namespace Program.Tests
             Assert.Equal(1f, pages.GetChild(0).GetComponent<Animator>().GetFloat("time"));
             Assert.True(In<UnityEngine.UI.Button>(RealmSelect.Book3D + "/PreviousButton").interactable);
             Assert.Equal(1f, In<UnityEngine.UI.Text>(RealmSelect.Book3D + "/PageUI/Caption").color.a, 2);
+
+            // Back a page, its text shows again.
+            Click(RealmSelect.Book3D + "/PreviousButton");
+            Host.Seconds(4);
+            Assert.True(In<UnityEngine.UI.Text>(RealmSelect.Book3D + "/PageUI/Caption").color.a > 0.8f);
         }
 
         [Fact]
@@ -161,6 +166,12 @@ namespace Program.Tests
             Assert.Equal(128, back.texture.width);
             Assert.Equal(512, In<UnityEngine.UI.Image>(Realms.Belle + "/RealmUI/Frame").sprite.texture.width);
             Assert.Equal(128, In<UnityEngine.UI.Button>(Realms.Belle + "/RealmUI/BackButton").spriteState.pressedSprite.texture.width);
+            // A colour-tint button, without a pressed sprite, takes its sprite from the bundle too.
+            UnityEngine.UI.Button tint = Build.Ui("TintButton", Host.Find(Realms.Belle + "/RealmUI").transform, typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
+            tint.image.sprite = Resources.Load<Sprite>("RealmUI/ButtonBack");
+            tint.gameObject.AddComponent<RealmSpecificUiButton>();
+            Host.Frames(3);
+            Assert.Equal(128, tint.image.sprite.texture.width);
 
             Host.Find(Realms.BellePlayer).transform.position = new Vector3(10f, 0f, 0f);
             Host.Frame();
@@ -179,7 +190,21 @@ namespace Program.Tests
             Assert.Null(Host.Find(Realms.Belle));
             Assert.True(Logged("Belle_avg_time_session"));
             Host.OnMainThread(In<TriggerChangeRealm>(Hub.Root + "/ChristmasRealm").ChangeRealm);
-            Assert.Equal("UISet_Christmas", CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.name);
+            Assert.Equal("uiset_christmas", CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.name);
+        }
+
+        [Fact]
+        public void BelowTheLowerThresholdTheCameraTakesTheBottomAnimationTime()
+        {
+            Boot();
+            EnterRealm();
+            CameraLerpSettings settings = (CameraLerpSettings)Build.Get(In<CameraLerpManager>(Realms.Belle + "/MainCamera"), "_CameraLerpSettings");
+            settings.AnimationTimeBottom = 2f;
+            Host.Find(Realms.BellePlayer).transform.position = new Vector3(0f, 0f, -25f);
+            Host.Seconds(1.2f);
+            Assert.InRange(In<CameraController>(Realms.Belle + "/MainCamera")._NormalViewFOV, 40f, 46f);
+            Host.Seconds(1.2f);
+            Assert.Equal(50f, In<CameraController>(Realms.Belle + "/MainCamera")._NormalViewFOV, 3);
         }
 
         [Fact]
@@ -214,6 +239,8 @@ namespace Program.Tests
             Assert.Equal(25f, In<Camera>(Realms.Belle + "/MainCamera").fieldOfView, 1);
             Host.Seconds(2);
             Assert.True(In<NavMeshAgent>(Realms.BellePlayer).enabled);
+            Assert.False(Host.Find(Realms.BellePlayer + "/Dress").GetComponent<Animator>().GetBool("Interaction3"));
+            Assert.False(beast.GetComponentInChildren<Animator>().GetBool("Interaction") || beast.GetComponentInChildren<Animator>().GetBool("Interaction1"));
 
             Host.Find(Realms.BellePlayer).transform.position = Host.Find(Realms.Belle + "/TeaParty").transform.position;
             Host.Frames(2);
@@ -230,6 +257,24 @@ namespace Program.Tests
             Assert.True(Host.Find(Realms.Belle + "/Wardrobe/Model").GetComponent<Animator>().GetBool("Interaction"));
             Assert.True(chip.GetBool("Hide") && !chip.GetBool("JumpandIdle"));
             Assert.False(Host.Find(Realms.Belle + "/TeaParty/Sparkles").activeSelf);
+        }
+
+        [Fact]
+        public void TheBeastTouchedWhileWalkingStopsThenWaits()
+        {
+            Boot();
+            EnterRealm();
+            GameObject beast = Host.Find(Realms.Belle + "/Beast");
+            for (int i = 0; i < 700 && !beast.GetComponent<NavMeshAgent>().hasPath; i++)
+            {
+                Host.Frame();
+            }
+            Host.Find(Realms.BellePlayer).transform.position = beast.transform.position;
+            Host.Frames(2);
+            Vector3 stopped = beast.transform.position;
+            Host.Seconds(1);
+            Assert.Equal(stopped, beast.transform.position);
+            Assert.False(beast.GetComponentInChildren<Animator>().GetBool("Walk"));
         }
 
         [Fact]
@@ -251,12 +296,14 @@ namespace Program.Tests
             Assert.True(RenderSettings.fog);
             Assert.True(RenderSettings.fogEndDistance < 500f);
             Assert.NotNull(Host.Find("SnowFootprint(Clone)"));
+            Material print = (Material)Build.Get(Host.Find("SnowFootprint(Clone)").GetComponent<SnowFootprint>(), "mMaterial");
             Assert.True(In<CameraController>(Realms.Frozen + "/MainCamera")._CameraOffset.z < -37f);
             Host.OnMainThread(() => player.SetDestination(new Vector3(0f, 0f, -5f)));
             Host.Seconds(6);
             Assert.Equal(3.5f, player.speed);
             Assert.False(RenderSettings.fog);
             Assert.Null(Host.Find("SnowFootprint(Clone)"));
+            Assert.True(print == null);
 
             GameObject popUp = Host.Find(Realms.Frozen + "/FrozenUI/SwitchCharacterPopup");
             Assert.False(popUp.activeSelf);
@@ -325,6 +372,25 @@ namespace Program.Tests
             StoryBookProgress saved = Saved();
             Assert.Equal(0, saved.PagesUnlocked[RealmID.Belle]);
             Assert.Equal(1, saved.ChaptersUnlocked[RealmID.Belle]);
+        }
+
+        [Fact]
+        public void AShortLastChapterCountsOnlyItsOwnPages()
+        {
+            Boot();
+            CalletorSingleton<UserSaveDataManager>.Get.UnlockRealm(RealmID.Belle);
+            CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.StoryBookProgress.ChaptersUnlocked[RealmID.Belle] = 9;
+            EnterRealm();
+            // 95 pages: nine chapters of five spreads, then one of two.
+            UnlockPageUI pages = In<UnlockPageUI>(Realms.Belle + "/RealmUI/StoryPages");
+            Build.Set(pages, "_NumberOfPages", 95);
+            Host.OnMainThread(() =>
+            {
+                pages.SetUpChapters();
+                pages.UnlockPage();
+            });
+            // Its second page completes it.
+            Assert.Equal(2, pages.NumberOfChapterPages);
         }
 
         [Fact]
