@@ -11,6 +11,10 @@ public class StoryBookSelectRealmButton : MonoBehaviour
     [SerializeField]
     private StoryBookSelectRealmHandler _StoryBookSelectRealmHandler;
 
+    private void Start()
+    {
+        GetComponent<Button>().onClick.AddListener(OnClick);
+    }
     public void OnClick()
     {
         _StoryBookSelectRealmHandler.OnClickRealmButton(_RealmID, _StoryBookData);

@@ -62,7 +62,6 @@ namespace ExampleHost.Scenes
                 Build.Set(button, "_RealmID", RealmID.Belle);
                 Build.Set(button, "_StoryBookData", LoadData());
                 Build.Set(button, "_StoryBookSelectRealmHandler", handler);
-                belle.GetComponent<Button>().onClick.AddPersistentListener(button, "OnClick");
             });
 
             SceneRegistry.AddPart(EditorScene, 120, () =>
