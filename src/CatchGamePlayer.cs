@@ -22,7 +22,7 @@ public class CatchGamePlayer : MonoBehaviour
         float mOffset = mSpeedModifier * _MoveSpeed * Time.deltaTime;
         // Direction times speed, clamped to the edges: at x 3.9 with the right edge at 4, a step
         // of 0.5 stops at 4.
-        transform.position = new Vector3(Mathf.Clamp(transform.position.x + mOffset, mMinXPosition, mMaxXPosition), transform.position.y);
+        transform.position = new Vector3(Mathf.Clamp(transform.position.x + mOffset, mMinXPosition, mMaxXPosition), transform.position.y, transform.position.z);
     }
 
     void OnTriggerEnter(Collider other)
@@ -39,12 +39,12 @@ public class CatchGamePlayer : MonoBehaviour
     public void MoveLeft()
     {
         float mOffset = -1.0f * _MoveSpeed * Time.deltaTime;
-        transform.position = new Vector3(Mathf.Clamp(transform.position.x + mOffset, mMinXPosition, mMaxXPosition), transform.position.y);
+        transform.position = new Vector3(Mathf.Clamp(transform.position.x + mOffset, mMinXPosition, mMaxXPosition), transform.position.y, transform.position.z);
     }
     public void MoveRight()
     {
         float mOffset = 1.0f * _MoveSpeed * Time.deltaTime;
-        transform.position = new Vector3(Mathf.Clamp(transform.position.x + mOffset, mMinXPosition, mMaxXPosition), transform.position.y);
+        transform.position = new Vector3(Mathf.Clamp(transform.position.x + mOffset, mMinXPosition, mMaxXPosition), transform.position.y, transform.position.z);
     }
     #endregion
 }

@@ -119,13 +119,13 @@ public class DressingUpGameManager : CalletorSingleton<DressingUpGameManager>
     private void OnDisable()
     {
         CalletorSingleton<EventsManager>.Get.RealmsEventsManager.AnalyticsRealmCompletedActivities(
-            CalletorSingleton<RealmManager>.Get.CurrentRealm
+            mCurrentRealm
             );
 
         CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsActivitySessionTime(
             ActivityID.DressingUpGame,
             mTimeToComplete,
-            CalletorSingleton<RealmManager>.Get.CurrentRealm);
+            mCurrentRealm);
     }
 
     private void ClearStickers()

@@ -103,7 +103,7 @@ public class HiddenObjectController : CalletorSingleton<HiddenObjectController>
 
     GameObject mGamePrefab;
 
-    private bool mIsPlaying = true;
+    private bool mIsPlaying = false;
 
     private float mTimePlaying;
 
@@ -210,6 +210,7 @@ public class HiddenObjectController : CalletorSingleton<HiddenObjectController>
 
         Initialise();
 
+        mTimePlaying = 0;
         mIsPlaying = true;
 
         _LoaderRoot.SetActive(false);
@@ -469,6 +470,7 @@ public class HiddenObjectController : CalletorSingleton<HiddenObjectController>
         Destroy(mBackgroundGameImage);
 
         mGamePrefab = null;
+        mIsPlaying = false;
 
         _LoaderRoot.SetActive(true);
 

@@ -43,7 +43,7 @@ public class HiddenObjectGameLoader : MonoBehaviour
         mPicturesGames++;
         if (CalletorSingleton<EventsManager>.Get != null)
         {
-            CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsHOGamesStartedOrCompleted(mClueType, mPicturesGames, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
+            CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsHOGamesStartedOrCompleted(mClueType, mPicturesGames, false, CalletorSingleton<RealmManager>.Get != null ? CalletorSingleton<RealmManager>.Get.CurrentRealm : _DebugRealm);
         }
     }
 
@@ -54,7 +54,7 @@ public class HiddenObjectGameLoader : MonoBehaviour
         mWordsGames++;
         if (CalletorSingleton<EventsManager>.Get != null)
         {
-            CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsHOGamesStartedOrCompleted(mClueType, mWordsGames, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
+            CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsHOGamesStartedOrCompleted(mClueType, mWordsGames, false, CalletorSingleton<RealmManager>.Get != null ? CalletorSingleton<RealmManager>.Get.CurrentRealm : _DebugRealm);
         }
     }
 

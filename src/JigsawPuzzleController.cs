@@ -64,6 +64,7 @@ public class JigsawPuzzleController : CalletorSingleton<JigsawPuzzleController>
     private List<Image> mPuzzlePieceImages = new List<Image>();
 
     // A list of all the puzzle prefabs
+    [SerializeField]
     private List<GameObject> mAllPuzzles = new List<GameObject>();
 
     // The length of time it take for the completed puzzle image to fade in after all the puzzle pieces are placed
@@ -205,6 +206,7 @@ public class JigsawPuzzleController : CalletorSingleton<JigsawPuzzleController>
     private void StartMiniGame()
     {
         StartPuzzle();
+        mTimeToComplete = 0;
         mIsPaying = true;
     }
 

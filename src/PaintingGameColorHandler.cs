@@ -70,9 +70,9 @@ public class PaintingGameColorHandler : MonoBehaviour
                 GameObject button = Instantiate(_ColorButtonsPrefab, _ColorButtonsRoot);
                 button.GetComponent<PaintingGameColorButton>().SetColor(color);
             }
-        }
 
-        OnClickColor(colorXml.Colors[0]);
+            OnClickColor(colorXml.Colors[0]);
+        }
     }
 
 

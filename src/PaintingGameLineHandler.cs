@@ -63,8 +63,10 @@ public class PaintingGameLineHandler : MonoBehaviour
         }
         else if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetMouseButtonUp(0))
         {
-            if (mDrawing)
+            if (mDrawing) {
+                mDrawing = false;
                 LineEnd();
+            }
         }
     }
 

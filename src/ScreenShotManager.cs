@@ -92,6 +92,7 @@ public class ScreenShotManager : CalletorSingleton<ScreenShotManager>
 
         // save it
         SaveScreenShot(screenShotParameters.FileName, screenShot2D);
+        Destroy(screenShot2D);
     }
 
     void SaveScreenShot(string fileName, Texture2D texture2D)

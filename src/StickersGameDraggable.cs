@@ -312,7 +312,12 @@ public class StickersGameDraggable : MonoBehaviour, IBeginDragHandler, IDragHand
 
 	private void OnDestroy()
 	{
-		sIsReset = false;
+		sAllDraggables.Remove (this.gameObject);
+		sAllDraggablesOnCanvas.Remove (this.gameObject);
+		if (sAllDraggables.Count == 0)
+		{
+			sIsReset = false;
+		}
 	}
 
 	public bool IsSlected()
@@ -578,7 +583,10 @@ public class StickersGameDraggable : MonoBehaviour, IBeginDragHandler, IDragHand
 		mSnapLocalPosition = mRectTransform.localPosition;
 
 		this.transform.SetParent (ParentWhileActive.transform);
-		sAllDraggablesOnCanvas.Add (this.gameObject);
+		if (!sAllDraggablesOnCanvas.Contains (this.gameObject))
+		{
+			sAllDraggablesOnCanvas.Add (this.gameObject);
+		}
 
 		mRectTransform.localScale = mLocalScaleOnCanvas;
 	}

@@ -94,10 +94,16 @@ public class StickersGamePinchScale : MonoBehaviour
     /// </summary>
     private float mPrevPos;
 
+    /// <summary>
+    /// How many stickers have started and are not destroyed; multi-touch stays on while any is left.
+    /// </summary>
+    private static int sStartedCount;
+
     // Use this for initialization
     protected void Start()
     {
         Input.multiTouchEnabled = true;
+        sStartedCount++;
 
         // Initialize the IsInScrollBar state.
         this.IsInScrollBar = true;
@@ -120,7 +126,10 @@ public class StickersGamePinchScale : MonoBehaviour
             this.UnSubscribeToEvents();
         }
 
-        Input.multiTouchEnabled = false;
+        if (--sStartedCount == 0)
+        {
+            Input.multiTouchEnabled = false;
+        }
     }
 
     // Update is called once per frame.
@@ -203,13 +212,14 @@ public class StickersGamePinchScale : MonoBehaviour
 
     private void OnPinchEnd(object o, PinchEventArgs e)
     {
+        // The pinch ends whatever the sticker's state, so Update gives dragging back.
+        this.mIsUserPinch = false;
+
         // Make sure the object is selected, not moving, and not in the scroll bar.
         if (!this._StickerDraggable.IsSlected() || this._StickerDraggable.IsMoving || this.IsInScrollBar)
         {
             return;
         }
-
-        this.mIsUserPinch = false;
     }
 
     /// <summary>

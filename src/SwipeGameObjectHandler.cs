@@ -16,6 +16,8 @@ public class SwipeGameObjectHandler : MonoBehaviour
 
     private GameObject mActiveObject;
 
+    private bool mIsMoving;
+
     public void SpawnObject()
     {
         if (UnityEngine.Random.Range(0,2) == 0)
@@ -46,6 +48,13 @@ public class SwipeGameObjectHandler : MonoBehaviour
 
     private IEnumerator MoveObject(float endPos, bool isCorrectObject)
     {
+        // One move per shown object: a swipe while it moves or after it is hidden does nothing.
+        if (mIsMoving || !mActiveObject.activeSelf)
+        {
+            yield break;
+        }
+        mIsMoving = true;
+
         float mTimer = 0;
         while (mTimer < _Data.ObjectSwipeAnimTime)
         {
@@ -56,6 +65,7 @@ public class SwipeGameObjectHandler : MonoBehaviour
         }
 
         ResetObject();
+        mIsMoving = false;
         OnObjectMoved(isCorrectObject);
     }
 

@@ -35,9 +35,9 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
     public bool DragActive = false;
     public Sprite FoundLetterSprite;
     private WordSearchLetter[,] mLetters;
-    private List<WordSearchLetter> mCurrentWord;
+    private List<WordSearchLetter> mCurrentWord = new List<WordSearchLetter>();
     private WordSearchLetter mStartingLetter;
-    private List<string> mWordsToMatch;
+    private List<string> mWordsToMatch = new List<string>();
     private WaitForSeconds mAnimDelay;
     private int mColumnCount;
     private Color mDefaultWordColor;
@@ -287,6 +287,7 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
             }
         }
 
+        mTimeToComplete = 0;
         mIsPlaying = true;
         CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsWordSearchGamesStartedOrCompleted(mCurrentDifficulty, 0, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
     }

@@ -2,8 +2,9 @@
  * J35 dot-to-dot and J36 jigsaw, entered from the start as a minigame: the dots join in order with a
  * release and resume, the picture completes with the end-of-game pop-up, plays again (timed afresh),
  * goes back and logs the session; each jigsaw size starts from the slider, its pieces snap into their
- * slots (not when dropped far), it completes with the pop-up and plays again afresh; the timer runs
- * out into the end button; the gallery lists the realm's pictures.
+ * slots (not when dropped far), it completes with the pop-up and plays again afresh, the round
+ * played again timed on its own; a random puzzle is picked from the view's list; the timer runs out
+ * into the end button; the gallery lists the realm's pictures.
  */
 using System;
 using System.Linq;
@@ -218,6 +219,31 @@ namespace Program.Tests
             Assert.Equal(3f, Host.Find(Gallery + "/Difficulty").GetComponent<Slider>().value);
             Press(Gallery + "/BackButton");
             Assert.True(Logged("[Analytics] Belle_Jigsaw_avg_time_session Seconds="));
+        }
+
+        // Each piece dropped on its slot, then the time the pop-up's button takes.
+        static void Complete(Transform[] pieces)
+        {
+            for (int i = 0; i < pieces.Length; i++)
+            {
+                Drop(pieces[i], Jigsaw.Slot(pieces.Length, i));
+            }
+            Host.Seconds(3.5f);
+        }
+
+        [Fact]
+        public void APuzzlePlayedAgainTimesItsOwnRoundAndARandomPuzzleIsPicked()
+        {
+            Enter(ActivityID.JigsawGame);
+            Transform[] pieces = Start(4);
+            Host.Seconds(5f);
+            Complete(pieces);
+            Click(PlayAgain);
+            Host.Seconds(3.5f);
+            Complete(Host.Find(Puzzle + "/ActivePieces/ExamplePuzzle4Pieces(Clone)").transform.Cast<Transform>().ToArray());
+            float[] times = Host.Log.Where(l => l.Contains("_Jigsaw_fourPiece_avg_time")).Select(l => float.Parse(l.Split('=')[1])).ToArray();
+            Assert.True(times[1] < times[0] - 4f, string.Join(" ", times));
+            Host.OnMainThread(JigsawPuzzleController.Get.RandomPuzzle);
         }
 
         [Fact]

@@ -6,7 +6,8 @@
  * permission opens the go-to-parents pop-up. The stickers scene builds the realm's set; a sticker is
  * dragged, selected, pinch-scaled, flipped and deselected; stickers are drawn by height and go back
  * near the bar, off the screen or by their remove button; only the selected sticker on the canvas
- * scales.
+ * scales, and a pinch ending after it is deselected leaves it draggable; restoring the saved places
+ * drops the stickers without one and keeps the others tracked, with multi-touch on.
  */
 using System;
 using System.IO;
@@ -222,6 +223,47 @@ namespace Program.Tests
             Assert.True(candlestick.IsInScrollBar);
             Assert.Equal(Vector3.one, candlestick.transform.localScale);
             Assert.Equal(0, Host.Find(Canvas).transform.childCount);
+        }
+
+        [Fact]
+        public void APinchEndingAfterTheStickerIsDeselectedGivesItsDraggingBack()
+        {
+            Enter(ActivityID.StickersGame);
+            StickersGameDraggable rose = Sticker("Rose");
+            Drag(rose, 900f, 600f);
+            foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Moved, TouchPhase.Ended })
+            {
+                if (phase == TouchPhase.Ended)
+                {
+                    Click("Stickers/Background");
+                }
+                HostInput.SetTouch(0, new Vector2(800f, 500f), phase);
+                HostInput.SetTouch(1, new Vector2(1200f, 500f), phase);
+                Host.Frame();
+            }
+            Host.Frames(2);
+            Assert.False(rose.IsSlected());
+            Assert.True(rose.enabled);
+        }
+
+        [Fact]
+        public void RestoringDropsTheStickersWithoutAPlaceAndTheOthersStayTrackedAndPinchable()
+        {
+            Enter(ActivityID.StickersGame);
+            StickersGameDraggable rose = Sticker("Rose");
+            Drag(rose, 900f, 600f);
+            Host.OnMainThread(() =>
+            {
+                StickersGameDraggable.SaveAllPositionsOnCanvas(0);
+                StickersGameDraggable.RestoreAllPositionsOnCanvas(0);
+            });
+            Host.Frame();
+            Assert.Null(Host.Find(Bar + "/StickersGame/Stickers/Belle/Teapot/Draggable"));
+            Assert.True(Input.multiTouchEnabled);
+            Host.OnMainThread(() => StickersGameDraggable.RestoreAllPositionsOnCanvas(0));
+            GameObject copy = null;
+            Host.OnMainThread(() => copy = UnityEngine.Object.Instantiate(rose.gameObject, rose.transform.parent));
+            Assert.Equal(new[] { rose.gameObject, copy }, StickersGameDraggable.AllDraggables());
         }
 
         [Fact]

@@ -2,10 +2,11 @@
  * J31 entering and leaving a minigame, J32 catch, J33 swipe, J34 the music game and J42 the dev
  * scene, through the example's scenes: a trigger point's play pop-up enters the minigame's scene (in
  * the unbought realm only the free one; the painting game by its level select) and leaving returns;
- * the catcher follows keys and buttons within the play area, catches score and the round ends
- * keeping the best score before the scene reloads (from the hub, only its own); a swipe to the
- * object's side scores and the first move after the time ends input; pads cycle their tracks in the
- * shared loop; the dev scene starts an activity in a realm and unlocks Belle.
+ * the catcher follows keys and buttons within the play area at its depth, catches score and the
+ * round ends keeping the best score before the scene reloads (from the hub, only its own); a swipe
+ * to the object's side scores, once for a swipe while it moves or is hidden, and the first move
+ * after the time ends input; pads cycle their tracks in the shared loop; the dev scene starts an
+ * activity in a realm and unlocks Belle.
  */
 using System.Linq;
 using UnityEngine;
@@ -126,6 +127,8 @@ namespace Program.Tests
         {
             Host.Play(ExampleHost.Scenes.CatchGame.Name);
             Transform player = Host.Find("CatchGame/Player").transform;
+            // A catcher placed in front keeps its depth.
+            player.position = new Vector3(0f, -4f, 2f);
             HostInput.PressKey(KeyCode.RightArrow);
             Host.Seconds(1);
             Assert.InRange(player.position.x, 2.8f, 3.2f);
@@ -142,7 +145,7 @@ namespace Program.Tests
             Assert.InRange(player.position.x, 4.8f, 5.2f);
             Host.OnMainThread(() => HostPointer.Up(Host.Find("CatchGame/Canvas/LeftButton")));
             Host.Seconds(5);
-            Assert.Equal(8f, player.position.x, 3);
+            Assert.Equal(new Vector3(8f, -4f, 2f), player.position);
         }
 
         [Fact]
@@ -245,6 +248,22 @@ namespace Program.Tests
             Host.Seconds(data.ObjectSwipeAnimTime + 0.1f);
             Assert.False(Host.Find("SwipeGame/Controller").GetComponent<SwipeGameInputHandler>().enabled);
             Assert.Equal("2", Text("SwipeGame/Score"));
+        }
+
+        [Fact]
+        public void ASwipeWhileTheObjectMovesOrIsHiddenMovesNothing()
+        {
+            Host.Play(ExampleHost.Scenes.SwipeGame.Name);
+            Host.Frame();
+            SwipeGameData data = Host.Find("SwipeGame/Controller").GetComponent<SwipeGameController>().Data;
+            float side = ActiveSide();
+            Swipe(side * 400f);
+            Swipe(side * 400f);
+            Host.Seconds(data.ObjectSwipeAnimTime + 0.1f);
+            Assert.Equal("1", Text("SwipeGame/Score"));
+            Swipe(side * 400f);
+            Host.Seconds(data.ObjectSwipeAnimTime + 0.1f);
+            Assert.Equal("1", Text("SwipeGame/Score"));
         }
 
         [Fact]

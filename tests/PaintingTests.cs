@@ -3,7 +3,8 @@
  * stroke, clear-last, back to thumbnails of the saved strokes, the strokes restored on reopening,
  * zoom and pan carrying them; the pinch zooms only in move mode; the palette, the eraser's lock, the
  * size cycle and a colour button leaving move mode; clearing saves an empty picture per level and a
- * realm without colours gets black and white; leaving the level select reports the session.
+ * realm without colours gets black and white; a colour handler without realm colours starts with no
+ * buttons; leaving the level select reports the session.
  */
 using System.IO;
 using System.Linq;
@@ -205,6 +206,20 @@ namespace Program.Tests
             Back();
             Assert.Empty(Strokes("Gallery/Level1/Lines"));
             Assert.DoesNotContain("<PaintingGameSavedLineData>", File.ReadAllText(SaveFile(1)));
+        }
+
+        [Fact]
+        public void AColourHandlerWithoutRealmColoursStartsWithNoButtons()
+        {
+            Host.OnMainThread(() =>
+            {
+                GameObject colors = new GameObject("Colors");
+                colors.SetActive(false);
+                ExampleHost.Build.Set(colors.AddComponent<PaintingGameColorHandler>(), "_ColorButtonsRoot", new GameObject("Buttons").transform);
+                colors.SetActive(true);
+            });
+            Host.Frame();
+            Assert.False(Logged("[Exception]"));
         }
 
         [Fact]

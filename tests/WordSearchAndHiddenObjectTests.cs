@@ -1,11 +1,12 @@
 /*
  * J38 word search and J39 hidden object, entered from the start as a minigame, of the realm Belle
  * and of the hub: each word is found by a straight line drawn over the grid (one backwards), a wrong line is a
- * mistake, all found completes with the end-of-game pop-up whose play again is the next level, and
- * leaving logs; the slider lays each difficulty's grid; only straight lines are drawn.
+ * mistake, all found completes with the end-of-game pop-up whose play again is the next level, timed
+ * on its own, and leaving logs; the slider lays each difficulty's grid; only straight lines are drawn.
  * A hidden-object game in words mode is found tap by tap (another object, or a
  * found one again, is a mistake), a pause after a find gives a hint, it completes and plays again,
- * goes back to the loader; the older loader starts pictures mode.
+ * timed on its own, goes back to the loader, where no hint plays; the older loader starts pictures
+ * mode.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -32,6 +33,11 @@ namespace Program.Tests
                 ActivityManager.Get.SetHubMinigame(minigame);
                 CalletorSingleton<GameContextManager>.Get.ChangeContext(GameContextId.Minigame);
             });
+        }
+
+        static float[] Seconds(string eventId)
+        {
+            return Host.Log.Where(l => l.Contains(eventId + " Seconds=")).Select(l => float.Parse(l.Split('=')[1])).ToArray();
         }
 
         static int Played(string clip)
@@ -142,6 +148,15 @@ namespace Program.Tests
             Assert.Equal(words, WordsLeft());
             Assert.True(Host.Find("WordSearchGame/WordsBox").activeSelf);
             Assert.All(Letters().Cast<WordSearchLetter>(), l => Assert.False(l.FoundLetter));
+            // The level played again is timed on its own.
+            foreach (string word in words)
+            {
+                int[] at = Locate(word);
+                Line(Letters()[at[0], at[1]], Letters()[at[2], at[3]]);
+                Host.Seconds(1);
+            }
+            float[] times = Seconds("_Wordsearch_easy_avg_time");
+            Assert.True(times[1] < times[0] + 1f, string.Join(" ", times));
 
             Press("WordSearchGame/ExitButton");
             Assert.True(Logged("Belle_Realm_activities_session"));
@@ -205,6 +220,7 @@ namespace Program.Tests
         public void AWordsGameIsFoundTapByTapWithAHintAndCompletesWithThePopUp()
         {
             Enter(ActivityID.HiddenObjectGame);
+            Host.Seconds(2f);
             Click("HiddenObjectGame/Loader/Selection/WordsButton");
             Host.Frame();
             Assert.False(Host.Find("HiddenObjectGame/Loader/Selection").activeSelf);
@@ -244,12 +260,20 @@ namespace Program.Tests
             Assert.Equal(ExampleHost.Scenes.HiddenObjectGame.Targets, Targets().Count);
             Assert.DoesNotContain(targets[0], Targets());
             Assert.Equal(Targets().Count, Host.Find("HiddenObjectGame/WordClues").transform.childCount);
+            // The game played again is timed on its own.
+            Targets().ToList().ForEach(Tap);
+            Assert.True(Seconds("_HiddenObj_words_avg_time").Last() < 1f);
 
             Click("HiddenObjectGame/BackButton");
             Host.Frame();
             Assert.True(Host.Find("HiddenObjectGame/Loader/Selection").activeSelf);
             Assert.Null(Host.Find(Picture));
             Assert.Empty(Targets());
+            // With no game set up, before the choice or after going back mid-game, no hint is played.
+            Click("HiddenObjectGame/Loader/Selection/WordsButton");
+            Click("HiddenObjectGame/BackButton");
+            Host.Seconds(6f);
+            Assert.False(Logged("PlayHint"));
         }
 
         [Fact]

@@ -3,8 +3,8 @@
  * JigsawGameGalleryHandler, the viewport, the difficulty slider 0..3 and the back button, which also
  * leaves the game through MinigameUiHandler's exit), its
  * picture button (three hidden coming-soon texts and the picture), the puzzle view (its own canvas
- * with JigsawPuzzleController, JigsawUI and its timer, the completed and active piece roots, the
- * back and end buttons), the four puzzles ExamplePuzzle{4,6,8,20}Pieces (an 800 by 600 picture cut
+ * with JigsawPuzzleController and its list of the four puzzles, JigsawUI and its timer, the
+ * completed and active piece roots, the back and end buttons), the four puzzles ExamplePuzzle{4,6,8,20}Pieces (an 800 by 600 picture cut
  * in a grid, each piece an Image with the piece material, a Shadow and a PuzzlePiece), the blank
  * pictures of XML/JigsawGameData and Particles/SparkParticles. Also the JigsawExample scene: a
  * puzzle view with ExampleJigsawScript's three buttons. The puzzle stands at the screen's centre.
@@ -121,6 +121,7 @@ namespace ExampleHost.Scenes
             Build.Set(controller, "CompletedPiecesRoot", FullScreen(puzzle.transform, "CompletedPieces"));
             Build.Set(controller, "ActivePiecesRoot", FullScreen(puzzle.transform, "ActivePieces"));
             Build.Set(controller, "_BackButton", Build.Button(puzzle.transform, "BackButton", controller, "GoBack"));
+            Build.Set(controller, "mAllPuzzles", new System.Collections.Generic.List<GameObject>(System.Array.ConvertAll(Sizes, size => Resources.Load<GameObject>("JigsawGalleryPrefabs/ExamplePuzzle" + size + "Pieces"))));
 
             JigsawUI ui = puzzle.GetComponent<JigsawUI>();
             GameObject timer = Build.Ui("Timer", puzzle.transform, typeof(Text), typeof(JigsawTimer));
