@@ -40,7 +40,7 @@ namespace Program.Tests
         }
 
         // The project's data folder, a copy of its Resources folders, in a temporary one.
-        public static void CopyDataFolder()
+        internal static void CopyDataFolder()
         {
             string source = Settings.DataPath;
             Settings.DataPath = Settings.NewTemporaryFolder();
