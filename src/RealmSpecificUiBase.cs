@@ -20,8 +20,9 @@ abstract public class RealmSpecificUiBase : MonoBehaviour
     //---------------------------------------------------------------------
     void Start()
     {
-        // Without the loader singleton, the element keeps the assets set in the inspector.
-        if (CalletorSingleton<RealmSpecificUiLoader>.Get)
+        // Without the loader singleton, or a bundle it can load (reading CurrentAssetBundle may first
+        // load the default realm's), the element keeps the assets set in the inspector.
+        if (CalletorSingleton<RealmSpecificUiLoader>.Get && CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle != null)
         {
             StartCoroutine(LoadRealmSpecificUi());
         }

@@ -28,15 +28,8 @@ public class RealmSpecificUiButton : RealmSpecificUiBase
             Button = GetComponent<Button>();
         }
 
-        // Reading CurrentAssetBundle may first load the default realm's bundle; if none loads, the
-        // assets set in the inspector stay.
-        if (CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle == null)
-        {
-            yield break;
-        }
-
         // Assets are looked up by the current sprites' names, so bundle sprites must reuse those
-        // names.
+        // names. Reading CurrentAssetBundle may first load the default realm's bundle.
         var MainSprite = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(Button.image.sprite.name);       
         // A button without a pressed sprite (a colour tint one) restyles its main sprite only.
         var PressedSprite = Button.spriteState.pressedSprite ? CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(Button.spriteState.pressedSprite.name) : null;

@@ -29,13 +29,8 @@ public class RealmSpecificUiImage : RealmSpecificUiBase
             MainImage = GetComponent<Image>();
         }
 
-        // Reading CurrentAssetBundle may first load the default realm's bundle; if none loads, the
-        // assets set in the inspector stay.
-        if (CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle == null)
-        {
-            yield break;
-        }
-
+        // Reading CurrentAssetBundle may load the default realm's bundle first if none is loaded
+        // yet.
         var temp = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(MainImage.sprite.name);
 
         while (!temp.isDone)

@@ -36,13 +36,6 @@ public class RealmSpecificUiText : RealmSpecificUiBase
             TextField = GetComponent<Text>();
         }
 
-        // Reading CurrentAssetBundle may first load the default realm's bundle; if none loads, the
-        // assets set in the inspector stay.
-        if (CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle == null)
-        {
-            yield break;
-        }
-
         // Every text element loads the same prefab, and only its colour is used; font and size
         // stay unchanged.
         var request = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<GameObject>(cTextExample);
