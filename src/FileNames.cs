@@ -52,13 +52,13 @@ public class FileNames
 
 	public static string GetFromDateTime(DateTime createdOn)
 	{
-		string text = $"{createdOn.Year:d4}";
-		string text2 = $"{createdOn.Month:d2}";
-		string text3 = $"{createdOn.Day:d2}";
-		string text4 = $"{createdOn.Hour:d2}";
-		string text5 = $"{createdOn.Minute:d2}";
-		string text6 = $"{createdOn.Second:d2}";
-		string text7 = $"{createdOn.Millisecond:d3}";
-		return text + "_" + text2 + "_" + text3 + "_" + text4 + "_" + text5 + "_" + text6 + "_" + text7;
+		string year = $"{createdOn.Year:d4}";
+		string month = $"{createdOn.Month:d2}";
+		string day = $"{createdOn.Day:d2}";
+		string hour = $"{createdOn.Hour:d2}";
+		string minute = $"{createdOn.Minute:d2}";
+		string second = $"{createdOn.Second:d2}";
+		string millisecond = $"{createdOn.Millisecond:d3}";
+		return year + "_" + month + "_" + day + "_" + hour + "_" + minute + "_" + second + "_" + millisecond;
 	}
 }
