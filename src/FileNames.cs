@@ -8,7 +8,7 @@ public class FileNames
 
 	public const string LOCALIZED_TEXT_MAPPING = "LocalizedFileMapping";
 
-	public const string UserSaveDataManager = "UserSaveData.xml";
+	public const string UserSaveDataFile = "UserSaveData.xml";
 
 	public const string XML_EXTENSION = ".xml";
 
