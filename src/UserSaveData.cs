@@ -21,7 +21,7 @@ public class UserSaveData
     {
         UserSaveData result = new UserSaveData();
 
-        result.Version = 18;
+        result.Version = UserSaveDataManager.CURRENT_USER_SAVEDATA_VERSION;
 
         result.StoryBookProgress = new StoryBookProgress();
 
