@@ -16,6 +16,6 @@ public class FilePaths
 
 	public static string GetVersionFolder()
 	{
-		return USER_DATA_VERSION + $"{57:D4}";
+		return USER_DATA_VERSION + $"{Serialization.NON_PERSISTANT_VERSION_NUMBER:D4}";
 	}
 }
