@@ -87,8 +87,7 @@ public class DialogueGoogleSheetImporter : MonoBehaviour
 		Dictionary<eLanguage, DictionarySerializable<string, string>> dictionary = new Dictionary<eLanguage, DictionarySerializable<string, string>>(Enum.GetNames(typeof(eLanguage)).Length);
 		try
 		{
-			eLanguage[] array = (eLanguage[])Enum.GetValues(typeof(eLanguage));
-			foreach (eLanguage key in array)
+			foreach (eLanguage key in Enum.GetValues(typeof(eLanguage)))
 			{
 				dictionary.Add(key, new DictionarySerializable<string, string>());
 			}
