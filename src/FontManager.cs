@@ -89,7 +89,7 @@ public class FontManager : CalletorSingleton<FontManager>
     public void EnableDyslexicFont()
     {
         // Saving immediately keeps the flag across sessions before subscribers re-read it.
-        PlayerPrefs.SetInt(Get.GetDyslexicKey(), (int)1);
+        PlayerPrefs.SetInt(Get.GetDyslexicKey(), 1);
         PlayerPrefs.Save();
         if (OnChangeFont != null)
         {
