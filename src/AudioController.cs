@@ -483,8 +483,7 @@ public class AudioController : CalletorSingleton<AudioController>
 
     IEnumerator FadeInMusicMixerRoutine(Action OnCompleteAction = null)
     {
-        float currentVolume = MIN_VOLUME_DB;
-        float volume = currentVolume;
+        float volume = MIN_VOLUME_DB;
 
         float timer = 0.0f;
         while (timer < 1.0f)
