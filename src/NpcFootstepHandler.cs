@@ -47,13 +47,13 @@ public class NpcFootstepHandler : MonoBehaviour
 
         if (CalletorSingleton<AudioController>.Get)
         {
-            Vector3 perimObjects = mCollider.bounds.center;
+            Vector3 colliderPos = mCollider.bounds.center;
             Vector3 player = other.bounds.center;
-            perimObjects.y = 0.0f;
+            colliderPos.y = 0.0f;
             player.y = 0.0f;
 
-            float Approx = Vector3.Distance(perimObjects, player);
-            float soundPercentage = 1 - (Approx / mCollider.bounds.extents.x);
+            float distance = Vector3.Distance(colliderPos, player);
+            float soundPercentage = 1 - (distance / mCollider.bounds.extents.x);
             mVolume = _AudioCurve.Evaluate(soundPercentage);
         }
     }
