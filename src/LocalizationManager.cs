@@ -141,9 +141,8 @@ public class LocalizationManager : CalletorSingleton<LocalizationManager>
     public static string GetLanguageFourLetterIdentifier()
     {
         eLanguage AppLanguage = GetAppLanguage(Application.systemLanguage);
-        string voiceOverText = GetLanguageFourLetterIdentifier(AppLanguage);
 
-        return voiceOverText;
+        return GetLanguageFourLetterIdentifier(AppLanguage);
     }
 
     public static string GetLanguageFourLetterIdentifier(eLanguage AppLanguage)
