@@ -164,9 +164,9 @@ public class LocalizationGoogleSheetImporter : MonoBehaviour
         string saveFolder = string.Empty;
         string localizedFileMappingFilePath = "XML/Localization/LocalizedFileMapping";
 
-        TextAsset mappingTestAsset = Resources.Load(localizedFileMappingFilePath) as TextAsset;
+        TextAsset mappingTextAsset = Resources.Load(localizedFileMappingFilePath) as TextAsset;
 
-        LocalizedFileMapping fileMapping = Serialization.DeserialiseFromTextAsset<LocalizedFileMapping>(mappingTestAsset);
+        LocalizedFileMapping fileMapping = Serialization.DeserialiseFromTextAsset<LocalizedFileMapping>(mappingTextAsset);
 
         System.Array languages = System.Enum.GetValues(typeof(eLanguage));
 
