@@ -50,31 +50,31 @@ public abstract class WebMethod
 		CalletorUtils.Get.StartCoroutine(WaitForResponse(www));
 	}
 
-	protected IEnumerator WaitForResponse (WWW urlWithMethodName)
+	protected IEnumerator WaitForResponse (WWW www)
 	{
-		yield return urlWithMethodName;
+		yield return www;
 
 		// We get here when the WWW has returned with either data or an error, it's no longer downloading
-		Response (urlWithMethodName);
+		Response (www);
 	}
 
-	protected virtual void Response (WWW urlWithMethodName)
+	protected virtual void Response (WWW www)
 	{
 		DebugUtils.LogMessage (MessageFilter.System, "WebMethod.Response {0}", mMethodName);
 
-		if (!string.IsNullOrEmpty (urlWithMethodName.error))
+		if (!string.IsNullOrEmpty (www.error))
 		{
-			DebugUtils.LogWarning ("WebMethod.Response www.error {0} - {1}", mMethodName, urlWithMethodName.error);
-			OnFailed (new EventArgsWebError (WebError.Http, urlWithMethodName.error));
+			DebugUtils.LogWarning ("WebMethod.Response www.error {0} - {1}", mMethodName, www.error);
+			OnFailed (new EventArgsWebError (WebError.Http, www.error));
 			return;
 		}
 
-		DebugUtils.LogMessage (MessageFilter.System, "WebMethod.Response {0} - www.text {1}", mMethodName, urlWithMethodName.text);
+		DebugUtils.LogMessage (MessageFilter.System, "WebMethod.Response {0} - www.text {1}", mMethodName, www.text);
 
 		WebResponse webResponse = null;
 		try
 		{
-			webResponse = DeserialiseResponse (urlWithMethodName.text);
+			webResponse = DeserialiseResponse (www.text);
 		}
 		catch (System.Exception e)
 		{
