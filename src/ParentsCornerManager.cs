@@ -30,8 +30,8 @@ public class ParentsCornerManager : CalletorSingleton<ParentsCornerManager>
             return false;
 
 
-        int _Time = (int)CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.ParentGameLength;
-        float timerInSeconds = ParentsCornerSettings.GameLengthMins[_Time];
+        int gameLengthIndex = (int)CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.ParentGameLength;
+        float timerInSeconds = ParentsCornerSettings.GameLengthMins[gameLengthIndex];
         
         if (timerInSeconds > 0) // If is not unlimited time
         {
