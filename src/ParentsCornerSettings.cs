@@ -28,5 +28,5 @@ public class ParentsCornerSettings
     public bool AllowNotifications = false;
     public GameLengthPreset GameLength = GameLengthPreset.UnlimitedTime;
 
-    public DateTime LastSessionAt = DateTime.Now.AddDays(-1.0099999904632568);
+    public DateTime LastSessionAt = DateTime.Now.AddDays(-DAYS_TO_RESET_AGE_VERIFICATION_LOCK_TIMER);
 }
