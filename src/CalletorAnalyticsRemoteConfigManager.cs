@@ -21,7 +21,6 @@ public static class CalletorAnalyticsRemoteConfigValues
 
 public class CalletorAnalyticsRemoteConfigManager : MonoBehaviour
 {
-   private static Action<Task> fr;
    private Dictionary<string, object> defaults;
 
    // Start is called before the first frame update
