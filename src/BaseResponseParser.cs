@@ -30,9 +30,9 @@ public class BaseResponseParser
     {
         string output = string.Empty;
 
-        string tool;
+        string value;
         foreach (string vt in VisibleTokenNames)
-            if (mVisibleTokens.TryGetValue(vt, out tool))
+            if (mVisibleTokens.TryGetValue(vt, out value))
                 output += vt + " : " + mVisibleTokens[vt] + "  ";
 
         return output;
@@ -40,9 +40,9 @@ public class BaseResponseParser
 
     public void printTokens()
     {
-        foreach (KeyValuePair<string, string> mVisibleToken in mVisibleTokens)
+        foreach (KeyValuePair<string, string> token in mVisibleTokens)
         {
-            Debug.Log(mVisibleToken.Key.ToString() + "  -  " + mVisibleToken.Value.ToString());
+            Debug.Log(token.Key.ToString() + "  -  " + token.Value.ToString());
         }
 
     }
