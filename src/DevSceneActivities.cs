@@ -36,7 +36,7 @@ public class DevSceneActivities : MonoBehaviour
         int selectedRealm = _RealmDropdown.value;
 
         // Realm 2 is Cinderella, which the list leaves out: entries from 2 on are one realm further
-        if (selectedRealm >= 2)
+        if (selectedRealm >= (int)RealmID.Cinderella)
         {
             selectedRealm++;
         }
