@@ -84,7 +84,7 @@ public class JigsawPuzzleController : CalletorSingleton<JigsawPuzzleController>
     private float mTimeToComplete = 0;
 
     // true if the round is being timed (stop this when they complete or fail)
-    private bool mIsPaying = false;
+    private bool mIsPlaying = false;
 
     // Store prefab to reset the puzzle
     private GameObject mJigsawPrefab;
@@ -108,7 +108,7 @@ public class JigsawPuzzleController : CalletorSingleton<JigsawPuzzleController>
 	// Update is called once per frame
 	void Update ()
     {	
-        if (mIsPaying == true)
+        if (mIsPlaying == true)
         {
             mTimeToComplete += Time.deltaTime;
         }
@@ -132,7 +132,7 @@ public class JigsawPuzzleController : CalletorSingleton<JigsawPuzzleController>
 
         mPuzzlePieces = new List<Transform>();
         StopAllCoroutines();
-        mIsPaying = false;
+        mIsPlaying = false;
 
         CalletorSingleton<JigsawUIManager>.Get.LoadGallery();
         CalletorSingleton<JigsawUIManager>.Get.UnloadPuzzle();
@@ -207,7 +207,7 @@ public class JigsawPuzzleController : CalletorSingleton<JigsawPuzzleController>
     {
         StartPuzzle();
         mTimeToComplete = 0;
-        mIsPaying = true;
+        mIsPlaying = true;
     }
 
     private void StartMiniGameAfterCountdown()
@@ -332,7 +332,7 @@ public class JigsawPuzzleController : CalletorSingleton<JigsawPuzzleController>
     private IEnumerator FadeInCompletedImage()
     {
         // Stop the puzzle from being timed
-        mIsPaying = false;
+        mIsPlaying = false;
 
         // Process the analytic
         AnalyticsEvents();
@@ -380,7 +380,7 @@ public class JigsawPuzzleController : CalletorSingleton<JigsawPuzzleController>
 
         mPuzzlePieces = new List<Transform>();
         StopAllCoroutines();
-        mIsPaying = false;
+        mIsPlaying = false;
 
         // Wait for destroys to process
         StartCoroutine(WaitToReload());
