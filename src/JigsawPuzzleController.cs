@@ -138,10 +138,10 @@ public class JigsawPuzzleController : CalletorSingleton<JigsawPuzzleController>
         CalletorSingleton<JigsawUIManager>.Get.UnloadPuzzle();
     }
 
-    public void SetUpPuzzle(GameObject jigsawPrefab, Texture backgroundSprite)
+    public void SetUpPuzzle(GameObject jigsawPrefab, Texture backgroundTexture)
     {
         mJigsawPrefab = jigsawPrefab;
-        mBackgroundTexture = backgroundSprite;
+        mBackgroundTexture = backgroundTexture;
 
         mActivePuzzle = Instantiate(jigsawPrefab, ActivePiecesRoot);
         mActivePuzzle.GetComponent<RawImage>().enabled = false; // Disable the image so you can only see the pieces
@@ -153,7 +153,7 @@ public class JigsawPuzzleController : CalletorSingleton<JigsawPuzzleController>
             Object.Destroy(t.gameObject);
         }
 
-        Initialise(backgroundSprite, completedImage);
+        Initialise(backgroundTexture, completedImage);
     }
 
     public void RandomPuzzle()
