@@ -98,9 +98,8 @@ public class JigsawGameGalleryHandler : CalletorSingleton<JigsawGameGalleryHandl
 		// texture.
 		CalletorSingleton<JigsawUIManager>.Get.LoadPuzzle();
 
-		// Despite its name, this holds the per-size start count, reported with the flag set to
-		// false.
-		int jigsawCompletedCount = 0;
+		// The per-size start count, reported with the completed flag set to false.
+		int jigsawStartedCount = 0;
 
 		// Each case loads its prefab and sets up the puzzle. It then increments a per-size counter
 		// kept on JigsawUIManager, so the count outlives this gallery, and reports it. An unlisted
@@ -111,41 +110,41 @@ public class JigsawGameGalleryHandler : CalletorSingleton<JigsawGameGalleryHandl
 				mEasyPrefab = (GameObject)Resources.Load(cJigsawPath + cEasyPrefabPath);
 				CalletorSingleton<JigsawPuzzleController>.Get.SetUpPuzzle(mEasyPrefab, mainTexture);
 				CalletorSingleton<JigsawUIManager>.Get.FourPiecesStarted++;
-				jigsawCompletedCount = CalletorSingleton<JigsawUIManager>.Get.FourPiecesStarted;
+				jigsawStartedCount = CalletorSingleton<JigsawUIManager>.Get.FourPiecesStarted;
 				// Analytics is sent only when an EventsManager exists.
 				if (CalletorSingleton<EventsManager>.Get)
 				{
-					CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.FourPieces, jigsawCompletedCount, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
+					CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.FourPieces, jigsawStartedCount, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
 				}
 				break;
 			case Difficulty.Medium:
 				mMediumPrefab = (GameObject)Resources.Load(cJigsawPath + cMediumPrefabPath);
 				CalletorSingleton<JigsawPuzzleController>.Get.SetUpPuzzle(mMediumPrefab, mainTexture);
 				CalletorSingleton<JigsawUIManager>.Get.SixPiecesStarted++;
-				jigsawCompletedCount = CalletorSingleton<JigsawUIManager>.Get.SixPiecesStarted;
+				jigsawStartedCount = CalletorSingleton<JigsawUIManager>.Get.SixPiecesStarted;
 				if (CalletorSingleton<EventsManager>.Get)
 				{
-					CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.SixPieces, jigsawCompletedCount, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
+					CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.SixPieces, jigsawStartedCount, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
 				}
 				break;
 			case Difficulty.Hard:
 				mHardPrefab = (GameObject)Resources.Load(cJigsawPath + cHardPrefabPath);
 				CalletorSingleton<JigsawPuzzleController>.Get.SetUpPuzzle(mHardPrefab, mainTexture);
 				CalletorSingleton<JigsawUIManager>.Get.EightPiecesStarted++;
-				jigsawCompletedCount = CalletorSingleton<JigsawUIManager>.Get.EightPiecesStarted;
+				jigsawStartedCount = CalletorSingleton<JigsawUIManager>.Get.EightPiecesStarted;
 				if (CalletorSingleton<EventsManager>.Get)
 				{
-					CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.EightPieces, jigsawCompletedCount, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
+					CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.EightPieces, jigsawStartedCount, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
 				}
 				break;
 			case Difficulty.Experimental:
 				mExperimentalPrefab = (GameObject)Resources.Load(cJigsawPath + cExperimentalPrefabPath);
 				CalletorSingleton<JigsawPuzzleController>.Get.SetUpPuzzle(mExperimentalPrefab, mainTexture);
 				CalletorSingleton<JigsawUIManager>.Get.TwentyPiecesStarted++;
-				jigsawCompletedCount = CalletorSingleton<JigsawUIManager>.Get.TwentyPiecesStarted;
+				jigsawStartedCount = CalletorSingleton<JigsawUIManager>.Get.TwentyPiecesStarted;
 				if (CalletorSingleton<EventsManager>.Get)
 				{
-					CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.TwentyPieces, jigsawCompletedCount, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
+					CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.TwentyPieces, jigsawStartedCount, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
 				}
 				break;
 			default:
