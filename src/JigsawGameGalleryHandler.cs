@@ -86,9 +86,9 @@ public class JigsawGameGalleryHandler : CalletorSingleton<JigsawGameGalleryHandl
 	/// The slider's float is cut to an int and cast to Difficulty. For example, 2.0 becomes
 	/// (Difficulty)2.
 	/// </summary>
-	public void OnDifficultyChanged(float i)
+	public void OnDifficultyChanged(float value)
 	{
-		CalletorSingleton<JigsawUIManager>.Get.SelectedDifficulty = (Difficulty)(int)i;
+		CalletorSingleton<JigsawUIManager>.Get.SelectedDifficulty = (Difficulty)(int)value;
 		CalletorSingleton<AudioController>.Get.GetTitleSpecificAudioHandler<CyteraSpecificAudio>().PlayFX(GameSFX.SFX.CLICK);
 	}
 
