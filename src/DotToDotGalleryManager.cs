@@ -68,9 +68,9 @@ public class DotToDotGalleryManager : MonoBehaviour
         foreach (ActivityPicture activityPicture in RealmPictures)
         {
             //object to spawn.
-            GameObject instantiatedObject = (GameObject)Resources.Load(cButtonPath);
+            GameObject buttonPrefab = (GameObject)Resources.Load(cButtonPath);
             //instantiate button prefab into screen.
-            GameObject buttonInstance = Instantiate(instantiatedObject, _ButtonsRoot);
+            GameObject buttonInstance = Instantiate(buttonPrefab, _ButtonsRoot);
 
             mButtons.Add(buttonInstance);
 
