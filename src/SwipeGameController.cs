@@ -108,14 +108,13 @@ public class SwipeGameController : MonoBehaviour
 		mScore++;
 		_Score.text = mScore.ToString();
 
-		// This local shadows the round timer field, so the popup fade never changes the remaining
-		// game time.
-		float mTimer = 0;
-		while (mTimer < Data.ScorePopupTime)
+		// Its own timer, so the popup fade never changes the remaining game time.
+		float popupTimer = 0;
+		while (popupTimer < Data.ScorePopupTime)
 		{
-			mTimer += Time.deltaTime;
+			popupTimer += Time.deltaTime;
 			// Alpha follows the curve over normalized time from 0 to 1 across ScorePopupTime.
-			_ScorePopup.SetAlpha(Data.ScorePopupAnimationAlpha.Evaluate(mTimer / Data.ScorePopupTime));
+			_ScorePopup.SetAlpha(Data.ScorePopupAnimationAlpha.Evaluate(popupTimer / Data.ScorePopupTime));
 			yield return null;
 		}
 	}
