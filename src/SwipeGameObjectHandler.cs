@@ -55,11 +55,11 @@ public class SwipeGameObjectHandler : MonoBehaviour
         }
         mIsMoving = true;
 
-        float mTimer = 0;
-        while (mTimer < _Data.ObjectSwipeAnimTime)
+        float timer = 0;
+        while (timer < _Data.ObjectSwipeAnimTime)
         {
-            mTimer += Time.deltaTime;
-            float xPos = endPos * _Data.ObjectSwipeAnimCurve.Evaluate(mTimer / _Data.ObjectSwipeAnimTime);
+            timer += Time.deltaTime;
+            float xPos = endPos * _Data.ObjectSwipeAnimCurve.Evaluate(timer / _Data.ObjectSwipeAnimTime);
             mActiveObject.transform.localPosition = new Vector3(xPos, mActiveObject.transform.localPosition.y);
             yield return null;
         }
