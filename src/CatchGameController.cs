@@ -45,12 +45,12 @@ public class CatchGameController : MonoBehaviour
     /// GetWorldCorners fills the corners clockwise from bottom-left, so index 0 gives the left edge
     /// and index 2 the right edge in world space.
     /// </summary>
-    internal void SetBounds(out float mMinXPosition, out float mMaxXPosition)
+    internal void SetBounds(out float minXPosition, out float maxXPosition)
     {
-        Vector3[] mCorners = new Vector3[4];
-        _PlayArea.GetWorldCorners(mCorners);
-        mMinXPosition = mCorners[0].x;
-        mMaxXPosition = mCorners[2].x;
+        Vector3[] corners = new Vector3[4];
+        _PlayArea.GetWorldCorners(corners);
+        minXPosition = corners[0].x;
+        maxXPosition = corners[2].x;
     }
 
     void Start()
