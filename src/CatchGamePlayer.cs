@@ -19,10 +19,10 @@ public class CatchGamePlayer : MonoBehaviour
     }
     void Update()
     {
-        float mOffset = mSpeedModifier * _MoveSpeed * Time.deltaTime;
+        float offset = mSpeedModifier * _MoveSpeed * Time.deltaTime;
         // Direction times speed, clamped to the edges: at x 3.9 with the right edge at 4, a step
         // of 0.5 stops at 4.
-        transform.position = new Vector3(Mathf.Clamp(transform.position.x + mOffset, mMinXPosition, mMaxXPosition), transform.position.y, transform.position.z);
+        transform.position = new Vector3(Mathf.Clamp(transform.position.x + offset, mMinXPosition, mMaxXPosition), transform.position.y, transform.position.z);
     }
 
     void OnTriggerEnter(Collider other)
@@ -38,13 +38,13 @@ public class CatchGamePlayer : MonoBehaviour
     }
     public void MoveLeft()
     {
-        float mOffset = -1.0f * _MoveSpeed * Time.deltaTime;
-        transform.position = new Vector3(Mathf.Clamp(transform.position.x + mOffset, mMinXPosition, mMaxXPosition), transform.position.y, transform.position.z);
+        float offset = -1.0f * _MoveSpeed * Time.deltaTime;
+        transform.position = new Vector3(Mathf.Clamp(transform.position.x + offset, mMinXPosition, mMaxXPosition), transform.position.y, transform.position.z);
     }
     public void MoveRight()
     {
-        float mOffset = 1.0f * _MoveSpeed * Time.deltaTime;
-        transform.position = new Vector3(Mathf.Clamp(transform.position.x + mOffset, mMinXPosition, mMaxXPosition), transform.position.y, transform.position.z);
+        float offset = 1.0f * _MoveSpeed * Time.deltaTime;
+        transform.position = new Vector3(Mathf.Clamp(transform.position.x + offset, mMinXPosition, mMaxXPosition), transform.position.y, transform.position.z);
     }
     #endregion
 }
