@@ -458,17 +458,17 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
     IEnumerator LoadRealmSpecificUi()
     {
         WordSearchLetter[] LettersArray = _LetterGrid.GetComponentsInChildren<WordSearchLetter>(true);
-        AssetBundleRequest temp = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(LettersArray[0].Image.sprite.name);
-        while (!temp.isDone)
+        AssetBundleRequest request = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(LettersArray[0].Image.sprite.name);
+        while (!request.isDone)
         {
             yield return null;
         }
 
-        if (temp.asset != null)
+        if (request.asset != null)
         {
             foreach (WordSearchLetter wordSearchLetter in LettersArray)
             {
-                wordSearchLetter.Image.sprite = temp.asset as Sprite;
+                wordSearchLetter.Image.sprite = request.asset as Sprite;
                 wordSearchLetter.gameObject.SetActive(true);
             }
         }
@@ -477,15 +477,15 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
     }
     IEnumerator LoadRealmSpecificFoundLetterSprite()
     {
-        AssetBundleRequest temp = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(cFoundLetterSpriteName);
-        while (!temp.isDone)
+        AssetBundleRequest request = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(cFoundLetterSpriteName);
+        while (!request.isDone)
         {
             yield return null;
         }
 
-        if (temp.asset != null)
+        if (request.asset != null)
         {
-            FoundLetterSprite = temp.asset as Sprite;
+            FoundLetterSprite = request.asset as Sprite;
         }
     }
 }
