@@ -295,7 +295,7 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
     private void SetUpGrid(Difficulty index)
     {
         _Slider.value = (int)index;
-        WordSearchLetter[] LettersArray = _LetterGrid.GetComponentsInChildren<WordSearchLetter>(true);
+        WordSearchLetter[] letters = _LetterGrid.GetComponentsInChildren<WordSearchLetter>(true);
         GridLayoutGroup gridLayoutGroup = _LetterGrid.GetComponent<GridLayoutGroup>();
 
         switch (index)
@@ -317,19 +317,19 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
 
         for (int i = 0; i < mLetters.Length; i++)
         {
-            LettersArray[i].UpdateGridData();
+            letters[i].UpdateGridData();
         }
 
-        for (int i = 0; i < LettersArray.Length; i++)
+        for (int i = 0; i < letters.Length; i++)
         {
             if (i < mLetters.Length)
             {
-                LettersArray[i].gameObject.SetActive(true);
-                mLetters[LettersArray[i].Row, LettersArray[i].Column] = LettersArray[i];
+                letters[i].gameObject.SetActive(true);
+                mLetters[letters[i].Row, letters[i].Column] = letters[i];
             }
             else
             {
-                LettersArray[i].gameObject.SetActive(false);
+                letters[i].gameObject.SetActive(false);
             }
         }
 
@@ -457,8 +457,8 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
     }
     IEnumerator LoadRealmSpecificUi()
     {
-        WordSearchLetter[] LettersArray = _LetterGrid.GetComponentsInChildren<WordSearchLetter>(true);
-        AssetBundleRequest request = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(LettersArray[0].Image.sprite.name);
+        WordSearchLetter[] letters = _LetterGrid.GetComponentsInChildren<WordSearchLetter>(true);
+        AssetBundleRequest request = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(letters[0].Image.sprite.name);
         while (!request.isDone)
         {
             yield return null;
@@ -466,7 +466,7 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
 
         if (request.asset != null)
         {
-            foreach (WordSearchLetter wordSearchLetter in LettersArray)
+            foreach (WordSearchLetter wordSearchLetter in letters)
             {
                 wordSearchLetter.Image.sprite = request.asset as Sprite;
                 wordSearchLetter.gameObject.SetActive(true);
