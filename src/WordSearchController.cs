@@ -292,13 +292,13 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
         CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsWordSearchGamesStartedOrCompleted(mCurrentDifficulty, 0, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
     }
 
-    private void SetUpGrid(Difficulty index)
+    private void SetUpGrid(Difficulty difficulty)
     {
-        _Slider.value = (int)index;
+        _Slider.value = (int)difficulty;
         WordSearchLetter[] letters = _LetterGrid.GetComponentsInChildren<WordSearchLetter>(true);
         GridLayoutGroup gridLayoutGroup = _LetterGrid.GetComponent<GridLayoutGroup>();
 
-        switch (index)
+        switch (difficulty)
         {
             case Difficulty.Easy:
                 gridLayoutGroup.constraintCount = cEasyColumnCount;
