@@ -58,7 +58,7 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
 
         mAnimDelay = new WaitForSeconds(_AnimationDelay);
 
-        mCurrentDifficulty = (Difficulty)GetRandomWords();
+        mCurrentDifficulty = (Difficulty)GetRandomDifficulty();
 
         mCurrentLevel = UnityEngine.Random.Range(0, mWordSearchData[mCurrentDifficulty].Grids.Count);
 
@@ -256,7 +256,7 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
         mCurrentWord.Clear();
     }
 
-    private int GetRandomWords()
+    private int GetRandomDifficulty()
     {
         return UnityEngine.Random.Range(0, 3);
     }
