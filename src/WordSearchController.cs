@@ -346,12 +346,12 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
         if (wordSearchLetter.Row == mStartingLetter.Row)
         {
             ResetLetters();
-            UpdateVerticalLine(wordSearchLetter.Row, wordSearchLetter.Column, mStartingLetter.Column);
+            UpdateHorizontalLine(wordSearchLetter.Row, wordSearchLetter.Column, mStartingLetter.Column);
         }
         if (wordSearchLetter.Column == mStartingLetter.Column)
         {
             ResetLetters();
-            UpdateHorizontalLine(wordSearchLetter.Column, wordSearchLetter.Row, mStartingLetter.Row);
+            UpdateVerticalLine(wordSearchLetter.Column, wordSearchLetter.Row, mStartingLetter.Row);
         }
 
         if (wordSearchLetter.Row - mStartingLetter.Row == wordSearchLetter.Column - mStartingLetter.Column)
@@ -367,7 +367,7 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
         }
     }
 
-    private void UpdateVerticalLine(int row, int column1, int column2)
+    private void UpdateHorizontalLine(int row, int column1, int column2)
     {
         int min = Mathf.Min(column1, column2);
         int max = Mathf.Max(column1, column2);
@@ -378,7 +378,7 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
         }
     }
 
-    private void UpdateHorizontalLine(int column, int row1, int row2)
+    private void UpdateVerticalLine(int column, int row1, int row2)
     {
         int min = Mathf.Min(row1, row2);
         int max = Mathf.Max(row1, row2);
