@@ -390,11 +390,11 @@ public class HiddenObjectController : CalletorSingleton<HiddenObjectController>
 
     private void HideBackgroundObject(HiddenObject hiddenObject)
     {
-        foreach(HiddenObject BHiddenObject in mHiddenBackgroundObjects)
+        foreach(HiddenObject backgroundObject in mHiddenBackgroundObjects)
         {
-            if (hiddenObject.TextDescription == BHiddenObject.TextDescription)
+            if (hiddenObject.TextDescription == backgroundObject.TextDescription)
             {
-                Instantiate(_FoundCirclePrefab, BHiddenObject.transform);
+                Instantiate(_FoundCirclePrefab, backgroundObject.transform);
             }
         }
     }
