@@ -92,9 +92,9 @@ public class SwipeGestureEventArgs : System.EventArgs
 
   private SwipeParameters mSwipeParameters;
 
-  public SwipeGestureEventArgs(SwipeParameters SwipeParm)
+  public SwipeGestureEventArgs(SwipeParameters swipeParameters)
   {
-    mSwipeParameters = SwipeParm;
+    mSwipeParameters = swipeParameters;
   }
 
   public SwipeParameters SwipeParameters { get { return mSwipeParameters; } }
