@@ -4,7 +4,7 @@ using UnityEngine;
 public static class JigsawGameDataHandler
 {
 
-    public static DictionarySerializable<RealmID, List<ActivityPicture>> ColoringGameData;
+    public static DictionarySerializable<RealmID, List<ActivityPicture>> JigsawGameData;
 
     public static string SavePath = "XML/JigsawGameData.xml";
 
