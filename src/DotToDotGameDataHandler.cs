@@ -15,7 +15,7 @@ public static class DotToDotGameDataHandler
     public static string LoadPath = "XML/DotToDotGameData";
     public static string SavePath = "XML/DotToDotGameData.xml";
     //active set of data
-    public static DictionarySerializable<RealmID, List<ActivityPicture>> DoToDotGameData;
+    public static DictionarySerializable<RealmID, List<ActivityPicture>> DotToDotGameData;
     #endregion
     /// <summary>
     /// Save the specified data.
