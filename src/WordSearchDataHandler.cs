@@ -11,17 +11,17 @@ public class WordSearchData
 
 public static class WordSearchDataHandler
 {
-    public static string BackgroundLoadPath = "XML/WordSearchGameData";
-    public static string BackgroundSavePath = "XML/WordSearchGameData.xml";
+    public static string LoadPath = "XML/WordSearchGameData";
+    public static string SavePath = "XML/WordSearchGameData.xml";
     public static DictionarySerializable<RealmID, DictionarySerializable<Difficulty, WordSearchData>> WordSearchData;
 
     public static void SaveData(DictionarySerializable<RealmID, DictionarySerializable<Difficulty, WordSearchData>> data)
     {
-        SerializationResources.WriteFileToXML(data, BackgroundSavePath, typeof(WordSearchDataHandler), null, null);
+        SerializationResources.WriteFileToXML(data, SavePath, typeof(WordSearchDataHandler), null, null);
     }
 
     public static DictionarySerializable<RealmID, DictionarySerializable<Difficulty, WordSearchData>> LoadData()
     {
-        return SerializationResources.ReadFileFromXML<DictionarySerializable<RealmID, DictionarySerializable<Difficulty, WordSearchData>>>(BackgroundLoadPath);
+        return SerializationResources.ReadFileFromXML<DictionarySerializable<RealmID, DictionarySerializable<Difficulty, WordSearchData>>>(LoadPath);
     }
 }
