@@ -58,7 +58,7 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
 
         mAnimDelay = new WaitForSeconds(_AnimationDelay);
 
-        mCurrentDifficulty = (Difficulty)GetRandomWords();
+        mCurrentDifficulty = (Difficulty)GetRandomDifficulty();
 
         mCurrentLevel = UnityEngine.Random.Range(0, mWordSearchData[mCurrentDifficulty].Grids.Count);
 
@@ -256,7 +256,7 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
         mCurrentWord.Clear();
     }
 
-    private int GetRandomWords()
+    private int GetRandomDifficulty()
     {
         return UnityEngine.Random.Range(0, 3);
     }
@@ -292,13 +292,13 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
         CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsWordSearchGamesStartedOrCompleted(mCurrentDifficulty, 0, false, CalletorSingleton<RealmManager>.Get.CurrentRealm);
     }
 
-    private void SetUpGrid(Difficulty index)
+    private void SetUpGrid(Difficulty difficulty)
     {
-        _Slider.value = (int)index;
-        WordSearchLetter[] LettersArray = _LetterGrid.GetComponentsInChildren<WordSearchLetter>(true);
+        _Slider.value = (int)difficulty;
+        WordSearchLetter[] letters = _LetterGrid.GetComponentsInChildren<WordSearchLetter>(true);
         GridLayoutGroup gridLayoutGroup = _LetterGrid.GetComponent<GridLayoutGroup>();
 
-        switch (index)
+        switch (difficulty)
         {
             case Difficulty.Easy:
                 gridLayoutGroup.constraintCount = cEasyColumnCount;
@@ -317,19 +317,19 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
 
         for (int i = 0; i < mLetters.Length; i++)
         {
-            LettersArray[i].UpdateGridData();
+            letters[i].UpdateGridData();
         }
 
-        for (int i = 0; i < LettersArray.Length; i++)
+        for (int i = 0; i < letters.Length; i++)
         {
             if (i < mLetters.Length)
             {
-                LettersArray[i].gameObject.SetActive(true);
-                mLetters[LettersArray[i].Row, LettersArray[i].Column] = LettersArray[i];
+                letters[i].gameObject.SetActive(true);
+                mLetters[letters[i].Row, letters[i].Column] = letters[i];
             }
             else
             {
-                LettersArray[i].gameObject.SetActive(false);
+                letters[i].gameObject.SetActive(false);
             }
         }
 
@@ -346,12 +346,12 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
         if (wordSearchLetter.Row == mStartingLetter.Row)
         {
             ResetLetters();
-            UpdateVerticalLine(wordSearchLetter.Row, wordSearchLetter.Column, mStartingLetter.Column);
+            UpdateHorizontalLine(wordSearchLetter.Row, wordSearchLetter.Column, mStartingLetter.Column);
         }
         if (wordSearchLetter.Column == mStartingLetter.Column)
         {
             ResetLetters();
-            UpdateHorizontalLine(wordSearchLetter.Column, wordSearchLetter.Row, mStartingLetter.Row);
+            UpdateVerticalLine(wordSearchLetter.Column, wordSearchLetter.Row, mStartingLetter.Row);
         }
 
         if (wordSearchLetter.Row - mStartingLetter.Row == wordSearchLetter.Column - mStartingLetter.Column)
@@ -367,7 +367,7 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
         }
     }
 
-    private void UpdateVerticalLine(int row, int column1, int column2)
+    private void UpdateHorizontalLine(int row, int column1, int column2)
     {
         int min = Mathf.Min(column1, column2);
         int max = Mathf.Max(column1, column2);
@@ -378,7 +378,7 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
         }
     }
 
-    private void UpdateHorizontalLine(int column, int row1, int row2)
+    private void UpdateVerticalLine(int column, int row1, int row2)
     {
         int min = Mathf.Min(row1, row2);
         int max = Mathf.Max(row1, row2);
@@ -457,18 +457,18 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
     }
     IEnumerator LoadRealmSpecificUi()
     {
-        WordSearchLetter[] LettersArray = _LetterGrid.GetComponentsInChildren<WordSearchLetter>(true);
-        AssetBundleRequest temp = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(LettersArray[0].Image.sprite.name);
-        while (!temp.isDone)
+        WordSearchLetter[] letters = _LetterGrid.GetComponentsInChildren<WordSearchLetter>(true);
+        AssetBundleRequest request = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(letters[0].Image.sprite.name);
+        while (!request.isDone)
         {
             yield return null;
         }
 
-        if (temp.asset != null)
+        if (request.asset != null)
         {
-            foreach (WordSearchLetter wordSearchLetter in LettersArray)
+            foreach (WordSearchLetter wordSearchLetter in letters)
             {
-                wordSearchLetter.Image.sprite = temp.asset as Sprite;
+                wordSearchLetter.Image.sprite = request.asset as Sprite;
                 wordSearchLetter.gameObject.SetActive(true);
             }
         }
@@ -477,15 +477,15 @@ public class WordSearchController : CalletorSingleton<WordSearchController>
     }
     IEnumerator LoadRealmSpecificFoundLetterSprite()
     {
-        AssetBundleRequest temp = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(cFoundLetterSpriteName);
-        while (!temp.isDone)
+        AssetBundleRequest request = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(cFoundLetterSpriteName);
+        while (!request.isDone)
         {
             yield return null;
         }
 
-        if (temp.asset != null)
+        if (request.asset != null)
         {
-            FoundLetterSprite = temp.asset as Sprite;
+            FoundLetterSprite = request.asset as Sprite;
         }
     }
 }
