@@ -53,17 +53,17 @@ public class StarMapManager : CalletorSingleton<StarMapManager>
     {
         foreach (KeyValuePair<string, StarMapGroupNode> groupNode in CurrentStarMap.StarMapNodes)
         {
-            groupNode.Value.StarObject = Instantiate(_NodePrefab, _NodeParent) as GameObject;
+            groupNode.Value.StarObject = Instantiate(_NodePrefab, _NodeParent);
             groupNode.Value.StarObject.transform.localPosition = Vector3.zero;
 
             foreach (StarMapMemberNode memberNode in groupNode.Value.MemberNodes)
             {
-                memberNode.StarObject = Instantiate(_NodePrefab, groupNode.Value.StarObject.transform) as GameObject;
+                memberNode.StarObject = Instantiate(_NodePrefab, groupNode.Value.StarObject.transform);
                 memberNode.StarObject.transform.localPosition = Vector3.zero;
 
                 foreach (StarMapCategoryNode categoryNode in memberNode.CategoryNodes)
                 {
-                    categoryNode.StarObject = Instantiate(_NodePrefab, memberNode.StarObject.transform) as GameObject;
+                    categoryNode.StarObject = Instantiate(_NodePrefab, memberNode.StarObject.transform);
                     categoryNode.StarObject.transform.localPosition = Vector3.zero;
                 }
             }
