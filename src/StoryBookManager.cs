@@ -430,8 +430,8 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
 		newRight.GetComponent<RectTransform>().localScale = book.RightPageTransform.GetComponent<RectTransform>().localScale;
 		newRight.name = "Page " + i + " Front";
 		newRight.AddComponent<Image>();
-		Mask temp = newRight.AddComponent<Mask>();
-		temp.showMaskGraphic = true;
+		Mask rightMask = newRight.AddComponent<Mask>();
+		rightMask.showMaskGraphic = true;
 		newRight.AddComponent<CanvasGroup>();
 
 
@@ -445,8 +445,8 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
 		newLeft.GetComponent<RectTransform>().localScale = book.LeftPageTransform.GetComponent<RectTransform>().localScale;
 		newLeft.name = "Page " + i + " Back";
 		newLeft.AddComponent<Image>();
-		Mask temp2 = newLeft.AddComponent<Mask>();
-		temp2.showMaskGraphic = true;
+		Mask leftMask = newLeft.AddComponent<Mask>();
+		leftMask.showMaskGraphic = true;
 		newLeft.AddComponent<CanvasGroup>();
 
 		Paper newPaper = new Paper();
