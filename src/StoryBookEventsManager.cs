@@ -126,23 +126,23 @@ public class StoryBookEventsManager : MonoBehaviour
     public void AnalyticsStoryBookComingSoonAccessed(ComingSoonRealm realm)
     {
         string eventName = string.Empty;
-        int retrunValue = 0;
+        int returnValue = 0;
 
         switch (realm)
         {
             case ComingSoonRealm.Frozen:
                 mComingSoonFrozen++;
-                retrunValue = mComingSoonFrozen;
+                returnValue = mComingSoonFrozen;
                 eventName = $"Storybook_Frozen_comingSoon";
                 break;
             case ComingSoonRealm.Incredibles:
                 mComingSoonIncredibles++;
-                retrunValue = mComingSoonIncredibles;
+                returnValue = mComingSoonIncredibles;
                 eventName = $"Storybook_Incredibles2_coming";
                 break;
             case ComingSoonRealm.WreckItRalph:
                 mComingSoonWreckItRalph++;
-                retrunValue = mComingSoonWreckItRalph;
+                returnValue = mComingSoonWreckItRalph;
                 eventName = $"Storybook_WreckItRalph2_coming";
                 break;
             default:
@@ -151,7 +151,7 @@ public class StoryBookEventsManager : MonoBehaviour
 
         var sb = new StringBuilder().Append("Accessed");
 
-        CalletorSingleton<CalletorAnalaticsManager>.Get.LogAnalaticEvent(eventName, sb.ToString(), retrunValue);
+        CalletorSingleton<CalletorAnalaticsManager>.Get.LogAnalaticEvent(eventName, sb.ToString(), returnValue);
     }
 
     /// <summary>
