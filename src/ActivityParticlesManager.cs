@@ -10,19 +10,19 @@ public class ActivityParticlesManager : MonoBehaviour {
     [SerializeField]
     private List<GameObject> _Particles;
 
-    int i;
+    int mCurrentParticle;
 
 	// Update is called once per frame
 	void Update () {
         if (Input.GetKeyDown(KeyCode.C))
         {
-            _Particles[i].SetActive(false);
-            i++;
-            if(i > _Particles.Count - 1)
+            _Particles[mCurrentParticle].SetActive(false);
+            mCurrentParticle++;
+            if(mCurrentParticle > _Particles.Count - 1)
             {
-                i = 0;
+                mCurrentParticle = 0;
             }
-            _Particles[i].SetActive(true);
+            _Particles[mCurrentParticle].SetActive(true);
         }
     }
 }
