@@ -31,17 +31,17 @@ public class RealmSpecificUiImage : RealmSpecificUiBase
 
         // Reading CurrentAssetBundle may load the default realm's bundle first if none is loaded
         // yet.
-        var temp = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(MainImage.sprite.name);
+        var request = CalletorSingleton<RealmSpecificUiLoader>.Get.CurrentAssetBundle.LoadAssetAsync<Sprite>(MainImage.sprite.name);
 
-        while (!temp.isDone)
+        while (!request.isDone)
         {
             yield return null;
         }
 
         // A null asset means the name is missing, so the inspector sprite stays.
-        if (temp.asset != null)
+        if (request.asset != null)
         {
-            MainImage.sprite = temp.asset as Sprite;
+            MainImage.sprite = request.asset as Sprite;
         }
     }
 
