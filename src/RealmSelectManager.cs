@@ -102,10 +102,10 @@ public class RealmSelectManager : CalletorSingleton<RealmSelectManager>
         mTimeTilNextAnim = _TimeBetweenEachAnim;
         _Book.DragRightPageToPoint(new Vector3(364.7f, -287.2f));
         _Book.interactable = false;
-        StartCoroutine(AnimTest());
+        StartCoroutine(DragPageCorner());
     }
 
-    private IEnumerator AnimTest() //This will loop all the frames
+    private IEnumerator DragPageCorner() //This will loop all the frames
     {
         float t = 0;
         while (t < 1)

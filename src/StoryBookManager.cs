@@ -517,10 +517,10 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
 		mTimeTilNextAnim = _TimeBetweenEachAnim;
 		_Book.DragRightPageToPoint(new Vector3(364.7f, -287.2f));
 		_Book.interactable = false;
-		StartCoroutine(AnimTest());
+		StartCoroutine(DragPageCorner());
 	}
 
-	private IEnumerator AnimTest()
+	private IEnumerator DragPageCorner()
 	{
 
 		float t = 0;
