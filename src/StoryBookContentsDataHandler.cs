@@ -6,7 +6,7 @@ public static class StoryBookContentsDataHandler
 	public static string LoadPath = "StoryBookContents";
 	public static string SavePath = "StoryBookContents.xml";
 
-	public static DictionarySerializable<RealmID, List<string>> DoToDotGameData;
+	public static DictionarySerializable<RealmID, List<string>> StoryBookContentsData;
 
 
 
