@@ -99,27 +99,27 @@ public class PaintingGameLevelSelectManager : CalletorSingleton<PaintingGameLeve
 
 	void LoadGalleryImages() {
 
-		DictionarySerializable<RealmID, List<ActivityPicture>> loads = new DictionarySerializable<RealmID, List<ActivityPicture>>();
+		DictionarySerializable<RealmID, List<ActivityPicture>> realmPictures = new DictionarySerializable<RealmID, List<ActivityPicture>>();
 
 		if (CalletorSingleton<RealmManager>.Get.CurrentRealm != RealmID.ChristmasEvent)
         {
-			loads = PaintingGameDataHandler.Load();
+			realmPictures = PaintingGameDataHandler.Load();
 		}
         else
         {
-			loads = CalletorSingleton<DailyRewardManager>.Get.DailyRewardTracker.PaintingGameData;
+			realmPictures = CalletorSingleton<DailyRewardManager>.Get.DailyRewardTracker.PaintingGameData;
 		}
 
-		if (!loads.ContainsKey(mRealm))
+		if (!realmPictures.ContainsKey(mRealm))
         {
 			return;
 		}
 
 		//Load Existing Pictures
-		for (int i = 0; i < loads[mRealm].Count; i++)
+		for (int i = 0; i < realmPictures[mRealm].Count; i++)
         {
 			Levels[i].Index = i;
-			string path = PaintingGameDataHandler.DataPath + loads[mRealm][i].Path;
+			string path = PaintingGameDataHandler.DataPath + realmPictures[mRealm][i].Path;
 			Levels[i].SetUpImage(path);
 			LevelSerialization.Load(Levels[i].Index, LineHandler, ColorHandler, Levels[i].LinesRoot, LineScale);
 		}
@@ -127,14 +127,14 @@ public class PaintingGameLevelSelectManager : CalletorSingleton<PaintingGameLeve
 		//Load Coming Soon Pictures
 		if (CalletorSingleton<RealmManager>.Get.CurrentRealm == RealmID.ChristmasEvent)
         {
-			List<string> picturesCount = CalletorSingleton<DailyRewardManager>.Get.CheckForComingSoonPictures(RewardType.Picture);
-			for (int i = 0; i < picturesCount.Count; i++)
+			List<string> comingSoonDates = CalletorSingleton<DailyRewardManager>.Get.CheckForComingSoonPictures(RewardType.Picture);
+			for (int i = 0; i < comingSoonDates.Count; i++)
             {
-				int lastIndex = loads[mRealm].Count + i;
+				int lastIndex = realmPictures[mRealm].Count + i;
 				Levels[lastIndex].Index = lastIndex;
 				string path = PaintingGameDataHandler.DataPath + "ChristmasEvent/ComingSoon";
 				Levels[lastIndex].SetUpImage(path);
-				Levels[lastIndex].SetUpComingSoonDate(picturesCount[i]);
+				Levels[lastIndex].SetUpComingSoonDate(comingSoonDates[i]);
 			}
 		}
 	}
