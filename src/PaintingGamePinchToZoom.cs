@@ -18,7 +18,7 @@ public class PaintingGamePinchToZoom : MonoBehaviour
 
     private Vector2 mFingerOnePosition;
     private Vector2 mFingerTwoPosition;
-    private float mPrevPos;
+    private float mPrevFingerDistance;
     private bool mIsPinching;
 
     #region MonoBehaviour
@@ -101,14 +101,14 @@ public class PaintingGamePinchToZoom : MonoBehaviour
 
     private void UpdatePinch()
     {
-        float curPos = (mFingerOnePosition - mFingerTwoPosition).magnitude;
+        float fingerDistance = (mFingerOnePosition - mFingerTwoPosition).magnitude;
 
-        if (curPos != 0 && mPrevPos != curPos)
+        if (fingerDistance != 0 && mPrevFingerDistance != fingerDistance)
         {
-            float lerpvalue = Mathf.Clamp01(curPos / 1200.0f);
+            float lerpvalue = Mathf.Clamp01(fingerDistance / 1200.0f);
             _ZoomSlider.value = Mathf.Lerp(_ZoomSlider.minValue / 2.0f, _ZoomSlider.maxValue, lerpvalue * 2);
         }
 
-        mPrevPos = curPos;
+        mPrevFingerDistance = fingerDistance;
     }
 }

@@ -90,9 +90,9 @@ public class StickersGamePinchScale : MonoBehaviour
     private Vector3 mMinScale;
 
     /// <summary>
-    /// The previous pinch position.
+    /// The previous distance between the two fingers.
     /// </summary>
-    private float mPrevPos;
+    private float mPrevFingerDistance;
 
     /// <summary>
     /// How many stickers have started and are not destroyed; multi-touch stays on while any is left.
@@ -227,15 +227,15 @@ public class StickersGamePinchScale : MonoBehaviour
     /// </summary>
     private void UpdatePinch()
     {
-        float tCurPos = (this.mFingerOnePosition - this.mFingerTwoPosition).magnitude;
-        if (tCurPos != 0 && this.mPrevPos != tCurPos)
+        float fingerDistance = (this.mFingerOnePosition - this.mFingerTwoPosition).magnitude;
+        if (fingerDistance != 0 && this.mPrevFingerDistance != fingerDistance)
         {
             // Determine the scale to modify the sticker transform.
-            var tScale = Mathf.Clamp01(tCurPos / 1200);
+            var tScale = Mathf.Clamp01(fingerDistance / 1200);
             this._StickerTransform.localScale = Vector3.Lerp(this.mMinScale, this.mMaxScale, tScale);
         }
 
-        this.mPrevPos = tCurPos;
+        this.mPrevFingerDistance = fingerDistance;
 
         // Snap the buttons back to the sticker position.
         this.SnapButtons();
