@@ -562,8 +562,8 @@ public class StickersGameDraggable : MonoBehaviour, IBeginDragHandler, IDragHand
 	/// <returns><c>true</c> if this instance is outside of screen; otherwise, <c>false</c>.</returns>
 	private bool IsOutsideOfScreen(RectTransform rectTransform, PointerEventData pointerEventData)
 	{
-		Vector3 globalMousePosition = new Vector3(Mathf.Abs (rectTransform.localPosition.x), Mathf.Abs (rectTransform.localPosition.y), 0);
-		Vector3 diff = globalMousePosition - new Vector3 (Screen.width / 2, Screen.height / 2, 0);
+		Vector3 absoluteLocalPosition = new Vector3(Mathf.Abs (rectTransform.localPosition.x), Mathf.Abs (rectTransform.localPosition.y), 0);
+		Vector3 diff = absoluteLocalPosition - new Vector3 (Screen.width / 2, Screen.height / 2, 0);
 		float threshold = 113f;
 		return (diff.x >= threshold || diff.y >= threshold);
 	}
@@ -634,15 +634,15 @@ public class StickersGameDraggable : MonoBehaviour, IBeginDragHandler, IDragHand
 
 	private void PassEventToAllParents<T>(Action<T> action) where T : IEventSystemHandler
 	{
-		Transform transformList = this.transform.parent;
-		while (transformList != null) 
+		Transform ancestor = this.transform.parent;
+		while (ancestor != null) 
 		{
-			foreach (Component component in transformList.GetComponents<Component> ()) {
+			foreach (Component component in ancestor.GetComponents<Component> ()) {
 				if (component is T) {
 					action ((T)(IEventSystemHandler)component);
 				}
 			}
-			transformList = transformList.parent;
+			ancestor = ancestor.parent;
 		}
 	}
 
