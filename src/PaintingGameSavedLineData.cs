@@ -13,13 +13,13 @@ public class PaintingGameSavedLineData
 
     public PaintingGameSavedLineData() { }
 
-    public PaintingGameSavedLineData(List<Vector3> positions, Color color, float lineWidth, PaintingGameSizeHandler.LineType lineType, float zoomwhenDrawn, Vector3 centerWhenDrawn)
+    public PaintingGameSavedLineData(List<Vector3> positions, Color color, float lineWidth, PaintingGameSizeHandler.LineType lineType, float zoomWhenDrawn, Vector3 centerWhenDrawn)
     {
         Positions = positions;
         Color = color;
         LineWidth = lineWidth;
         LineType = lineType;
-        ZoomWhenDrawn = zoomwhenDrawn;
+        ZoomWhenDrawn = zoomWhenDrawn;
         CenterWhenDrawn = centerWhenDrawn;
     }
 }

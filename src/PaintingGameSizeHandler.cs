@@ -21,7 +21,7 @@ public class PaintingGameSizeHandler : MonoBehaviour
 
     private LineSize mCurrentLineSize;
     private LineType mCurrentLineType;
-    private int mSIzesCount = 3;
+    private int mSizesCount = 3;
     private int mActiveSize;
     #endregion
 
@@ -65,7 +65,7 @@ public class PaintingGameSizeHandler : MonoBehaviour
     public void OnClickChangeSize()
     {
         mActiveSize++;
-        if (mActiveSize > mSIzesCount - 1)
+        if (mActiveSize > mSizesCount - 1)
         {
             mActiveSize = 0;
         }

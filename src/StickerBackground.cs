@@ -49,11 +49,11 @@ public class StickerBackground : MonoBehaviour
 
     private void SetNewBackground()
     {
-        string backgoundPath = CalletorSingleton<StickersMiniGameManager>.Get.ActiveStickerSetInfo.BackgroundImages[mImageIndex];
-        backgoundPath = CalletorSingleton<StickersMiniGameManager>.Get.ActiveStickerSetInfo.BackgroundsResoucesFolderPath + backgoundPath;
+        string backgroundPath = CalletorSingleton<StickersMiniGameManager>.Get.ActiveStickerSetInfo.BackgroundImages[mImageIndex];
+        backgroundPath = CalletorSingleton<StickersMiniGameManager>.Get.ActiveStickerSetInfo.BackgroundsResoucesFolderPath + backgroundPath;
 
 
-        Texture2D bgTexture = Resources.Load(backgoundPath) as Texture2D;
+        Texture2D bgTexture = Resources.Load(backgroundPath) as Texture2D;
         Target.texture = bgTexture;
     }
     #endregion
