@@ -35,8 +35,8 @@ public static class DressingUpGameDataHandler
     /// <returns></returns>
     public static DictionarySerializable<RealmID, List<string>> LoadBackgroundData()
     {
-        DictionarySerializable<RealmID, List<string>> Deserialized= SerializationResources.ReadFileFromXML<DictionarySerializable<RealmID, List<string>>>(BackgroundLoadPath);
-        if (Deserialized==null)
+        DictionarySerializable<RealmID, List<string>> deserialized= SerializationResources.ReadFileFromXML<DictionarySerializable<RealmID, List<string>>>(BackgroundLoadPath);
+        if (deserialized==null)
         {
             Debug.Log("File doesnt exist, creating...");
             SerializationResources.WriteFileToXML<DictionarySerializable<RealmID, List<string>>>(new DictionarySerializable<RealmID, List<string>>(), BackgroundSavePath, typeof(DressingUpGameDataHandler));
@@ -75,14 +75,14 @@ public static class DressingUpGameDataHandler
         string folderPath;
         Object[] stickerObjectArr;
 
-        foreach (RealmID RealmID in Enum.GetValues(typeof(RealmID)))
+        foreach (RealmID realm in Enum.GetValues(typeof(RealmID)))
         {
             newDressingGame = new DictionarySerializable<DressingUpGameSet, List<string>>();
 
-            foreach (DressingUpGameSet sectionName in Enum.GetValues(typeof(DressingUpGameSet)))
+            foreach (DressingUpGameSet set in Enum.GetValues(typeof(DressingUpGameSet)))
             {
                 newStickers = new List<string>();
-                folderPath = DressingUpGameDataHandler.StickersPath + RealmID + "/" + sectionName;
+                folderPath = DressingUpGameDataHandler.StickersPath + realm + "/" + set;
                 stickerObjectArr = Resources.LoadAll<Sprite>(folderPath);
 
                 foreach (var sprite in stickerObjectArr)
@@ -90,10 +90,10 @@ public static class DressingUpGameDataHandler
                     newStickers.Add(folderPath + "/" + sprite.name);
                 }
 
-                newDressingGame.Add(sectionName, newStickers);
+                newDressingGame.Add(set, newStickers);
             }
 
-            data.Add(RealmID, newDressingGame);
+            data.Add(realm, newDressingGame);
         }
 
         return data;
