@@ -40,8 +40,7 @@ public class ScreenShotManager : CalletorSingleton<ScreenShotManager>
     
     public static Texture2D LoadScreenShot(string fileName)
     {
-        string fileFolder = cScrenShotFolder;
-        string relativePathAndFileName = CalletorPath.Combine(fileFolder, fileName);
+        string relativePathAndFileName = CalletorPath.Combine(cScrenShotFolder, fileName);
 
         byte[] textureBytes = Serialization.ReadAllBytes(relativePathAndFileName);
 
@@ -97,8 +96,7 @@ public class ScreenShotManager : CalletorSingleton<ScreenShotManager>
 
     void SaveScreenShot(string fileName, Texture2D texture2D)
     {
-        string fileFolder = cScrenShotFolder;
-        mScreenShotSaveDataPath = CalletorPath.Combine(fileFolder, fileName);
+        mScreenShotSaveDataPath = CalletorPath.Combine(cScrenShotFolder, fileName);
 
         WriteFile(texture2D, mScreenShotSaveDataPath, fileName);
     }
