@@ -445,7 +445,7 @@ public class DressingUpGameDraggable :
 
     private Vector3 GetLocalScale()
     {
-        float localHeight = (float)GetComponent<Image>().sprite.texture.height;
+        float localHeight = GetComponent<Image>().sprite.texture.height;
         float scaleParam = localHeight / ReferenceScale;
         return mLocalScaleOnCanvas * scaleParam;
     }
