@@ -9,7 +9,6 @@ public class PaintingGameRealmSpecificColor : MonoBehaviour {
 
     public void LoadColorsFromXml()
     {
-        mRealmColors = new DictionarySerializable<string, List<Color32>>();
         mRealmColors = PaintingGameRealmColorHandler.Load();
 
         if (mRealmColors == null)
