@@ -216,12 +216,12 @@ public class DressingUpGameManager : CalletorSingleton<DressingUpGameManager>
         }
     }
 
-    private List<DressingUpSticker> DressingUpStickers(string stickerCollection)
+    private List<DressingUpSticker> DressingUpStickers(string setKey)
     {
         var dressStickerdata = DressingUpSnapPointHandler.Load();
         foreach (KeyValuePair<string, List<DressingUpSticker>> item in dressStickerdata)
         {
-            if (stickerCollection.Contains(item.Key))
+            if (setKey.Contains(item.Key))
             {
                 return new List<DressingUpSticker>(item.Value);
             }
