@@ -64,7 +64,7 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
     {
         if ((_PlayerTransform.position.x > -76) && (_PlayerTransform.position.x < -46))
         {
-            mCurrentDist = (float)_PlayerTransform.position.z - mZAxisThreshold;
+            mCurrentDist = _PlayerTransform.position.z - mZAxisThreshold;
 
             if (_PlayerTransform.position.z > mZAxisThreshold)
             {
@@ -191,12 +191,12 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
     {
         if (mCurrentDist < mDist)
         {
-            mDist = (float)_PlayerTransform.position.z - mZAxisThreshold;
+            mDist = _PlayerTransform.position.z - mZAxisThreshold;
             return true;
         }
         else
         {
-            mDist = (float)_PlayerTransform.position.z - mZAxisThreshold;
+            mDist = _PlayerTransform.position.z - mZAxisThreshold;
             return false;
         }
     }
