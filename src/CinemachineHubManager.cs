@@ -50,7 +50,7 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
     private float mZAxisThreshold = -5f;
     private Vector3 mChristmasRoomCameraRotation = default(Vector3);
     private float mCurrentDist = 0;
-    private float mDist = 0;
+    private float mPreviousDist = 0;
 
     public FrontEndHandler HubFrontEndHandler {  get { return _HubFrontEndHandler; } }
 
@@ -189,14 +189,14 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
 
     private bool PlayerMovingTowardsCamera()
     {
-        if (mCurrentDist < mDist)
+        if (mCurrentDist < mPreviousDist)
         {
-            mDist = _PlayerTransform.position.z - mZAxisThreshold;
+            mPreviousDist = _PlayerTransform.position.z - mZAxisThreshold;
             return true;
         }
         else
         {
-            mDist = _PlayerTransform.position.z - mZAxisThreshold;
+            mPreviousDist = _PlayerTransform.position.z - mZAxisThreshold;
             return false;
         }
     }
