@@ -77,9 +77,7 @@ public class DailyRewardManager : CalletorSingleton<DailyRewardManager> {
             mDailyRewardTracker.JigsawGameData[RealmID.ChristmasEvent].Count +
             mDailyRewardTracker.PaintingGameData[RealmID.ChristmasEvent].Count;
 
-        int index = numberClaimedRewards;
-
-        return mDailyRewardData.Keys.ElementAt(index);
+        return mDailyRewardData.Keys.ElementAt(numberClaimedRewards);
     }
 
     public string GetRewardImageId()
@@ -88,9 +86,7 @@ public class DailyRewardManager : CalletorSingleton<DailyRewardManager> {
             mDailyRewardTracker.JigsawGameData[RealmID.ChristmasEvent].Count +
             mDailyRewardTracker.PaintingGameData[RealmID.ChristmasEvent].Count;
 
-        int index = numberClaimedRewards;
-
-        return mDailyRewardData.Values.ElementAt(index).RewardObject;
+        return mDailyRewardData.Values.ElementAt(numberClaimedRewards).RewardObject;
     }
 
     public RewardType GetRewardType()
@@ -99,9 +95,7 @@ public class DailyRewardManager : CalletorSingleton<DailyRewardManager> {
             mDailyRewardTracker.JigsawGameData[RealmID.ChristmasEvent].Count +
             mDailyRewardTracker.PaintingGameData[RealmID.ChristmasEvent].Count;
 
-        int index = numberClaimedRewards;
-
-        DailyReward reward = mDailyRewardData.Values.ElementAt(index);
+        DailyReward reward = mDailyRewardData.Values.ElementAt(numberClaimedRewards);
         return reward.RewardType;
     }
 
