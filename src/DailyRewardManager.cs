@@ -183,16 +183,16 @@ public class DailyRewardManager : CalletorSingleton<DailyRewardManager> {
         switch (reward.RewardType)
         {
             case RewardType.Jigsaw:
-                List<ActivityPicture> pictures = mDailyRewardTracker.JigsawGameData[christmasRealm];
-                ActivityPicture picture = new ActivityPicture(christmasRealm.ToString() + "/" + reward.RewardObject);
-                pictures.Add(picture);
-                mDailyRewardTracker.JigsawGameData[christmasRealm] = pictures;
+                List<ActivityPicture> jigsawPictures = mDailyRewardTracker.JigsawGameData[christmasRealm];
+                ActivityPicture jigsawPicture = new ActivityPicture(christmasRealm.ToString() + "/" + reward.RewardObject);
+                jigsawPictures.Add(jigsawPicture);
+                mDailyRewardTracker.JigsawGameData[christmasRealm] = jigsawPictures;
                 break;
             case RewardType.Picture:
-                List<ActivityPicture> pictures2 = mDailyRewardTracker.PaintingGameData[christmasRealm];
-                ActivityPicture picture2 = new ActivityPicture(christmasRealm.ToString() + "/" + reward.RewardObject);
-                pictures2.Add(picture2);
-                mDailyRewardTracker.PaintingGameData[christmasRealm] = pictures2;
+                List<ActivityPicture> paintingPictures = mDailyRewardTracker.PaintingGameData[christmasRealm];
+                ActivityPicture paintingPicture = new ActivityPicture(christmasRealm.ToString() + "/" + reward.RewardObject);
+                paintingPictures.Add(paintingPicture);
+                mDailyRewardTracker.PaintingGameData[christmasRealm] = paintingPictures;
                 break;
             case RewardType.Object:
                 mDailyRewardTracker.ObjectsData.Add(rewardId);
