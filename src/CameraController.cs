@@ -35,19 +35,19 @@ public class CameraController : CalletorSingleton<CameraController>
 
     private void LateUpdate()
     {
-        Vector3 temp = _CharacterTransform.position + _CameraOffset;
+        Vector3 cameraPosition = _CharacterTransform.position + _CameraOffset;
 
         if (MaxZPosition != 0 || MinZPosition != 0)
         {
-            temp.z = Mathf.Clamp(temp.z, MinZPosition, MaxZPosition);
+            cameraPosition.z = Mathf.Clamp(cameraPosition.z, MinZPosition, MaxZPosition);
         }
 
         if (_MaxXPosition != 0 || _MinXPosition != 0)
         {
-            temp.x = Mathf.Clamp(temp.x, _MinXPosition, _MaxXPosition);
+            cameraPosition.x = Mathf.Clamp(cameraPosition.x, _MinXPosition, _MaxXPosition);
         }
 
-        transform.position = temp;
+        transform.position = cameraPosition;
 
         mZoomTimer += Time.deltaTime;
 
