@@ -94,16 +94,16 @@ public class CharacterMoveHandler : MonoBehaviour
         StartCoroutine(AccelerationBoost(.5f));
     }
 
-    IEnumerator AccelerationBoost(float t)
+    IEnumerator AccelerationBoost(float duration)
     {
-        float temp = _NavMeshAgent.acceleration;
+        float normalAcceleration = _NavMeshAgent.acceleration;
         _NavMeshAgent.acceleration = float.MaxValue;
 
         CalletorSingleton<PlayerGlobals>.Get.AnimationHandler.Pause = true;
 
-        yield return new WaitForSeconds(t);
+        yield return new WaitForSeconds(duration);
 
-        _NavMeshAgent.acceleration = temp;
+        _NavMeshAgent.acceleration = normalAcceleration;
         CalletorSingleton<PlayerGlobals>.Get.AnimationHandler.Pause = false;
     }
 
