@@ -138,11 +138,6 @@ public class CameraLerp : MonoBehaviour
         float z = CurrentPlayerZPosition();
 
         Debug.Log(z);
-        Vector3 startRot = new Vector3(0, 0, 0);
-        Vector3 endRot = new Vector3(0, 0, 0);
-
-        Vector3 startPos = new Vector3(44, 0, 0);
-        Vector3 endPos = new Vector3(37, 0, 0);
 
         // InverseLerp clamps its result, so a Z at or below -22 gives 0 and a Z at or above 16
         // gives 1.
