@@ -15,14 +15,14 @@ public class HubInteractWithCandle : MonoBehaviour
             return;
         }
 
-        bool toggle = GameObjectsToToggle[0].activeInHierarchy;
+        bool wasOn = GameObjectsToToggle[0].activeInHierarchy;
         foreach (GameObject go in GameObjectsToToggle)
         {
-            go.SetActive(!toggle);
+            go.SetActive(!wasOn);
         }
         if (CalletorSingleton<AudioController>.Get)
         {
-            if (toggle)
+            if (wasOn)
             {
                 CalletorSingleton<AudioController>.Get.GetTitleSpecificAudioHandler<CyteraSpecificAudio>().PlayClip(_CandleOffClip, 1f);
             }
