@@ -116,9 +116,9 @@ public class ScrollViewSnap : CalletorSingleton<ScrollViewSnap>
     {
         float targetPos = activeElement * (_ElementWidth + _ElementsSpacing);
 
-        Vector2 currentPos = new Vector2(-targetPos, 0);
+        Vector2 centredPosition = new Vector2(-targetPos, 0);
 
-        mContent.localPosition = Vector2.Lerp(mContent.localPosition, currentPos, .25f);
+        mContent.localPosition = Vector2.Lerp(mContent.localPosition, centredPosition, .25f);
 
         mMusicList[ActiveElement].PlayMusic();
     }
