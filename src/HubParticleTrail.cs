@@ -18,7 +18,7 @@ public class HubParticleTrail : MonoBehaviour
     [SerializeField]
     private float _MaximumPitch = 1.0f;
 
-    private float _MinimumVolume = 0.4f;
+    private float mMinVolume = 0.4f;
     private float mMaxVolume;
 
     void Start()
@@ -37,7 +37,7 @@ public class HubParticleTrail : MonoBehaviour
             transform.RotateAround(transform.parent.position, Vector3.up, _RotateSpeed * Time.deltaTime);
         }
 
-        _AudioSource.volume = _MinimumVolume + ((mMaxVolume - _MinimumVolume) * (_NavMeshAgent.velocity.magnitude / _NavMeshAgent.speed)); 
+        _AudioSource.volume = mMinVolume + ((mMaxVolume - mMinVolume) * (_NavMeshAgent.velocity.magnitude / _NavMeshAgent.speed)); 
         _AudioSource.pitch = _MinimumPitch + ((_MaximumPitch - _MinimumPitch) * (_NavMeshAgent.velocity.magnitude / _NavMeshAgent.speed));
         
         if (_NavMeshAgent.velocity.magnitude == 0 && _AudioSource.clip.name != "SFX_ParticleLoopIdle")
