@@ -130,9 +130,9 @@ public class CharacterAnimationHandler : MonoBehaviour
     private void SetNumberOfIteractionVariants()
     {
         mInteractionVariants = 0;
-        foreach (string str in cInteractionVariants)
+        foreach (string variant in cInteractionVariants)
         {
-            if (mActiveAnimator.ContainsParameter(str))
+            if (mActiveAnimator.ContainsParameter(variant))
             {
                 ++mInteractionVariants;
             }
