@@ -50,7 +50,7 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
     private float mZAxisThreshold = -5f;
     private Vector3 mChristmasRoomCameraRotation = default(Vector3);
     private float mCurrentDist = 0;
-    private float mDist = 0;
+    private float mPreviousDist = 0;
 
     public FrontEndHandler HubFrontEndHandler {  get { return _HubFrontEndHandler; } }
 
@@ -64,7 +64,7 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
     {
         if ((_PlayerTransform.position.x > -76) && (_PlayerTransform.position.x < -46))
         {
-            mCurrentDist = (float)_PlayerTransform.position.z - mZAxisThreshold;
+            mCurrentDist = _PlayerTransform.position.z - mZAxisThreshold;
 
             if (_PlayerTransform.position.z > mZAxisThreshold)
             {
@@ -189,14 +189,14 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
 
     private bool PlayerMovingTowardsCamera()
     {
-        if (mCurrentDist < mDist)
+        if (mCurrentDist < mPreviousDist)
         {
-            mDist = (float)_PlayerTransform.position.z - mZAxisThreshold;
+            mPreviousDist = _PlayerTransform.position.z - mZAxisThreshold;
             return true;
         }
         else
         {
-            mDist = (float)_PlayerTransform.position.z - mZAxisThreshold;
+            mPreviousDist = _PlayerTransform.position.z - mZAxisThreshold;
             return false;
         }
     }
