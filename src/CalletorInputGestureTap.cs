@@ -50,10 +50,8 @@ public class CalletorInputGestureTap : CalletorInputGuestureBase
 
 	public override void UpdateTouch(Touch[] touches)
 	{
-		Touch[] array = touches;
-		for (int i = 0; i < array.Length; i++)
+		foreach (Touch touch in touches)
 		{
-			Touch touch = array[i];
 			if (touch.tapCount == 1)
 			{
 				if (mSingle.UpdateTapState(touch))
