@@ -79,17 +79,17 @@ public class CalletorInputGestureTap : CalletorInputGuestureBase
 		}
 		if (Input.GetMouseButtonUp(0))
 		{
-			Vector2 vector = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-			float num = Time.time - mSingleClickStart;
-			if (0f < mSingleClickStart && num < 0.3f)
+			Vector2 clickPosition = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+			float pressDuration = Time.time - mSingleClickStart;
+			if (0f < mSingleClickStart && pressDuration < mSingleClickLimit)
 			{
-				OnSingleTap(new GestureEventArgs(vector));
+				OnSingleTap(new GestureEventArgs(clickPosition));
 				mSingleClickStart = -1f;
 			}
-			float num2 = Time.time - mDoubleClickStart;
-			if (0f < mDoubleClickStart && num2 < 0.8f)
+			float sincePreviousClick = Time.time - mDoubleClickStart;
+			if (0f < mDoubleClickStart && sincePreviousClick < mDoubleClickLimit)
 			{
-				OnDoubleTap(new GestureEventArgs(vector));
+				OnDoubleTap(new GestureEventArgs(clickPosition));
 				mDoubleClickStart = -1f;
 				CalletorSingleton<CalletorInputManager>.Get.StartCoroutine(LockClicks());
 			}
