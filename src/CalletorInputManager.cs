@@ -52,16 +52,16 @@ public class CalletorInputManager : CalletorSingleton<CalletorInputManager>
 		{
 			if (IsRunningOnDevice())
 			{
-				foreach (KeyValuePair<string, CalletorInputGuestureBase> mGesture in mGestureList)
+				foreach (KeyValuePair<string, CalletorInputGuestureBase> gesture in mGestureList)
 				{
-					mGesture.Value.UpdateTouch(Input.touches);
+					gesture.Value.UpdateTouch(Input.touches);
 				}
 			}
 			else
 			{
-				foreach (KeyValuePair<string, CalletorInputGuestureBase> mGesture2 in mGestureList)
+				foreach (KeyValuePair<string, CalletorInputGuestureBase> gesture in mGestureList)
 				{
-					mGesture2.Value.UpdateMouse();
+					gesture.Value.UpdateMouse();
 				}
 			}
 		}
@@ -69,13 +69,13 @@ public class CalletorInputManager : CalletorSingleton<CalletorInputManager>
 
 	public CalletorInputGuestureBase GetCalletorInputController<T>() where T : CalletorInputGuestureBase
 	{
-		string text = typeof(T).ToString();
-		if (!mGestureList.ContainsKey(text))
+		string typeName = typeof(T).ToString();
+		if (!mGestureList.ContainsKey(typeName))
 		{
-			T val = Activator.CreateInstance<T>();
-			mGestureList.Add(text, val);
+			T gesture = Activator.CreateInstance<T>();
+			mGestureList.Add(typeName, gesture);
 		}
-		return mGestureList[text];
+		return mGestureList[typeName];
 	}
 
 	public void SetInputLock(bool newState)
