@@ -95,8 +95,6 @@ public class CalletorInputManager : CalletorSingleton<CalletorInputManager>
 
 	private bool IsRunningOnDevice()
 	{
-		bool runtimePlatform = false;
-		runtimePlatform = (runtimePlatform || Application.platform == RuntimePlatform.Android);
-		return runtimePlatform || Application.platform == RuntimePlatform.IPhonePlayer;
+		return Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
 	}
 }
