@@ -64,7 +64,7 @@ public class CalletorGesturePinch : CalletorInputGuestureBase
           // gesture keeps waiting in Ready.
           if (touch1.phase == TouchPhase.Moved && touch2.phase == TouchPhase.Moved)
           {
-            OnSwipeStart(touch1.position, touch2.position, touch1.deltaPosition, touch2.deltaPosition);
+            OnPinchStart(touch1.position, touch2.position, touch1.deltaPosition, touch2.deltaPosition);
             mState = GestureState.InProgress;
           }
           break;
@@ -73,7 +73,7 @@ public class CalletorGesturePinch : CalletorInputGuestureBase
           // the pinch alive.
           if (touch1.phase == TouchPhase.Moved && touch2.phase == TouchPhase.Moved)
           {
-            OnSwipeProgress(touch1.position, touch2.position, touch1.deltaPosition, touch2.deltaPosition);
+            OnPinchProgress(touch1.position, touch2.position, touch1.deltaPosition, touch2.deltaPosition);
           }
           else if (touch1.phase == TouchPhase.Ended || touch2.phase == TouchPhase.Ended || touch1.phase == TouchPhase.Canceled || touch2.phase == TouchPhase.Canceled)
           {
@@ -93,13 +93,13 @@ public class CalletorGesturePinch : CalletorInputGuestureBase
   }
 
   //Creating Event 
-  void OnSwipeStart(Vector2 fingerOnePosition, Vector2 fingerTwoPosition, Vector2 fingerOneDeltaPosition, Vector2 fingerTwoDeltaPosition)
+  void OnPinchStart(Vector2 fingerOnePosition, Vector2 fingerTwoPosition, Vector2 fingerOneDeltaPosition, Vector2 fingerTwoDeltaPosition)
   {
     if (PinchStart != null)
       PinchStart(this, new PinchEventArgs(fingerOnePosition, fingerTwoPosition, fingerOneDeltaPosition, fingerTwoDeltaPosition));
   }
 
-  void OnSwipeProgress(Vector2 fingerOnePosition, Vector2 fingerTwoPosition, Vector2 fingerOneDeltaPosition, Vector2 fingerTwoDeltaPosition)
+  void OnPinchProgress(Vector2 fingerOnePosition, Vector2 fingerTwoPosition, Vector2 fingerOneDeltaPosition, Vector2 fingerTwoDeltaPosition)
   {
     if (PinchProgress != null)
       PinchProgress(this, new PinchEventArgs(fingerOnePosition, fingerTwoPosition, fingerOneDeltaPosition, fingerTwoDeltaPosition));
