@@ -45,59 +45,59 @@ public class CalletorGestureTwoHandsSwipe : CalletorInputGuestureBase
 
 	public override void UpdateTouch(Touch[] touches)
 	{
-		int num = touches.Length;
+		int numTouches = touches.Length;
 		if (mState == GestureState.Ended)
 		{
-			if (num == 0)
+			if (numTouches == 0)
 			{
 				mState = GestureState.Ready;
 			}
 			return;
 		}
-		if (num == 0 && mState == GestureState.InProgress)
+		if (numTouches == 0 && mState == GestureState.InProgress)
 		{
 			// Every finger gone without two ended touches seen (a third finger was down): no swipe.
 			OnSwipeFailed();
 			mState = GestureState.Ready;
 		}
-		if (num == 1 && mState == GestureState.InProgress && mCounter > 0f)
+		if (numTouches == 1 && mState == GestureState.InProgress && mCounter > 0f)
 		{
 			// Finger one lifted in an earlier frame and has left the touches: its ended touch stands
 			// in for it while finger two has its second to lift.
 			touches = new Touch[] { mFingerOne, touches[0] };
-			num = 2;
+			numTouches = 2;
 		}
-		if (num != 2)
+		if (numTouches != 2)
 		{
 			return;
 		}
-		Touch touch = touches[0];
+		Touch touch1 = touches[0];
 		Touch touch2 = touches[1];
 		switch (mState)
 		{
 		case GestureState.Ready:
-			if (touch.phase == TouchPhase.Moved && touch2.phase == TouchPhase.Moved)
+			if (touch1.phase == TouchPhase.Moved && touch2.phase == TouchPhase.Moved)
 			{
 				mCounter = 0f;
-				OnSwipeStart(touch.position, touch2.position);
+				OnSwipeStart(touch1.position, touch2.position);
 				mState = GestureState.InProgress;
 			}
 			break;
 		case GestureState.InProgress:
-			if (touch.phase == TouchPhase.Moved && touch2.phase == TouchPhase.Moved)
+			if (touch1.phase == TouchPhase.Moved && touch2.phase == TouchPhase.Moved)
 			{
-				OnSwipeProgress(touch.position, touch2.position);
+				OnSwipeProgress(touch1.position, touch2.position);
 				break;
 			}
-			if (touch.phase == TouchPhase.Ended)
+			if (touch1.phase == TouchPhase.Ended)
 			{
-				mFingerOne = touch;
+				mFingerOne = touch1;
 				if (mCounter < 1f)
 				{
 					mCounter += Time.deltaTime;
 					if (touch2.phase == TouchPhase.Ended)
 					{
-						OnSwipeEnd(touch.position, touch2.position);
+						OnSwipeEnd(touch1.position, touch2.position);
 						mState = GestureState.Ended;
 					}
 				}
