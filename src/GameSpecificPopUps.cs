@@ -35,23 +35,23 @@ public class GameSpecificPopUps : MonoBehaviour
 
     public void ClearLoadedPopUps()
     {
-        Dictionary<string, GameObject> mKeysToRemove = new Dictionary<string, GameObject>();
+        Dictionary<string, GameObject> popUpsToRemove = new Dictionary<string, GameObject>();
 
-        foreach (KeyValuePair<string,GameObject> name in mLoadedPopUps)
+        foreach (KeyValuePair<string,GameObject> popUp in mLoadedPopUps)
         {
-            if (name.Value.GetComponent<GenericCalletorPopup>().IsOpen == false)
+            if (popUp.Value.GetComponent<GenericCalletorPopup>().IsOpen == false)
             {
-                mKeysToRemove.Add(name.Key, name.Value);
+                popUpsToRemove.Add(popUp.Key, popUp.Value);
             }
         }
 
-        foreach (KeyValuePair<string, GameObject> name in mKeysToRemove)
+        foreach (KeyValuePair<string, GameObject> popUp in popUpsToRemove)
         {
-            mLoadedPopUps.Remove(name.Key);   
-            Destroy(name.Value);
+            mLoadedPopUps.Remove(popUp.Key);   
+            Destroy(popUp.Value);
         }
 
-        mKeysToRemove.Clear();
+        popUpsToRemove.Clear();
     }
     #endregion
 }
