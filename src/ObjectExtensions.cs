@@ -30,15 +30,15 @@ public static class ObjectExtensions
         // With these flags GetFields returns this type's public and private fields and inherited
         // non-private ones. Private fields declared on base classes are not returned, so they are
         // not copied.
-        FieldInfo[] p_fields = thisType.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+        FieldInfo[] fields = thisType.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
 
-        foreach (FieldInfo current in p_fields)
+        foreach (FieldInfo field in fields)
         {
             // Only value-type fields are copied. Reference-type fields keep this object's own
             // references.
-            if (current.FieldType.IsValueType)
+            if (field.FieldType.IsValueType)
             {
-                current.SetValue(thisObject, current.GetValue(fromObject));
+                field.SetValue(thisObject, field.GetValue(fromObject));
             }
         }
 
