@@ -356,17 +356,17 @@ public class CalletorUIAnimationEffectIntermittentVerticalStretch : CalletorUIAn
     bool mStretchingUp;
     bool mStretchingDown;
 
-    public CalletorUIAnimationEffectIntermittentVerticalStretch(Transform UIObjectTrans, float pulseLength, float timeBetweenPulses)
+    public CalletorUIAnimationEffectIntermittentVerticalStretch(Transform UIObjectTrans, float stretchLength, float timeBetweenStretches)
     {
-        if (timeBetweenPulses == -1)
+        if (timeBetweenStretches == -1)
         {
             mRandomiseTimeBetween = true;
             mTimeBetweenStretches = CalletorRandom.FloatInRange(2f, 4f);
         }
         else
-            mTimeBetweenStretches = timeBetweenPulses;
+            mTimeBetweenStretches = timeBetweenStretches;
         UIObject = UIObjectTrans;
-        mStretchTime = pulseLength;
+        mStretchTime = stretchLength;
         mNormalScale = UIObject.localScale.y;
         mStretchScale = mNormalScale * 1.2f;
     }
