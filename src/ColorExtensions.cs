@@ -9,12 +9,12 @@ public static class ColorExtensions
     /// <summary>
     /// Returns concatenated 32-bit ARGB value of the converted color.
     /// </summary>
-    /// <param name="testColor"></param>
+    /// <param name="color"></param>
     /// <returns></returns>
-    public static int GetArgb(this Color testColor)
+    public static int GetArgb(this Color color)
     {
-        Color32 colorNew = testColor;
+        Color32 color32 = color;
 
-        return colorNew.a << 24 | colorNew.r << 16 | colorNew.g << 8 | colorNew.b;
+        return color32.a << 24 | color32.r << 16 | color32.g << 8 | color32.b;
     }
 }
