@@ -167,7 +167,7 @@ namespace Program.Tests
                 GoogleSheetConnector.CreateObject(fields, "Main");
                 fields["English"] = "Play again";
                 GoogleSheetConnector.CreateObject(fields, "Main");
-                RunUntil(() => File.ReadAllText(server.StateFile).Contains("Play again"));
+                RunUntil(() => File.ReadAllText(server.StateFile).Contains("Play again") && File.ReadAllText(server.StateFile).Contains("\"Play\""));
 
                 Assert.Equal(2, fields.Count);
                 Assert.Contains("\"Play\"", File.ReadAllText(server.StateFile));
