@@ -167,7 +167,11 @@ namespace Program.Tests
                 GoogleSheetConnector.CreateObject(fields, "Main");
                 fields["English"] = "Play again";
                 GoogleSheetConnector.CreateObject(fields, "Main");
-                RunUntil(() => File.ReadAllText(server.StateFile).Contains("Play again") && File.ReadAllText(server.StateFile).Contains("\"Play\""));
+                RunUntil(() =>
+                {
+                    string state = File.ReadAllText(server.StateFile);
+                    return state.Contains("Play again") && state.Contains("\"Play\"");
+                });
 
                 Assert.Equal(2, fields.Count);
                 Assert.Contains("\"Play\"", File.ReadAllText(server.StateFile));
